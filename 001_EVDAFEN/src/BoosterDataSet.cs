@@ -1,0 +1,7 @@
+using UnityEngine;
+using EVDAFEN;
+
+public class BoosterDataSet : ScriptableObject
+{
+	public BoosterMetadata[] Boosters;
+}

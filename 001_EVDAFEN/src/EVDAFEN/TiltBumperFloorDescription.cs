@@ -1,0 +1,30 @@
+namespace EVDAFEN
+{
+public class TiltBumperFloorDescription : NormalFloorDescription
+{
+	private bool _isTilted;
+
+	public TiltBumperFloorDescription(int pWidth)
+		: base(3)
+	{
+		// Decided once here so Skin and PostCreate always agree. About 40% of these floors are
+		// tilted.
+		_isTilted = UnityEngine.Random.value < .4f;
+	}
+
+	public override string Skin { get { return _isTilted ? "TiltBumper" : "Bumper"; } }
+	public override bool AllowWidthExtension { get { return false; } }
+
+	public override void PostCreate(global::Floor pFloor)
+	{
+		if(_isTilted)
+		{
+			pFloor.gameObject.AddComponent<global::TiltBumperFloor>();
+		}
+		else
+		{
+			pFloor.gameObject.AddComponent<global::BumperFloor>();
+		}
+	}
+}
+}

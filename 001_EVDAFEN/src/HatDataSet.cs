@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Asset holding a group of hats.
+/// </summary>
+public class HatDataSet : ScriptableObject
+{
+    public HatDatabase.HatData[] Hats;
+}

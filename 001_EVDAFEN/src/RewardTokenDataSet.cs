@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RewardTokenDataSet : ScriptableObject
+{
+	public RewardTokenDatabase.Reward[] Rewards;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace EVDAFEN
+{
+	/// <summary>
+	/// Same shape as W3iAdapter.OnPause, which treats false as resume.
+	/// </summary>
+	public delegate void ApplicationPauseHandler(bool pOnPause);
+}
