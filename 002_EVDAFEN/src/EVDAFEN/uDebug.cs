@@ -111,4 +111,9 @@ namespace EVDAFEN
 			UnityEngine.Debug.Log(string.Format("({0}) {1}", level, string.Format(text, pParameters)));
 		}
 	}
+
+	/// <summary>
+	/// Same shape as W3iAdapter.OnPause, which treats false as resume.
+	/// </summary>
+	public delegate void ApplicationPauseHandler(bool pOnPause);
 }
