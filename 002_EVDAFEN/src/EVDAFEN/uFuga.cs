@@ -101,6 +101,12 @@ namespace EVDAFEN
 		
 		private static StorageCollection _storage;
 		
+		static uFuga()
+		{
+			// A fresh run of the program reads its stores again.
+			Engine.Resetting += () => _storage = null;
+		}
+		
 
 		public static event System.Action<bool> onApplicationPause;
 		public static event System.Action onApplicationQuit;
