@@ -34,9 +34,12 @@ namespace EVDAFEN
                 _clothes.Add(pClothesId);
         }
 
+        /// <summary>
+        /// The default clothes are always owned.
+        /// </summary>
         public bool HasClothes(string pClothesId)
         {
-            return _clothes.Contains(pClothesId);
+            return _clothes.Contains(pClothesId) || pClothesId == PlayerCustomizationSettings.DefaultSkinId;
         }
 
         public JValue Serialize()

@@ -62,10 +62,9 @@ namespace EVDAFEN
         public FacebookConnectRewardSettings FacebookConnectReward = new FacebookConnectRewardSettings();
 
         /// <summary>
-        /// The whole document last received, an empty object before; other services read their
-        /// parts of it (the promos).
+        /// The cross-promotion entries (id, url, text, param), none until the document brings some.
         /// </summary>
-        public JValue Settings = JValue.EmptyObject;
+        public JValue Promos = JValue.EmptyArray;
 
         private Dictionary<string, int> _priceOverrides = new Dictionary<string, int>();
         private Dictionary<string, int> _coinIAPValueOverrides = new Dictionary<string, int>();
@@ -128,8 +127,8 @@ namespace EVDAFEN
         /// </summary>
         private void ApplySettings(JValue pJson)
         {
-            Settings = pJson;
-
+            if (pJson["Promos"].IsArray)
+                Promos = pJson["Promos"];
             if (pJson["KickbackTimer"].IsNumber)
                 KickbackTimer = pJson["KickbackTimer"];
             if (pJson["ShowBannersInBoosterScreen"].IsBoolean)

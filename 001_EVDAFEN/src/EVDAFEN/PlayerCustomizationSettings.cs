@@ -7,7 +7,9 @@ namespace EVDAFEN
     /// </summary>
     public class PlayerCustomizationSettings
     {
-        public string SkinId = "Default";
+        public const string DefaultSkinId = "Default";
+
+        public string SkinId = DefaultSkinId;
         public string HatId;
         public int ShirtColor;
         public int PantsColor;
