@@ -28,9 +28,10 @@ namespace EVDAFEN
 			GameObject go;
 			// One container per name, created on first request; every pool asking for the same
 			// name shares that GameObject.
-			if (!_activeContainers.TryGetValue(pName, out go)) {
+			// A container destroyed with its scene is made again.
+			if (!_activeContainers.TryGetValue(pName, out go) || go == null) {
 				go = new GameObject(pName);
-				_activeContainers.Add(pName, go);
+				_activeContainers[pName] = go;
 			}
 			
 			return go;
