@@ -30,4 +30,18 @@ public class FrameworkStorageTests
 	{
 		Assert.Equal("1,234,567", StringUtility.FormatInteger(1234567));
 	}
+
+	[Fact]
+	public void AMaxStatisticKeepsTheBestAndIsSavedOnPause()
+	{
+		var stats = StatsManager.Instance;
+		_ = uFuga.Instance; // the host object that passes the pause on
+		stats.Set("test_highest_floor", 12, StatsManager.TYPE.INT, StatsManager.SORT.MAX);
+		stats.Set("test_highest_floor", 7, StatsManager.TYPE.INT, StatsManager.SORT.MAX);
+		Assert.Equal("12", stats.GetBest("test_highest_floor"));
+		Assert.True(stats.IsRecord("test_highest_floor"));
+
+		UnityEngine.Engine.SetApplicationPaused(true);
+		Assert.Equal("12%2%1", new PersistentStorage("uFugaStatistics").Get("test_highest_floor"));
+	}
 }
