@@ -29,6 +29,26 @@ public class FrameworkDataTests
 	}
 
 	[Fact]
+	public void LargeWholeNumbersAndFractionsAreEncodedExactlyWhateverTheLocale()
+	{
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			var saved = JValue.EmptyObject;
+			saved.Add("latestUpgradeTime", 1765000001);
+			saved.Add("ratio", 0.5);
+			var loaded = JValue.Decode(saved.Encode());
+			Assert.Equal(1765000001, (int)loaded["latestUpgradeTime"]);
+			Assert.Equal(0.5, (double)loaded["ratio"]);
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
 	public void MalformedJsonIsRefused()
 	{
 		Assert.Throws<FormatException>(() => JValue.Decode("{\"coins\": [1, 2}"));

@@ -140,7 +140,7 @@ namespace EVDAFEN
 		public SourceStringBuilder Append(double txt)
 		{
 			AppendPendingIndents();
-			_builder.Append(txt);
+			_builder.Append(txt.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			return this;
 		}
 		

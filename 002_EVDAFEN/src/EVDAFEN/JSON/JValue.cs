@@ -583,7 +583,7 @@ namespace EVDAFEN.JSON
 
 		// Casting implicit behaviors
 		
-		public static implicit operator JValue(int pValue) { return new JValue((float)pValue); }
+		public static implicit operator JValue(int pValue) { return new JValue((double)pValue); }
 		public static implicit operator JValue(float pValue) { return new JValue(pValue); }
 		public static implicit operator JValue(double pValue) { return new JValue(pValue); }
 		public static implicit operator JValue(string pValue) { return new JValue(pValue); }
