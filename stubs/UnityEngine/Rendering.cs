@@ -14,6 +14,10 @@ namespace UnityEngine
 		/// <summary>The order of drawing; the default is that of solid geometry.</summary>
 		public int renderQueue = 2000;
 
+		private Material()
+		{
+		}
+
 		public Material(Shader pShader)
 		{
 			shader = pShader;
