@@ -80,6 +80,9 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines();
 			Broadcast(behaviours, "LateUpdate");
+			// The cameras draw: first the scripts on each camera's object hear OnPreCull.
+			foreach (var camera in Camera.allCameras)
+				SendMessage(camera.gameObject, "OnPreCull", null);
 			RunDestroyQueue();
 			sEndOfFrame = true;
 			RunCoroutines();
@@ -88,6 +91,7 @@ namespace UnityEngine
 			LoadPendingLevel();
 			sBehaviours.RemoveAll(mb => mb._destroyed);
 			sObjects.RemoveAll(go => go._destroyed);
+			Input.EndFrame();
 		}
 
 		/// <summary>Sends OnApplicationPause to every script, as the device does when the app goes to the background.</summary>

@@ -55,6 +55,8 @@ namespace UnityEngine
 	public static class Resources
 	{
 		private static readonly Dictionary<string, Object> sCache = new Dictionary<string, Object>();
+		// The folder of the asset bundle being loaded from, or null for the resources folder.
+		private static string sBundleFolder;
 
 		static Resources()
 		{
@@ -74,11 +76,11 @@ namespace UnityEngine
 		/// <summary>Loads the asset at this path as the given type; null when there is none. Same path, same object.</summary>
 		public static Object Load(string pPath, Type pType)
 		{
-			string file = new[] { ".json", ".txt", "" }.Select(e => Path.Combine(Engine.ResourcesFolder, pPath + e)).FirstOrDefault(File.Exists);
+			string file = new[] { ".json", ".txt", "" }.Select(e => Path.Combine(sBundleFolder ?? Engine.ResourcesFolder, pPath + e)).FirstOrDefault(File.Exists);
 			if (file == null)
 				return null;
 			bool wantsText = pType == typeof(TextAsset) || (pType == typeof(Object) && !file.EndsWith(".json"));
-			string key = pPath + (wantsText ? "|text" : "");
+			string key = Key(pPath) + (wantsText ? "|text" : "");
 			Object asset;
 			if (!sCache.TryGetValue(key, out asset))
 			{
@@ -93,6 +95,26 @@ namespace UnityEngine
 			return pType.IsInstanceOfType(asset) ? asset : null;
 		}
 
+		/// <summary>Loads an asset of an asset bundle, a folder laid out as the resources folder; its asset fields name assets of the bundle.</summary>
+		internal static Object LoadFromBundle(string pFolder, string pPath, Type pType)
+		{
+			string saved = sBundleFolder;
+			sBundleFolder = pFolder;
+			try
+			{
+				return Load(pPath, pType);
+			}
+			finally
+			{
+				sBundleFolder = saved;
+			}
+		}
+
+		private static string Key(string pPath)
+		{
+			return sBundleFolder == null ? pPath : sBundleFolder + "|" + pPath;
+		}
+
 		/// <summary>An asset field's value: a resource, or a blank placeholder for art that has no file.</summary>
 		private static Object LoadReference(string pPath, Type pType)
 		{
@@ -101,7 +123,7 @@ namespace UnityEngine
 				&& !typeof(ScriptableObject).IsAssignableFrom(pType) && pType != typeof(TextAsset) && !pType.IsAbstract;
 			if (asset == null && isArt)
 			{
-				string key = pPath + "|" + pType.Name;
+				string key = Key(pPath) + "|" + pType.Name;
 				if (!sCache.TryGetValue(key, out asset))
 				{
 					asset = (Object)Activator.CreateInstance(pType, true);
@@ -126,7 +148,7 @@ namespace UnityEngine
 				{
 					var objects = new List<KeyValuePair<Component, JObject>>();
 					var root = CreateTree(pJson, null, objects);
-					sCache[pPath] = root;
+					sCache[Key(pPath)] = root;
 					foreach (var pair in objects)
 						Fill(pair.Key, pair.Value, root);
 					return root;
@@ -135,7 +157,7 @@ namespace UnityEngine
 				if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type))
 					return null;
 				var asset = (Object)Activator.CreateInstance(type, true);
-				sCache[pPath] = asset;
+				sCache[Key(pPath)] = asset;
 				Fill(asset, pJson, null);
 				return asset;
 			}

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public sealed class WWW
+	public sealed partial class WWW
 	{
 		private static readonly HttpClient sClient = new HttpClient();
 
@@ -56,7 +56,9 @@ namespace UnityEngine
 			{
 				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
 				{
-					_bytes = File.ReadAllBytes(new Uri(url).LocalPath);
+					// An asset bundle is a folder (AssetBundle.cs), which has no bytes of its own.
+					if (!Directory.Exists(new Uri(url).LocalPath))
+						_bytes = File.ReadAllBytes(new Uri(url).LocalPath);
 					return;
 				}
 				using (var response = pForm == null ? await sClient.GetAsync(url) : await sClient.PostAsync(url, new FormUrlEncodedContent(pForm._fields)))
