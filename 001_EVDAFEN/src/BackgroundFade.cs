@@ -93,7 +93,7 @@ public class BackgroundFade : MonoBehaviour
             _visible = value;
             // The fade starts from the current alpha, so reversing mid-fade carries on from where
             // it is.
-            _alphaTweener.Start(_currentAlpha, (value ? FadedInAlpha : FadedOutAlpha), FadeTime, EaseType.EaseOutSine);
+            _alphaTweener.Start(_currentAlpha, (value ? FadedInAlpha : FadedOutAlpha), FadeTime, EaseType.SineOut);
 
             if (_children != null)
             {

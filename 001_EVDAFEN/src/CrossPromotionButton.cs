@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using PlatformIndependentEVDAFEN;
+using EVDAFEN;
 
 public class CrossPromotionButton : MonoBehaviour
 {

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using PlatformIndependentEVDAFEN;
+using EVDAFEN;
 
 /// <summary>
 /// Supplies game-specific references to assets and behaviour

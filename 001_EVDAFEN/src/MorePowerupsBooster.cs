@@ -9,7 +9,7 @@ public class MorePowerupsBooster : BoosterGameplayEffect
     {
         base.Start();
 
-        PlatformIndependentEVDAFEN.EVDAFEN.PlayerProfileRegistry.Instance.ActiveProfile.Stats.BoosterUsesPowerShower++;
+        EVDAFEN.PlayerProfileRegistry.Instance.ActiveProfile.Stats.BoosterUsesPowerShower++;
 
         // The flag is on exactly while this component exists; OnDestroy clears it.
         GameContext.PickupGenerator.IsExtraPowerupSpawningEnabled = true;

@@ -348,13 +348,13 @@ public class PlayerBodySprite : MonoBehaviour
 	            // Any broken frame makes this method return null for the layer.
 	            if (frame == null)
 	            {
-                    global::Debug.LogError("Frame is missing somehow");
+                    UnityEngine.Debug.LogError("Frame is missing somehow");
 	                return null;
 	            }
 	            
 	            if (frame.spriteCollection == null)
 	            {
-	                global::Debug.LogError("Frame is missing its sprite collection");
+	                UnityEngine.Debug.LogError("Frame is missing its sprite collection");
 	                return null;
 	            }
 	            
@@ -362,7 +362,7 @@ public class PlayerBodySprite : MonoBehaviour
 	            
 	            if (spriteDefinition == null)
 	            {
-	                global::Debug.LogError("Frame is missing its sprite");
+	                UnityEngine.Debug.LogError("Frame is missing its sprite");
 	                return null;
 	            }
 	            

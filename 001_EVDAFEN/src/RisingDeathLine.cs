@@ -162,12 +162,12 @@ public class RisingDeathLine : MonoBehaviour {
 			burstOffset, 
 			0.0f,
 		    1/SpeedFactor,
-			EaseType.EaseOutQuad);
+			EaseType.QuadOut);
 		_floorCollapseLineDownOnlyTweener.Start(burstOffset, 
 			FloorCollapseOffset, 
 			1.5f / SpeedFactor,
 		    8 / SpeedFactor,
-			EaseType.EaseInExpo);
+			EaseType.ExpoIn);
 	}
 	
 	public void StopRising() {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using PlatformIndependentEVDAFEN;
+using EVDAFEN;
 
 /// <summary>
 /// Rocket that carries the player up a number of floors

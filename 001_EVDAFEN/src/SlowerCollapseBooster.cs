@@ -1,4 +1,4 @@
-using PlatformIndependentEVDAFEN;
+using EVDAFEN;
 
 /// <summary>
 /// Slows down how fast the rising hazard speeds up

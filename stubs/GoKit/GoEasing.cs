@@ -1,7 +1,7 @@
 // Stands in for the GoKit tween library's easing: Robert Penner's equations, from time 0..1 to progress.
 using System;
 
-internal static class GoEasing
+public static class GoEasing
 {
 	private const float BackAmount = 1.70158f;
 

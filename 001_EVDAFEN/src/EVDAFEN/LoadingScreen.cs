@@ -49,7 +49,7 @@ namespace EVDAFEN
             // true until Hide.
             if(this._rootObject == null)
             {
-                global::Debug.LogError("Can't locate loading screen root");
+                UnityEngine.Debug.LogError("Can't locate loading screen root");
                 return;
             }
             

@@ -14,7 +14,7 @@ namespace EVDAFEN
 		/// </summary>
 		/// <param name="pArray">The array.</param>
 		/// <value>Returns the default value if the array is empty</value>
-		public static T Choose<T>(T[] pArray)
+		public static T Choose<T>(this T[] pArray)
 		{
 			if (pArray == null) {
 				throw new ArgumentNullException("pArray");

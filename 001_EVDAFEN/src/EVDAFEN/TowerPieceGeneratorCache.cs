@@ -14,7 +14,7 @@ public class TowerPieceGeneratorCache
 		// A null manifest, including one read from a proxy, logs an error and is never cached.
 		if(pSkin == null)
 		{
-			global::Debug.LogError("Requested generator for null skin manifest");
+			UnityEngine.Debug.LogError("Requested generator for null skin manifest");
 			return null;
 		}
 		
