@@ -1,46 +1,56 @@
-using System.Linq;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace EVDAFEN
 {
 	/// <summary>
-	/// Text layout on tk2d text meshes. Widths are in the mesh's units: a character is taken to
-	/// be CharacterWidth wide at scale 1, the fonts' mean advance.
+	/// Text layout on tk2d text meshes, measured with the mesh's font and scale.
 	/// </summary>
 	public static class tk2dExtensions
 	{
-		private const float CharacterWidth = 0.6f;
-
 		/// <summary>
-		/// Breaks the text into lines of at most pWidth between words, then commits.
+		/// Breaks each line of the text between words so that no line is wider than pWidth (a word
+		/// wider than that gets a line of its own), then commits.
 		/// </summary>
 		public static void WordWrap(this tk2dTextMesh pTextMesh, float pWidth)
 		{
-			float characterWidth = CharacterWidth * Mathf.Abs(pTextMesh.scale.x);
-			pTextMesh.text = pTextMesh.text.WordWrap(Mathf.Max(1, (int)(pWidth / characterWidth)));
+			var lines = new List<string>();
+			foreach (string paragraph in pTextMesh.text.Split('\n')) {
+				string line = "";
+				foreach (string word in paragraph.Split(' ')) {
+					string longer = line.Length == 0 ? word : line + " " + word;
+					if (line.Length > 0 && pTextMesh.GetMeshDimensionsForString(longer).x > pWidth) {
+						lines.Add(line);
+						line = word;
+					} else {
+						line = longer;
+					}
+				}
+				lines.Add(line);
+			}
+			pTextMesh.text = string.Join("\n", lines);
 			pTextMesh.Commit();
 		}
 
 		/// <summary>
-		/// Narrows the text so its widest line fits pMaxWidth; text that fits gets its width back
-		/// (the x scale of the y scale). The caller commits.
+		/// Narrows the text so that it fits pMaxWidth; text that fits gets its full width back (the
+		/// x scale of the y scale). The caller commits.
 		/// </summary>
 		public static void ScaleToFit(this tk2dTextMesh pTextMesh, float pMaxWidth)
 		{
 			Vector3 scale = pTextMesh.scale;
-			float width = TextWidth(pTextMesh.text) * Mathf.Abs(scale.y);
-			float fit = width > pMaxWidth ? pMaxWidth / width : 1f;
-			scale.x = Mathf.Sign(scale.x) * Mathf.Abs(scale.y) * fit;
+			float width = pTextMesh.GetMeshDimensionsForString(pTextMesh.text).x / scale.x * Mathf.Abs(scale.y);
+			scale.x = Mathf.Sign(scale.x) * Mathf.Abs(scale.y) * (width > pMaxWidth ? pMaxWidth / width : 1f);
 			pTextMesh.scale = scale;
 		}
 
 		/// <summary>
-		/// Shrinks the whole text, keeping its proportions, until its widest line fits pMaxWidth.
-		/// The caller commits.
+		/// Shrinks the whole text, keeping its proportions, until it fits pMaxWidth. The caller
+		/// commits.
 		/// </summary>
 		public static void ScaleToFitUniform(this tk2dTextMesh pTextMesh, float pMaxWidth)
 		{
-			float width = TextWidth(pTextMesh.text) * Mathf.Abs(pTextMesh.scale.x);
+			float width = Mathf.Abs(pTextMesh.GetMeshDimensionsForString(pTextMesh.text).x);
 			if (width > pMaxWidth) {
 				pTextMesh.scale = pTextMesh.scale * (pMaxWidth / width);
 			}
@@ -53,7 +63,7 @@ namespace EVDAFEN
 		public static void CenterLabelAndIcon(this tk2dTextMesh pTextMesh, Vector3 pCenter)
 		{
 			Transform label = pTextMesh.transform;
-			float width = TextWidth(pTextMesh.text) * Mathf.Abs(pTextMesh.scale.x);
+			float width = Mathf.Abs(pTextMesh.GetMeshDimensionsForString(pTextMesh.text).x);
 			string anchor = pTextMesh.anchor.ToString();
 			float left = anchor.EndsWith("Left") ? 0f : anchor.EndsWith("Right") ? -width : -width / 2f;
 			float right = left + width;
@@ -63,23 +73,6 @@ namespace EVDAFEN
 				right = Mathf.Max(right, iconX);
 			}
 			label.localPosition = pCenter - new Vector3((left + right) / 2f * label.localScale.x, 0f, 0f);
-		}
-
-		/// <summary>
-		/// Shows the button's up sprite after its sprite names were changed.
-		/// </summary>
-		public static void RecalculateStateSprites(this tk2dButton pButton)
-		{
-			tk2dBaseSprite sprite = pButton.GetComponent<tk2dBaseSprite>();
-			sprite.spriteId = sprite.GetSpriteIdByName(pButton.buttonUpSprite);
-		}
-
-		/// <summary>
-		/// The width of the widest line at scale 1.
-		/// </summary>
-		private static float TextWidth(string pText)
-		{
-			return string.IsNullOrEmpty(pText) ? 0f : pText.Split('\n').Max(line => line.Length) * CharacterWidth;
 		}
 	}
 }
