@@ -27,9 +27,11 @@ namespace EVDAFEN
 		/// </summary>
 		public void PoolFloor(Floor pFloor)
 		{
-			// Buckets are keyed by the number of segment entries, spacing included, so widths here
-			// are segment counts, not world units.
-			int segments = pFloor.SegmentMetadata.Count;
+			// Buckets are keyed by the width in segments, spacing included, as GetFloor looks them up.
+			int segments = 0;
+			foreach (Floor.SegmentMetadatum md in pFloor.SegmentMetadata) {
+				segments += md.Width;
+			}
 			RandomizedPool<Floor> pool = null;
 			if (!_pools.TryGetValue( segments, out pool )) {
 				pool = new RandomizedPool<Floor>();
@@ -66,7 +68,7 @@ namespace EVDAFEN
 			// dictionary.
 			foreach (var kvp in _pools) {
 				while (!kvp.Value.IsEmpty) {
-					UnityEngine.Object.Destroy( kvp.Value.Take() );
+					UnityEngine.Object.Destroy( kvp.Value.Take().gameObject );
 				}
 			}
 		}

@@ -14,7 +14,7 @@ namespace EVDAFEN
 		/// </summary>
 		/// <param name="pArray">The array.</param>
 		/// <value>Returns the default value if the array is empty</value>
-		public static T Choose<T>(T[] pArray)
+		public static T Choose<T>(this T[] pArray)
 		{
 			if (pArray == null) {
 				throw new ArgumentNullException("pArray");
@@ -33,7 +33,7 @@ namespace EVDAFEN
 		/// </summary>
 		/// <param name="pList">The ordered collection, usually an array or list.</param>
 		/// <value>Returns the default value if the array is empty</value>
-		public static T Choose<T>(IList<T> pList)
+		public static T Choose<T>(this IList<T> pList)
 		{
 			if (pList == null) {
 				throw new ArgumentNullException("pArray");
