@@ -156,6 +156,8 @@ public class LevelGenerator : MonoBehaviour, EVDAFEN.IFloorProvider {
 
 	protected bool GenerateBackground() {
 		var generator = GetPieceGeneratorForHeight(_nextBackgroundHeight);
+		if(generator == null)
+			return false;
 
 		var piece = generator.GenerateBackground();
 		var destHeight = generator.Skin.BackgroundSegmentHeight;

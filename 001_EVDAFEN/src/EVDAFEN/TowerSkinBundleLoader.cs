@@ -148,6 +148,7 @@ namespace EVDAFEN
 						return "file://" + Application.dataPath + "/../AssetBundles-iOS/";
 					case RuntimePlatform.WindowsPlayer:
 					case RuntimePlatform.OSXPlayer:
+					case RuntimePlatform.LinuxPlayer:
 						// Desktop players look inside the data folder, not beside it.
 						return "file://" + Application.dataPath + "/AssetBundles-Generic/";
 					default:
