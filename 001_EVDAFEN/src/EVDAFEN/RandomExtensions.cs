@@ -33,7 +33,7 @@ namespace EVDAFEN
 		/// </summary>
 		/// <param name="pList">The ordered collection, usually an array or list.</param>
 		/// <value>Returns the default value if the array is empty</value>
-		public static T Choose<T>(IList<T> pList)
+		public static T Choose<T>(this IList<T> pList)
 		{
 			if (pList == null) {
 				throw new ArgumentNullException("pArray");
