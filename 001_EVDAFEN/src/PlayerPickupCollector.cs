@@ -76,6 +76,11 @@ public class PlayerPickupCollector : MonoBehaviour {
 					}
 				}
 			}
+			// Coins are kept in their own list; Take credits them through OnCoinCollected.
+			for (LinkedListNode<CoinPickup> node = PickupProvider.CoinPickups.First; node != null; node = node.Next) {
+				if ((node.Value.Position - playerTestPoint).sqrMagnitude < Mathf.Pow(PickupCollectionRadius + node.Value.CollisionRadius, 2))
+					node.Value.Take(Player);
+			}
 		}
 	}
 

@@ -43,6 +43,8 @@ public class ShortcutBooster : BoosterGameplayEffect
         _powerup.SwitchOn(GameContext.Player, this._targetHeight - correction, vel, this.EnableMagnetEffect, true);
 
         GameContext.Player.Movement.LandedOnFloor += OnLandedOnFloor;
+        // Levels count from the start floor, so combos are counted from the level the rocket starts at.
+        this._lastGaveComboAtFloor = GameContext.TowerLayout.GetFloorLevelAtHeight(GameContext.Player.Movement.Position.y);
     }
 
     protected void Update()
@@ -57,7 +59,7 @@ public class ShortcutBooster : BoosterGameplayEffect
             {
                 int floorLevel = GameContext.TowerLayout.GetFloorLevelAtHeight(GameContext.Player.Movement.Position.y);
                 // A loop, not an if, so floors crossed in one frame still each give their combo
-                // jump. Counting starts at floor 0.
+                // jump. Counting starts at the start level.
                 while (floorLevel - this._lastGaveComboAtFloor >= ShortcutComboBonusInterval)
                 {
                     this._lastGaveComboAtFloor += ShortcutComboBonusInterval;

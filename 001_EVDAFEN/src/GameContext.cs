@@ -1,0 +1,389 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using EVDAFEN;
+
+/// <summary>
+/// The hub of a round: starts it with the next game parameters, drives the level generator's bounds,
+/// counts score, multiplier, coins and floors, pauses, and ends the round once when the player falls.
+/// </summary>
+public class GameContext : MonoBehaviour
+{
+	public const string PostGameStateName = "PostGame";
+	public const string StuntCashinStateName = "StuntCashin";
+	public const string PauseStateName = "Pause";
+
+	public event Action GameStarting;
+	public event Action GameStarted;
+	public event Action GameEnded;
+	public event Action<bool> PauseChanged;
+
+	/* Scene references */
+	public Player Player;
+	public TrackingCamera TrackingCamera;
+	public LevelGenerator LevelGenerator;
+	public PickupGenerator PickupGenerator;
+	public RisingDeathLine RisingDeathLine;
+	public GameOverDetector GameOverDetector;
+	public StuntManager StuntManager;
+	public MenuStateCollection MenuStateCollection;
+
+	/// <summary>
+	/// Floors and backgrounds are built up to this far above the camera.
+	/// </summary>
+	public float GenerationDistanceAboveCamera = 40;
+	public int ScorePerFloor = 10;
+
+	protected bool _isPaused;
+	protected bool _isRoundActive;
+	protected bool _isPlacedOnFloor;
+	protected GameParameters _nextGameParameters;
+	protected List<BoosterGameplayEffect> _boosterEffects = new List<BoosterGameplayEffect>();
+	/// <summary>
+	/// Active coin patterns: the height of the next row and the height the pattern ends at.
+	/// </summary>
+	protected Dictionary<PowerupSpecialCoinPattern, Vector2> _activeCoinPatterns = new Dictionary<PowerupSpecialCoinPattern, Vector2>();
+
+	public bool IsGameOver { get; protected set; }
+	public bool IsGameRunning { get; protected set; }
+	public bool HasSeenJumpTutorial { get; set; }
+
+	public int ScoreThisRound { get; protected set; }
+	public int CoinsCollectedThisRound { get; protected set; }
+	public int ScoreMultiplier { get; protected set; }
+	public int HighestFloorLevelThisRound { get; protected set; }
+	public int CombosThisRound { get; protected set; }
+	public int RewardTokensThisRound { get; protected set; }
+	public int TreasureCounter { get; set; }
+
+	public GameParameters CurrentGameParameters { get; protected set; }
+	public ITowerLayout TowerLayout { get; protected set; }
+	public GameResults LastResults { get; protected set; }
+
+	/// <summary>
+	/// The parameters the next StartGame is given; the booster picker enables boosters on them.
+	/// </summary>
+	public GameParameters NextGameParameters
+	{
+		get
+		{
+			if (_nextGameParameters == null)
+				_nextGameParameters = new GameParameters(CreateTowerLayout());
+			return _nextGameParameters;
+		}
+	}
+
+	/// <summary>
+	/// Pausing stops the round's time; PauseChanged is raised on a change only.
+	/// </summary>
+	public bool IsPaused
+	{
+		get { return _isPaused; }
+		set
+		{
+			if (_isPaused == value)
+				return;
+			_isPaused = value;
+			Time.timeScale = _isPaused ? 0 : 1;
+			if (PauseChanged != null)
+				PauseChanged(_isPaused);
+		}
+	}
+
+	#region Unity
+	protected void Awake()
+	{
+		TowerLayout = new EmptyTowerLayout();
+		ScoreMultiplier = 1;
+	}
+
+	protected void Start()
+	{
+		GameOverDetector.PlayerFell += OnPlayerFell;
+		LevelGenerator.AllFloorsReady += OnAllFloorsReady;
+		Player.Movement.LandedOnFloor += OnLandedOnFloor;
+		Player.Movement.ComboProgressed += OnComboProgressed;
+		Player.Movement.ComboFinished += OnComboEnded;
+		Player.Movement.ComboFailed += OnComboEnded;
+		Player.PickupCollector.CollectedCoin += OnCoinCollected;
+		Player.PickupCollector.CollectedRewardToken += OnRewardTokenCollected;
+		if (StuntManager != null)
+			StuntManager.StuntCompleted += OnStuntCompleted;
+	}
+
+	protected void Update()
+	{
+		if (!_isRoundActive)
+			return;
+		LevelGenerator.HighBound = Mathf.Max(TrackingCamera.transform.localPosition.y, Player.Movement.Position.y) + GenerationDistanceAboveCamera;
+		LevelGenerator.LowBound = RisingDeathLine.DeathLineHeight - RisingDeathLine.RecyclingOffset;
+		GenerateCoinPatterns();
+	}
+	#endregion
+
+	/// <summary>
+	/// The layout the branding names; the first game climbs it through the tutorial floors.
+	/// </summary>
+	protected ITowerLayout CreateTowerLayout()
+	{
+		string name = BrandingManifest<IcyTowerBranding>.Instance.TowerLayoutClass;
+		Type type = typeof(ITowerLayout).Assembly.GetType(name) ?? typeof(ITowerLayout).Assembly.GetType("EVDAFEN." + name);
+		if (type == null)
+		{
+			Debug.LogError("No tower layout class " + name);
+			return new EmptyTowerLayout();
+		}
+		var layout = (ITowerLayout)Activator.CreateInstance(type);
+		if (PlayerProfileRegistry.Instance.ActiveProfile.AlltimeHighestFloor == 0)
+			layout = new TutorialTowerLayout(layout);
+		return layout;
+	}
+
+	public void StartGame(GameParameters pParameters)
+	{
+		if (_isRoundActive)
+			EndRound(false);
+
+		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
+		CurrentGameParameters = pParameters;
+		_nextGameParameters = null;
+		TowerLayout = pParameters.TowerLayout;
+		TowerLayout.StartFloor = profile.GameplaySettings.StartFloor;
+
+		IsGameOver = false;
+		IsGameRunning = false;
+		ScoreThisRound = 0;
+		CoinsCollectedThisRound = 0;
+		ScoreMultiplier = 1;
+		CombosThisRound = 0;
+		RewardTokensThisRound = 0;
+		TreasureCounter = 0;
+		HighestFloorLevelThisRound = TowerLayout.GetFloorLevelAtHeight(0);
+		_isRoundActive = true;
+		_isPlacedOnFloor = false;
+
+		// The player waits, frozen, until the generator has built the first floor to stand on.
+		Player.Movement.Reset();
+		Player.Movement.IsMovementFrozen = true;
+		Player.Controller.IsJumpingFrozen = true;
+
+		if (GameStarting != null)
+			GameStarting();
+
+		LevelGenerator.Restart();
+		LevelGenerator.HighBound = GenerationDistanceAboveCamera;
+		RisingDeathLine.Restart();
+		if (StuntManager != null)
+			StuntManager.IsEnabled = TowerLayout.IsStuntManagerEnabled;
+
+		foreach (string id in pParameters.EnabledBoosters)
+		{
+			var booster = ScriptableDatabase<BoosterDatabase>.Instance.GetBooster(id);
+			if (booster == null || booster.IngameEffect == null)
+				continue;
+			var effect = (BoosterGameplayEffect)UnityEngine.Object.Instantiate(booster.IngameEffect);
+			effect.transform.parent = transform;
+			effect.GameContext = this;
+			_boosterEffects.Add(effect);
+		}
+
+		if (GameStarted != null)
+			GameStarted();
+	}
+
+	protected void OnAllFloorsReady()
+	{
+		if (!_isRoundActive || _isPlacedOnFloor || LevelGenerator.Floors.Count == 0)
+			return;
+		_isPlacedOnFloor = true;
+		Player.Movement.IsMovementFrozen = false;
+		Player.Movement.PlaceOnFloor(LevelGenerator.Floors.First.Value);
+		TrackingCamera.SnapToTarget();
+	}
+
+	public void FinishCountdown()
+	{
+		if (!_isRoundActive || IsGameOver)
+			return;
+		IsGameRunning = true;
+		Player.Controller.IsJumpingFrozen = false;
+	}
+
+	public void ResumeGame()
+	{
+		IsPaused = false;
+	}
+
+	/// <summary>
+	/// A user request pauses only a running round; the application pausing also pauses the countdown.
+	/// Either way the pause screen opens, from which the round is resumed or quit.
+	/// </summary>
+	public bool TryPause(bool pUserRequested)
+	{
+		if (!_isRoundActive || IsGameOver || IsPaused || (pUserRequested && !IsGameRunning))
+			return false;
+		IsPaused = true;
+		if (MenuStateCollection != null)
+			MenuStateCollection.SwitchToState(PauseStateName);
+		return true;
+	}
+
+	/// <summary>
+	/// Ends the round without results; the coins collected so far are kept.
+	/// </summary>
+	public void AbortGame()
+	{
+		if (_isRoundActive)
+			EndRound(false);
+	}
+
+	public void KickbackPlayer()
+	{
+		var booster = ScriptableDatabase<BoosterDatabase>.Instance.GetBooster("Kickback");
+		var effect = (KickbackBooster)UnityEngine.Object.Instantiate(booster.IngameEffect);
+		effect.transform.parent = transform;
+		effect.GameContext = this;
+		_boosterEffects.Add(effect);
+		effect.ActivateBoosterEffect(Player);
+	}
+
+	protected void OnPlayerFell(object pSender, EventArgs pArgs)
+	{
+		if (_isRoundActive && !IsGameOver)
+			EndRound(true);
+	}
+
+	protected void EndRound(bool pWithResults)
+	{
+		_isRoundActive = false;
+		IsGameOver = true;
+		IsGameRunning = false;
+		IsPaused = false;
+		float delay = pWithResults ? Player.Movement.FallToDeath() : 0;
+		RisingDeathLine.StopRising();
+
+		if (GameEnded != null)
+			GameEnded();
+
+		foreach (var effect in _boosterEffects)
+		{
+			if (effect != null)
+				UnityEngine.Object.Destroy(effect.gameObject);
+		}
+		_boosterEffects.Clear();
+
+		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
+		if (pWithResults)
+		{
+			LastResults = new GameResults {
+				Score = ScoreThisRound,
+				Floor = HighestFloorLevelThisRound,
+				CoinsCollected = CoinsCollectedThisRound,
+				NumberOfCombos = CombosThisRound,
+				RewardTokensCollected = RewardTokensThisRound,
+				CompletedStunts = StuntManager != null && StuntManager.HasCompletedStunts
+			};
+			profile.RegisterGameResults(LastResults);
+			profile.StuntsProgress.IncreaseGamesPlayed();
+			Invoke("ShowResults", delay);
+		}
+		PlayerProfileRegistry.Instance.SaveProfiles();
+	}
+
+	/// <summary>
+	/// Completed stunts are cashed in before the post-game screen.
+	/// </summary>
+	protected void ShowResults()
+	{
+		if (MenuStateCollection == null || LastResults == null)
+			return;
+		var parameters = new PostGameParameters { Results = LastResults, NextState = PostGameStateName };
+		MenuStateCollection.SwitchToState(LastResults.CompletedStunts ? StuntCashinStateName : PostGameStateName, parameters);
+	}
+
+	protected void OnLandedOnFloor(Floor pFloor)
+	{
+		int level = TowerLayout.GetFloorLevelAtHeight(pFloor.OriginalHeight);
+		if (!_isRoundActive || IsGameOver || level <= HighestFloorLevelThisRound)
+			return;
+		ScoreThisRound += (level - HighestFloorLevelThisRound) * ScorePerFloor * ScoreMultiplier;
+		HighestFloorLevelThisRound = level;
+	}
+
+	/// <summary>
+	/// Each combo jump of the running combo adds one to the score multiplier.
+	/// </summary>
+	protected void OnComboProgressed(int pComboJumps, int pComboFloors)
+	{
+		ScoreMultiplier = 1 + pComboJumps;
+	}
+
+	protected void OnComboEnded(int pComboJumps, int pComboFloors)
+	{
+		CombosThisRound++;
+		ScoreMultiplier = 1;
+	}
+
+	protected void OnCoinCollected(int pValue)
+	{
+		CoinsCollectedThisRound += pValue;
+		PlayerProfileRegistry.Instance.ActiveProfile.GiveCoins(pValue);
+	}
+
+	protected void OnRewardTokenCollected()
+	{
+		RewardTokensThisRound++;
+	}
+
+	protected void OnStuntCompleted(Stunt pStunt)
+	{
+		PlayerProfileRegistry.Instance.ActiveProfile.StuntsProgress.CompleteStunt(pStunt.Id, pStunt.WasSkipped);
+		PlayerProfileRegistry.Instance.SaveProfiles();
+	}
+
+	public void OnPowerSwitchedOn(Power pPower)
+	{
+		if (!Player.ActivePowers.Contains(pPower))
+			Player.ActivePowers.Add(pPower);
+	}
+
+	public void OnPowerSwitchedOff(Power pPower)
+	{
+		Player.ActivePowers.Remove(pPower);
+	}
+
+	/// <summary>
+	/// Lays rows of coins from the player up pHeight along the pattern's path (the tower's middle for
+	/// the shortcut, both walls for wall walking), built as the climb reaches them.
+	/// </summary>
+	public void ActivateCoinPattern(PowerupSpecialCoinPattern pPattern, float pHeight)
+	{
+		float from = Player.Movement.Position.y + TowerLayout.CoinRowSpacing;
+		_activeCoinPatterns[pPattern] = new Vector2(from, from + pHeight);
+	}
+
+	public void DeactivateCoinPattern(PowerupSpecialCoinPattern pPattern)
+	{
+		_activeCoinPatterns.Remove(pPattern);
+	}
+
+	protected void GenerateCoinPatterns()
+	{
+		float wallX = (TowerLayout.FullWidthInSegments * 0.5f - 1) * TowerLayout.SegmentBaseWidth;
+		foreach (var pattern in new List<PowerupSpecialCoinPattern>(_activeCoinPatterns.Keys))
+		{
+			var rows = _activeCoinPatterns[pattern];
+			while (rows.x <= rows.y && rows.x <= LevelGenerator.HighBound)
+			{
+				if (pattern == PowerupSpecialCoinPattern.Shortcut) {
+					PickupGenerator.GenerateCoin(new Vector2(0, rows.x));
+				} else {
+					PickupGenerator.GenerateCoin(new Vector2(-wallX, rows.x));
+					PickupGenerator.GenerateCoin(new Vector2(wallX, rows.x));
+				}
+				rows.x += TowerLayout.CoinRowSpacing;
+			}
+			_activeCoinPatterns[pattern] = rows;
+		}
+	}
+}

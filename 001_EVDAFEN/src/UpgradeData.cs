@@ -1,0 +1,54 @@
+using System;
+
+// The per-level data of each upgrade. Their type names are the keys the upgrade levels are saved
+// under (UpgradeInventory), so they stay global and keep their names.
+
+[Serializable]
+public class GenericUpgradeData
+{
+}
+
+[Serializable]
+public class CoinValueUpgradeData
+{
+}
+
+[Serializable]
+public class CartwheelUpgradeData
+{
+}
+
+[Serializable]
+public class MagnetUpgradeData
+{
+}
+
+[Serializable]
+public class UmbrellaUpgradeData
+{
+}
+
+[Serializable]
+public class WallWalkingUpgradeData
+{
+}
+
+[Serializable]
+public class BigCoinUpgradeData
+{
+}
+
+[Serializable]
+public class SlowerCollapseUpgradeData
+{
+	/// <summary>
+	/// Seconds between two speed-ups of the rising death line.
+	/// </summary>
+	public float Seconds;
+}
+
+[Serializable]
+public class IncreasedStartFloorUpgradeData
+{
+	public int StartFloor;
+}
