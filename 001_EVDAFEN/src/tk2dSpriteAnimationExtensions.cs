@@ -20,7 +20,7 @@ public static class tk2dSpriteAnimationExtensions
 				if (clip.frames[f] != null)
 					frames[f] = new tk2dSpriteAnimationFrame { spriteCollection = clip.frames[f].spriteCollection, spriteId = clip.frames[f].spriteId };
 			}
-			copy.clips[i] = new tk2dSpriteAnimationClip { name = clip.name, fps = clip.fps, frames = frames };
+			copy.clips[i] = new tk2dSpriteAnimationClip { name = clip.name, fps = clip.fps, wrapMode = clip.wrapMode, frames = frames };
 		}
 		return copy;
 	}
