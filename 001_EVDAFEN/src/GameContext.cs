@@ -37,6 +37,8 @@ public class GameContext : MonoBehaviour
 	protected bool _isPaused;
 	protected bool _isRoundActive;
 	protected bool _isPlacedOnFloor;
+	protected int _lastLandingLevel;
+	protected JumpStreakDetector _jumpStreakDetector = new JumpStreakDetector();
 	protected GameParameters _nextGameParameters;
 	protected List<BoosterGameplayEffect> _boosterEffects = new List<BoosterGameplayEffect>();
 	/// <summary>
@@ -95,6 +97,8 @@ public class GameContext : MonoBehaviour
 	{
 		TowerLayout = new EmptyTowerLayout();
 		ScoreMultiplier = 1;
+		// No round is in play until the first StartGame.
+		IsGameOver = true;
 	}
 
 	protected void Start()
@@ -159,6 +163,8 @@ public class GameContext : MonoBehaviour
 		RewardTokensThisRound = 0;
 		TreasureCounter = 0;
 		HighestFloorLevelThisRound = TowerLayout.GetFloorLevelAtHeight(0);
+		_lastLandingLevel = HighestFloorLevelThisRound;
+		_jumpStreakDetector.Reset();
 		_isRoundActive = true;
 		_isPlacedOnFloor = false;
 
@@ -260,6 +266,8 @@ public class GameContext : MonoBehaviour
 		IsGameRunning = false;
 		IsPaused = false;
 		float delay = pWithResults ? Player.Movement.FallToDeath() : 0;
+		// A distance no jump has ends the streak in progress, so it is recorded too.
+		_jumpStreakDetector.RegisterJump(0);
 		RisingDeathLine.StopRising();
 
 		if (GameEnded != null)
@@ -304,7 +312,11 @@ public class GameContext : MonoBehaviour
 	protected void OnLandedOnFloor(Floor pFloor)
 	{
 		int level = TowerLayout.GetFloorLevelAtHeight(pFloor.OriginalHeight);
-		if (!_isRoundActive || IsGameOver || level <= HighestFloorLevelThisRound)
+		if (!_isRoundActive || IsGameOver)
+			return;
+		_jumpStreakDetector.RegisterJump(level - _lastLandingLevel);
+		_lastLandingLevel = level;
+		if (level <= HighestFloorLevelThisRound)
 			return;
 		ScoreThisRound += (level - HighestFloorLevelThisRound) * ScorePerFloor * ScoreMultiplier;
 		HighestFloorLevelThisRound = level;
