@@ -173,14 +173,15 @@ public class GameContext : MonoBehaviour
 		Player.Movement.IsMovementFrozen = true;
 		Player.Controller.IsJumpingFrozen = true;
 
+		// The stunt manager starts its stunts on GameStarting, as the layout allows.
+		if (StuntManager != null)
+			StuntManager.IsEnabled = TowerLayout.IsStuntManagerEnabled;
 		if (GameStarting != null)
 			GameStarting();
 
 		LevelGenerator.Restart();
 		LevelGenerator.HighBound = GenerationDistanceAboveCamera;
 		RisingDeathLine.Restart();
-		if (StuntManager != null)
-			StuntManager.IsEnabled = TowerLayout.IsStuntManagerEnabled;
 
 		foreach (string id in pParameters.EnabledBoosters)
 		{
