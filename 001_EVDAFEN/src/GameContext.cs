@@ -10,8 +10,6 @@ using EVDAFEN;
 public class GameContext : MonoBehaviour
 {
 	public const string PostGameStateName = "PostGame";
-	public const string StuntCashinStateName = "StuntCashin";
-	public const string PauseStateName = "Pause";
 
 	public event Action GameStarting;
 	public event Action GameStarted;
@@ -223,15 +221,13 @@ public class GameContext : MonoBehaviour
 
 	/// <summary>
 	/// A user request pauses only a running round; the application pausing also pauses the countdown.
-	/// Either way the pause screen opens, from which the round is resumed or quit.
+	/// The pause screen opens on PauseChanged.
 	/// </summary>
 	public bool TryPause(bool pUserRequested)
 	{
 		if (!_isRoundActive || IsGameOver || IsPaused || (pUserRequested && !IsGameRunning))
 			return false;
 		IsPaused = true;
-		if (MenuStateCollection != null)
-			MenuStateCollection.SwitchToState(PauseStateName);
 		return true;
 	}
 
@@ -300,14 +296,12 @@ public class GameContext : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Completed stunts are cashed in before the post-game screen.
+	/// The post-game screen gets the results once the fall has played.
 	/// </summary>
 	protected void ShowResults()
 	{
-		if (MenuStateCollection == null || LastResults == null)
-			return;
-		var parameters = new PostGameParameters { Results = LastResults, NextState = PostGameStateName };
-		MenuStateCollection.SwitchToState(LastResults.CompletedStunts ? StuntCashinStateName : PostGameStateName, parameters);
+		if (MenuStateCollection != null && LastResults != null)
+			MenuStateCollection.SwitchToState(PostGameStateName, new PostGameParameters { Results = LastResults });
 	}
 
 	protected void OnLandedOnFloor(Floor pFloor)
