@@ -35,6 +35,9 @@ public class GameContext : MonoBehaviour
 	protected bool _isPaused;
 	protected bool _isRoundActive;
 	protected bool _isPlacedOnFloor;
+	protected int _combosThisRound;
+	protected int _rewardTokensThisRound;
+	protected GameResults _lastResults;
 	protected int _lastLandingLevel;
 	protected JumpStreakDetector _jumpStreakDetector = new JumpStreakDetector();
 	protected GameParameters _nextGameParameters;
@@ -52,13 +55,10 @@ public class GameContext : MonoBehaviour
 	public int CoinsCollectedThisRound { get; protected set; }
 	public int ScoreMultiplier { get; protected set; }
 	public int HighestFloorLevelThisRound { get; protected set; }
-	public int CombosThisRound { get; protected set; }
-	public int RewardTokensThisRound { get; protected set; }
 	public int TreasureCounter { get; set; }
 
 	public GameParameters CurrentGameParameters { get; protected set; }
 	public ITowerLayout TowerLayout { get; protected set; }
-	public GameResults LastResults { get; protected set; }
 
 	/// <summary>
 	/// The parameters the next StartGame is given; the booster picker enables boosters on them.
@@ -145,6 +145,7 @@ public class GameContext : MonoBehaviour
 	{
 		if (_isRoundActive)
 			EndRound(false);
+		CancelInvoke("ShowResults");
 
 		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
 		CurrentGameParameters = pParameters;
@@ -157,8 +158,8 @@ public class GameContext : MonoBehaviour
 		ScoreThisRound = 0;
 		CoinsCollectedThisRound = 0;
 		ScoreMultiplier = 1;
-		CombosThisRound = 0;
-		RewardTokensThisRound = 0;
+		_combosThisRound = 0;
+		_rewardTokensThisRound = 0;
 		TreasureCounter = 0;
 		HighestFloorLevelThisRound = TowerLayout.GetFloorLevelAtHeight(0);
 		_lastLandingLevel = HighestFloorLevelThisRound;
@@ -280,15 +281,15 @@ public class GameContext : MonoBehaviour
 		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
 		if (pWithResults)
 		{
-			LastResults = new GameResults {
+			_lastResults = new GameResults {
 				Score = ScoreThisRound,
 				Floor = HighestFloorLevelThisRound,
 				CoinsCollected = CoinsCollectedThisRound,
-				NumberOfCombos = CombosThisRound,
-				RewardTokensCollected = RewardTokensThisRound,
+				NumberOfCombos = _combosThisRound,
+				RewardTokensCollected = _rewardTokensThisRound,
 				CompletedStunts = StuntManager != null && StuntManager.HasCompletedStunts
 			};
-			profile.RegisterGameResults(LastResults);
+			profile.RegisterGameResults(_lastResults);
 			profile.StuntsProgress.IncreaseGamesPlayed();
 			Invoke("ShowResults", delay);
 		}
@@ -300,8 +301,8 @@ public class GameContext : MonoBehaviour
 	/// </summary>
 	protected void ShowResults()
 	{
-		if (MenuStateCollection != null && LastResults != null)
-			MenuStateCollection.SwitchToState(PostGameStateName, new PostGameParameters { Results = LastResults });
+		if (MenuStateCollection != null && _lastResults != null)
+			MenuStateCollection.SwitchToState(PostGameStateName, new PostGameParameters { Results = _lastResults });
 	}
 
 	protected void OnLandedOnFloor(Floor pFloor)
@@ -327,7 +328,7 @@ public class GameContext : MonoBehaviour
 
 	protected void OnComboEnded(int pComboJumps, int pComboFloors)
 	{
-		CombosThisRound++;
+		_combosThisRound++;
 		ScoreMultiplier = 1;
 	}
 
@@ -339,7 +340,7 @@ public class GameContext : MonoBehaviour
 
 	protected void OnRewardTokenCollected()
 	{
-		RewardTokensThisRound++;
+		_rewardTokensThisRound++;
 	}
 
 	protected void OnStuntCompleted(Stunt pStunt)
