@@ -135,7 +135,7 @@ public class BoosterSelectButton : MonoBehaviour
                     GameParameters.EnableBooster(BoosterMetadata.Id, IsFreeBooster);
 
                 // Raised only on selection, and only for boosters that have a combination.
-                if (BoosterMetadata.Combination != CombinationType.None && CombinationEnabled != null) 
+                if (BoosterMetadata.Combination != BoosterCombination.Combinable && CombinationEnabled != null) 
                     CombinationEnabled(BoosterMetadata);
             }
             else

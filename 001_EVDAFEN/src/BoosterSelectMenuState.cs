@@ -284,6 +284,11 @@ public class BoosterSelectMenuState : MenuState
 		{
 			TotalCostText.text = TextUtility.FormatInteger(totalCost);
 			TotalCostText.Commit();
+			TotalCostBox.TweenIn();
+		}
+		else
+		{
+			TotalCostBox.TweenOut();
 		}
 		
 		CoinCounter.CoinCountOffset = -totalCost;

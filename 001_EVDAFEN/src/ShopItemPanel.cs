@@ -32,6 +32,7 @@ public class ShopItemPanel : FoldoutListPanel
 	public event System.Action<ShopItemPanel> ActionButtonClicked;
 
 	private bool _isLockVisible = false;
+	private bool _actionIsHidden = false;
 
     private const float MaximumLabelLength = 5.5f;
     private const float MaximumButtonLength = 2f;

@@ -5,6 +5,7 @@ public class TabbedContainer : MonoBehaviour
 {
 	public TabStrip TabStrip;
 	public TabPage[] TabPages;
+	private int _currentPage;
 
 	private void Start ()
 	{	
@@ -46,7 +47,8 @@ public class TabbedContainer : MonoBehaviour
 	
 	public void SwitchToPage(int pPageIndex)
 	{
-		TabPages[TabStrip.ActiveTabIndex].OnSwitchedFrom();
+		TabPages[_currentPage].OnSwitchedFrom();
+		_currentPage = pPageIndex;
 		TabStrip.ActiveTabIndex = pPageIndex;
 		UpdateVisiblePage();
 		TabPages[pPageIndex].OnSwitchedTo();
@@ -54,7 +56,7 @@ public class TabbedContainer : MonoBehaviour
 	
 	private void OnActiveTabIndexChanged(int pPageIndex)
 	{
-		SwitchToPage(pPageIndex);
+		if (pPageIndex != _currentPage) SwitchToPage(pPageIndex);
 	}
 	
 	private void UpdateVisiblePage()

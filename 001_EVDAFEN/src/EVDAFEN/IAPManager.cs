@@ -28,7 +28,7 @@ namespace EVDAFEN
 	        PurchaseManager.Instance.PurchaseFailed += OnPurchaseFailed;
 	    }
 
-	    public bool ShowBuyCoinsHint(int pCoinCost, MenuStateCollection Menu, TabbedContainer TabbedContainer)
+	    public bool ShowBuyCoinsHint(int pCoinCost, MenuStateCollection Menu = null, TabbedContainer TabbedContainer = null)
 	    {
 	        PurchaseProductData data = null;
 	        int diff = pCoinCost - PlayerProfileRegistry.Instance.ActiveProfile.CoinBalance;

@@ -76,7 +76,7 @@ namespace EVDAFEN
         /// <summary>
         /// Only Renderer.enabled changes; objects stay active, so their scripts keep running.
         /// </summary>
-        public static void SetVisibleRecursively(Transform pRoot, bool pVisible)
+        public static void SetVisibleRecursively(this Transform pRoot, bool pVisible)
         {
             if (pRoot == null)
             {
