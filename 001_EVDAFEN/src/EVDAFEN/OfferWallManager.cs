@@ -28,5 +28,10 @@ namespace EVDAFEN
 		{
 			W3iAdapter.Instance.ShowFeaturedOffer();
 		}
+
+		public void ShowOfferWall()
+		{
+			W3iAdapter.Instance.ShowOfferWall();
+		}
 	}
 }

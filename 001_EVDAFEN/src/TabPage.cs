@@ -1,0 +1,36 @@
+using EVDAFEN;
+using UnityEngine;
+
+/// <summary>
+/// One page of a TabbedContainer. Menu and TabbedContainer let a page show popups and switch to
+/// another page, as the out-of-coins hint does.
+/// </summary>
+public class TabPage : MonoBehaviour
+{
+	public MenuStateCollection Menu;
+	public TabbedContainer TabbedContainer;
+	public AudioClip BuySuccessSound;
+	public AudioClip BuyFailedSound;
+
+	public virtual void OnSwitchedTo()
+	{
+	}
+
+	public virtual void OnSwitchedFrom()
+	{
+	}
+
+	protected void ShowBuySuccessEffects(ShopItemPanel pPanel)
+	{
+		Audio.Play(BuySuccessSound);
+	}
+
+	/// <summary>
+	/// Plays the failure sound and shakes the panel sideways.
+	/// </summary>
+	protected void ShowBuyFailedEffects(ShopItemPanel pPanel)
+	{
+		Audio.Play(BuyFailedSound);
+		TweenCompat.PunchPosition(pPanel.transform, new Vector3(0.2f, 0, 0), 0.3f);
+	}
+}
