@@ -78,7 +78,7 @@ public class MenuShopTests
 	}
 
 	[Fact]
-	public void ACoinPackAnsweredUnpaidLeavesTheBalanceAndHidesTheWait()
+	public void ACoinPackAnsweredUnpaidLeavesTheBalanceAndShowsTheFailure()
 	{
 		var page = MenuTestScene.MakePage<CoinsTabPage>();
 		var panel = MenuTestScene.Panels(page).First(p => p.Extra is IAPDatabase.CoinPack);
@@ -90,5 +90,6 @@ public class MenuShopTests
 
 		Assert.Equal(coins, MenuTestScene.Profile.CoinBalance);
 		Assert.False(page.LoadingOverlay.gameObject.activeSelf);
+		Assert.Contains(Engine.Log, l => l.Contains("PopupManager: Error"));
 	}
 }
