@@ -20,6 +20,7 @@ public class MenuBoosterSelectTests
 		_picker.BoosterInfoText = Add<tk2dTextMesh>(parent);
 		_picker.EmptyInfoText = Add<tk2dTextMesh>(parent);
 		_picker.BoosterInfoIcon = Add<tk2dSprite>(parent);
+		_picker.BoosterInfoIcon.collection = Resources.Load<tk2dSpriteCollectionData>("SpriteCollections/Boosters");
 		_picker.HaroldBubble = Bistate(parent);
 		_picker.TotalCostBox = Bistate(parent);
 		_picker.CoinCounter = _menu.CoinCounter;
@@ -82,7 +83,8 @@ public class MenuBoosterSelectTests
 	[Fact]
 	public void PickingABoosterOfAGroupDropsTheOtherOfThatGroup()
 	{
-		var group = ScriptableDatabase<BoosterDatabase>.Instance.Boosters.Where(b => b.AvailableInPregameMenu && b.AvailableInShop && b.Combination == BoosterCombination.Shortcut).Take(2).ToArray();
+		var group = ScriptableDatabase<BoosterDatabase>.Instance.Boosters.Where(b => b.AvailableInPregameMenu && b.AvailableInShop).Take(2).ToArray();
+		group[0].Combination = group[1].Combination = BoosterCombination.Shortcut;
 		EnterPicker();
 
 		Button(group[0].Id).SendMessage("OnClick");

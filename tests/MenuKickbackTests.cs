@@ -45,11 +45,11 @@ public class MenuKickbackTests
 		var menu = MenuTestScene.MakeMenu(("Start", typeof(StartMenuState)), ("Game", typeof(GamePseudoMenuState)), ("Kickback", typeof(KickbackMenuState)));
 		var game = menu.StateContainer.GetComponentsInChildren<GamePseudoMenuState>(true)[0];
 		var kickback = menu.StateContainer.GetComponentsInChildren<KickbackMenuState>(true)[0];
-		var context = Add<GameContext>(menu.transform);
+		var context = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/Round"))).GetComponentInChildren<GameContext>();
 		game.GameContext = kickback.GameContext = context;
 		game.PauseButton = Bistate(game.transform);
 		game.OnScreenControls = Bistate(game.transform);
-		kickback.GameOverDetector = Add<GameOverDetector>(kickback.transform);
+		kickback.GameOverDetector = context.GameOverDetector;
 		kickback.PriceTag = Add<tk2dTextMesh>(kickback.transform);
 		kickback.StockTag = Add<tk2dTextMesh>(kickback.transform);
 		kickback.ProgressBar = Add<ProgressBar>(kickback.transform);
@@ -59,7 +59,7 @@ public class MenuKickbackTests
 		profile.GiveBonusCoins(10 * booster.CoinCost);
 		profile.BoosterInventory.GiveBoosters("Kickback", 1);
 		int coins = profile.CoinBalance;
-		kickback.SendMessage("OnGameStarting");
+		typeof(KickbackMenuState).GetMethod("OnGameStarting", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(kickback, null);
 
 		Assert.True(Fall(kickback));
 		Assert.Equal("Kickback", menu.ActiveState.Name);
