@@ -51,6 +51,7 @@ public class LeaderboardTray : MonoBehaviour
             CantConnectText.gameObject.SetActive(false);
         }
 
+        int myIndex = -1;
         foreach (FacebookScoresManager.Entry entry in FacebookScoresManager.Instance.EntriesByScore)
         {
             AddIcon(entry);
@@ -61,9 +62,11 @@ public class LeaderboardTray : MonoBehaviour
 
                 // Scrolls so the player's row appears third from the top of the aperture; for
                 // example, the player at index 5 scrolls to row 3.
-                Container.MoveTo(GetPositionForIndex(_icons.Count - 3).y);
+                myIndex = _icons.Count - 1;
             }
         }
+        if (myIndex >= 0)
+            Container.MoveTo(Mathf.Max(0f, (myIndex - 2) * Spacing));
     }
     
     protected void AddIcon(FacebookScoresManager.Entry pEntry)

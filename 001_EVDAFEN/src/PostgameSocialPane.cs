@@ -45,6 +45,12 @@ public class PostgameSocialPane : MonoBehaviour
                 PlzConnectButton.transform.localPosition = new Vector3(0, PlzConnectButton.transform.localPosition.y, PlzConnectButton.transform.localPosition.z);
             }
         }
+        else
+        {
+            LeaderboardTray.ShowLoading();
+            FacebookScoresManager.Instance.ScoresRefreshed += OnScoresRefreshed;
+            FacebookScoresManager.Instance.RefreshScores();
+        }
 
         LeaderboardTray.gameObject.SetActive(facebookAvailable);
         PlzConnectPane.SetActive(!facebookAvailable);
@@ -60,10 +66,7 @@ public class PostgameSocialPane : MonoBehaviour
         {
             if (obj == FacebookAuthorizationFlow.AuthorizationResponse.FullyAuthorized)
             {
-                LeaderboardTray.ShowLoading();
                 Refresh();
-                FacebookScoresManager.Instance.ScoresRefreshed += OnScoresRefreshed;
-                FacebookScoresManager.Instance.RefreshScores();
             }
         });
     }
