@@ -1,7 +1,7 @@
-// Stands in for the Facebook SDK plug-in: logging in with permissions, the scores of the player and
-// the friends who play, posting the player's score and profile pictures. Nobody is signed in here, so
-// it answers "not connected" (login refused, no friends, no scores) until the host or a test signs a
-// player in with SignIn and adds friends with AddFriend.
+// Stands in for the Facebook SDK plug-in: logging in, the scores of the player and the friends who
+// play, posting the player's score and profile pictures. Nobody is signed in here, so it answers "not
+// connected" (login refused, no friends, no scores) until the host or a test signs a player in with
+// SignIn (a session kept on the device) and adds friends with AddFriend.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -26,19 +26,17 @@ public static class Facebook
 
 	private static Account sPlayer;
 	private static readonly List<Account> sFriends = new List<Account>();
-	private static readonly List<string> sPermissions = new List<string>();
 
 	static Facebook()
 	{
 		Engine.Resetting += () => {
 			sPlayer = null;
 			sFriends.Clear();
-			sPermissions.Clear();
 		};
 	}
 
 	#region Host calls
-	/// <summary>Host or test call: a player with this account is signed in on the device, so a login succeeds.</summary>
+	/// <summary>Host or test call: a player is signed in on the device, with a session the game may use.</summary>
 	public static void SignIn(string pId, string pName)
 	{
 		sPlayer = new Account { Id = pId, Name = pName };
@@ -57,12 +55,18 @@ public static class Facebook
 		get { return IsSessionValid ? sPlayer.Id : null; }
 	}
 
-	public static bool IsSessionValid
+	/// <summary>The name of the logged-in player, null when nobody is logged in.</summary>
+	public static string UserName
 	{
-		get { return sPlayer != null && sPermissions.Count > 0; }
+		get { return IsSessionValid ? sPlayer.Name : null; }
 	}
 
-	/// <summary>Asks the player for the permissions; refused when nobody is signed in.</summary>
+	public static bool IsSessionValid
+	{
+		get { return sPlayer != null; }
+	}
+
+	/// <summary>Asks the signed-in player for the permissions, which they grant; refused when nobody is signed in.</summary>
 	public static void Login(string[] pPermissions, Action<bool> pCallback)
 	{
 		if (sPlayer == null)
@@ -70,11 +74,6 @@ public static class Facebook
 			Debug.Log("Facebook: login refused, nobody is signed in");
 			pCallback(false);
 			return;
-		}
-		foreach (string permission in pPermissions)
-		{
-			if (!sPermissions.Contains(permission))
-				sPermissions.Add(permission);
 		}
 		pCallback(true);
 	}
@@ -95,10 +94,10 @@ public static class Facebook
 		pCallback(null, scores);
 	}
 
-	/// <summary>Replaces the player's score; needs the "publish_actions" permission.</summary>
+	/// <summary>Replaces the player's score; fails without a session.</summary>
 	public static void PostScore(int pScore, Action<bool> pCallback)
 	{
-		bool ok = IsSessionValid && sPermissions.Contains("publish_actions");
+		bool ok = IsSessionValid;
 		if (ok)
 		{
 			sPlayer.Score = pScore;

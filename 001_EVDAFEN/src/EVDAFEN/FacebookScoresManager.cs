@@ -162,7 +162,7 @@ namespace EVDAFEN
                 }
                 if (MyEntry == null)
                 {
-                    MyEntry = new Entry(Facebook.UserId, PlayerProfileRegistry.Instance.ActiveProfile.Name, pFloor);
+                    MyEntry = new Entry(Facebook.UserId, Facebook.UserName, pFloor);
                     _entries.Add(MyEntry);
                 }
                 MyEntry.HighestFloor = pFloor;

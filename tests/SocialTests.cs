@@ -1,0 +1,160 @@
+using System;
+using System.IO;
+using System.Linq;
+using EVDAFEN;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class SocialTests
+{
+	private class PostGameState : MenuState
+	{
+		protected override void OnBack()
+		{
+		}
+	}
+
+	private readonly tk2dFontData _font;
+
+	public SocialTests()
+	{
+		Engine.Reset();
+		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "social-tests-" + Guid.NewGuid().ToString("N"));
+		_font = new GameObject("Font").AddComponent<tk2dFontData>();
+		_font.lineHeight = 1;
+		_font.chars = new[] { new tk2dFontChar { advance = 1 } };
+	}
+
+	private T Child<T>(string pName, Transform pParent) where T : Component
+	{
+		var go = new GameObject(pName);
+		go.transform.parent = pParent;
+		return go.AddComponent<T>();
+	}
+
+	private tk2dTextMesh Text(string pName, Transform pParent)
+	{
+		var mesh = Child<tk2dTextMesh>(pName, pParent);
+		mesh.font = _font;
+		return mesh;
+	}
+
+	private MeshRenderer Portrait(Transform pParent)
+	{
+		var portrait = Child<MeshRenderer>("Portrait", pParent);
+		portrait.sharedMaterial = new Material("Portrait");
+		return portrait;
+	}
+
+	/// <summary>
+	/// The post-game screen's social pane as the scene wires it, with a tray of rows one unit apart
+	/// and three rows seen at once.
+	/// </summary>
+	private PostgameSocialPane MakePane()
+	{
+		var root = new GameObject("PostGame");
+		root.SetActive(false);
+		var pane = root.AddComponent<PostgameSocialPane>();
+		pane.MenuState = root.AddComponent<PostGameState>();
+
+		var icon = new GameObject("Icon").AddComponent<LeaderboardFriendIcon>();
+		icon.NameText = Text("Name", icon.transform);
+		icon.ScoreText = Text("Score", icon.transform);
+		icon.Portrait = Portrait(icon.transform);
+		icon.Marker = new GameObject("Marker");
+		icon.Marker.transform.parent = icon.transform;
+		icon.MaxWidth = 10;
+		var placement = new GameObject("Placement").AddComponent<LeaderboardFriendPlacement>();
+		placement.PlacementText = Text("Text", placement.transform);
+
+		var tray = Child<LeaderboardTray>("Tray", root.transform);
+		tray.IconPrefab = icon;
+		tray.PlacementPrefab = placement;
+		tray.Container = Child<DraggableContainer>("Container", tray.transform);
+		tray.LoadingSpinner = Child<LoadingSpinner>("Spinner", tray.transform);
+		tray.CantConnectText = Text("CantConnect", tray.transform);
+		tray.ApertureSize = 3;
+		tray.Spacing = 1;
+		pane.LeaderboardTray = tray;
+
+		pane.PlzConnectPane = Child<Transform>("PlzConnect", root.transform).gameObject;
+		pane.PlzConnectRewardsContainer = Child<Transform>("Rewards", pane.PlzConnectPane.transform).gameObject;
+		pane.PlzConnectCoinRewardText = Text("Coins", pane.PlzConnectRewardsContainer.transform);
+		pane.PlzConnectButton = Child<Transform>("Button", pane.PlzConnectPane.transform).gameObject;
+		root.SetActive(true);
+		return pane;
+	}
+
+	[Fact]
+	public void AConnectedPlayerSeesFriendsRankedByFloorScrolledToTheirOwnRow()
+	{
+		Facebook.SignIn("me", "Me");
+		Facebook.AddFriend("a", "Ann", 5, null);
+		Facebook.AddFriend("b", "Bob", 20, null);
+		Facebook.AddFriend("c", "Cid", 12, null);
+		Facebook.AddFriend("d", "Dee", 30, null);
+		Facebook.AddFriend("e", "Eve", 25, null);
+		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
+		profile.IsConnectedToFacebook = true;
+		profile.AlltimeHighestFloor = 15;
+		var pane = MakePane();
+
+		pane.MenuState.GoToState(null);
+
+		var rows = pane.LeaderboardTray.Container.GetComponentsInChildren<LeaderboardFriendIcon>();
+		Assert.Equal(new[] { "30", "25", "20", "15", "12", "5" }, rows.Select(r => r.ScoreText.text));
+		Assert.Equal(new[] { "ME" }, rows.Where(r => r.Marker.activeSelf).Select(r => r.NameText.text));
+		Assert.Equal(1f, pane.LeaderboardTray.Container.transform.localPosition.y, 3);
+		Assert.False(pane.PlzConnectPane.activeSelf);
+	}
+
+	[Fact]
+	public void APlayerNotConnectedIsOfferedToConnectForTheReward()
+	{
+		LiveSettingsManager.Instance.FacebookConnectReward.Coins = 500;
+		var pane = MakePane();
+
+		pane.MenuState.GoToState(null);
+		pane.SendMessage("OnFacebookButton");
+
+		Assert.True(pane.PlzConnectPane.activeSelf);
+		Assert.Equal("500", pane.PlzConnectCoinRewardText.text);
+		Assert.False(pane.LeaderboardTray.gameObject.activeSelf);
+		Assert.Equal(0, PlayerProfileRegistry.Instance.ActiveProfile.CoinBalance);
+	}
+
+	[Fact]
+	public void ConnectingGrantsTheRewardOnceAndShowsTheBoard()
+	{
+		LiveSettingsManager.Instance.FacebookConnectReward.Coins = 500;
+		Facebook.SignIn("me", "Me");
+		Facebook.AddFriend("a", "Ann", 5, null);
+		var pane = MakePane();
+		pane.MenuState.GoToState(null);
+
+		pane.SendMessage("OnFacebookButton");
+		FacebookAuthorizationFlow.Authorize(pResponse => Assert.Equal(FacebookAuthorizationFlow.AuthorizationResponse.FullyAuthorized, pResponse));
+
+		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
+		Assert.True(profile.IsConnectedToFacebook);
+		Assert.Equal(500, profile.CoinBalance);
+		Assert.True(pane.LeaderboardTray.gameObject.activeSelf);
+		Assert.Equal(2, pane.LeaderboardTray.Container.GetComponentsInChildren<LeaderboardFriendIcon>().Length);
+	}
+
+	[Fact]
+	public void RoundResultsReachTheLeaderboardsUnderPrefixedIds()
+	{
+		PlayerProfileRegistry.Instance.ActiveProfile.Name = "Jo";
+		var submitter = new LeaderboardSubmitter();
+
+		submitter.SubmitTopFloor(42);
+		submitter.SubmitCoinsCollected(7);
+		submitter.SubmitAlltimeCoinsCollected(900);
+
+		Assert.Equal("Jo:42", string.Join(",", LeaderboardService.GetScores(uFuga.BuildVariables.LeaderboardPrefix + "topfloor").Select(s => s.PlayerName + ":" + s.Value)));
+		Assert.Equal(7, LeaderboardService.GetScores(uFuga.BuildVariables.LeaderboardPrefix + "topcoins").Single().Value);
+		Assert.Equal(900, LeaderboardService.GetScores(uFuga.BuildVariables.LeaderboardPrefix + "alltimecoins").Single().Value);
+	}
+}
