@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using EVDAFEN;
 using UnityEngine;
 using Xunit;
@@ -141,6 +142,55 @@ public class SocialTests
 		Assert.Equal(500, profile.CoinBalance);
 		Assert.True(pane.LeaderboardTray.gameObject.activeSelf);
 		Assert.Equal(2, pane.LeaderboardTray.Container.GetComponentsInChildren<LeaderboardFriendIcon>().Length);
+	}
+
+	/// <summary>
+	/// Raises an event of the round (GameContext, HighscoreDetector) as the round itself would.
+	/// </summary>
+	private static void Raise(object pSource, string pEvent)
+	{
+		((Action)pSource.GetType().GetField(pEvent, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pSource))();
+	}
+
+	[Fact]
+	public void AFriendPassedAfterBreakingTheRecordIsAnnouncedOnce()
+	{
+		Facebook.SignIn("me", "Me");
+		Facebook.AddFriend("a", "Ann", 4, null);
+		FacebookScoresManager.Instance.RefreshScores();
+		var round = new GameObject("Round");
+		round.SetActive(false);
+		var context = Child<GameContext>("GameContext", round.transform);
+		var detector = Child<HighscoreDetector>("HighscoreDetector", round.transform);
+		var go = new GameObject("BeatFriendPopup");
+		go.SetActive(false);
+		var bistate = go.AddComponent<TransformBistate>();
+		bistate.InState = new TransformBistate.State();
+		bistate.OutState = new TransformBistate.State { Position = new Vector3(0, 10, 0) };
+		bistate.ExtraStates = new TransformBistate.State[0];
+		var popup = go.AddComponent<BeatFriendPopup>();
+		popup.GameContext = context;
+		popup.HighscoreDetector = detector;
+		popup.Portrait = Portrait(go.transform);
+		popup.Text = Text("Text", go.transform);
+		popup.MaximumTextWidth = 100;
+		go.SetActive(true);
+		PropertyInfo floor = typeof(GameContext).GetProperty("HighestFloorLevelThisRound");
+
+		Raise(context, "GameStarting");
+		floor.SetValue(context, 3);
+		Engine.Step(0.1f);
+		Raise(detector, "HighscoreBroken");
+		floor.SetValue(context, 5);
+		Engine.Step(0.1f);
+		string announced = popup.Text.text;
+		popup.Text.text = "";
+		floor.SetValue(context, 6);
+		Engine.Step(0.1f);
+
+		Assert.Equal(LanguageManager.Instance.GetText("ig_beat_friend", "Ann"), announced);
+		Assert.Equal("", popup.Text.text);
+		Assert.Equal(0f, go.transform.localPosition.y);
 	}
 
 	[Fact]
