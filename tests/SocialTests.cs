@@ -157,7 +157,6 @@ public class SocialTests
 	{
 		Facebook.SignIn("me", "Me");
 		Facebook.AddFriend("a", "Ann", 4, null);
-		FacebookScoresManager.Instance.RefreshScores();
 		var round = new GameObject("Round");
 		round.SetActive(false);
 		var context = Child<GameContext>("GameContext", round.transform);

@@ -84,7 +84,12 @@ namespace EVDAFEN
             get
             {
                 if (_instance == null)
+                {
                     _instance = new FacebookScoresManager();
+                    // A player still logged in from an earlier run has the friends' scores for the first round.
+                    if (Facebook.IsSessionValid)
+                        _instance.RefreshScores();
+                }
                 return _instance;
             }
         }
