@@ -20,6 +20,7 @@ public static class Facebook
 		public string Id;
 		public string Name;
 		public int Score;
+		/// <summary>Whether the player has posted a score (friends always have one).</summary>
 		public bool HasScore;
 		public Texture2D Picture;
 	}
@@ -45,7 +46,7 @@ public static class Facebook
 	/// <summary>Host or test call: a friend of the signed-in player who plays the game, with a best score and a picture (or none).</summary>
 	public static void AddFriend(string pId, string pName, int pScore, Texture2D pPicture)
 	{
-		sFriends.Add(new Account { Id = pId, Name = pName, Score = pScore, HasScore = true, Picture = pPicture });
+		sFriends.Add(new Account { Id = pId, Name = pName, Score = pScore, Picture = pPicture });
 	}
 	#endregion
 
