@@ -95,17 +95,18 @@ namespace EVDAFEN
 		}
 
 		/// <summary>
-		/// Adds the asked-for standard parameters to the caller's own. TotalGamesPlayed, Rank,
-		/// LifetimeCoins and PaidTiers have no value in the profile the code reads, so they add nothing.
+		/// Adds the asked-for standard parameters to the caller's own. Rank has no value in the
+		/// profile, so it adds nothing.
 		/// </summary>
 		private static Dictionary<string, string> WithStandardParams(Dictionary<string, string> pParameters, StandardParams pParams)
 		{
 			var result = new Dictionary<string, string>(pParameters);
 			PlayerProfile profile = PlayerProfileRegistry.Instance.ActiveProfile;
 			if ((pParams & StandardParams.Location) != 0) {
-				string state;
-				uFuga.Storage.temporary.GetAll().TryGetValue("CurrentState", out state);
-				result["location"] = state ?? "";
+				result["location"] = uFuga.Storage.temporary.Get("CurrentState", "");
+			}
+			if ((pParams & StandardParams.TotalGamesPlayed) != 0) {
+				result["total_games_played"] = profile.Stats.GamesPlayed.ToString();
 			}
 			if ((pParams & StandardParams.CurrentCoins) != 0) {
 				result["current_coins"] = profile.CoinBalance.ToString();
@@ -115,6 +116,12 @@ namespace EVDAFEN
 			}
 			if ((pParams & StandardParams.ConnectedToFacebook) != 0) {
 				result["connected_to_facebook"] = profile.IsConnectedToFacebook.ToString();
+			}
+			if ((pParams & StandardParams.LifetimeCoins) != 0) {
+				result["lifetime_coins"] = profile.LifetimeCoins.ToString();
+			}
+			if ((pParams & StandardParams.PaidTiers) != 0) {
+				result["paid_tier"] = profile.PaidTier.ToString();
 			}
 			if ((pParams & StandardParams.StartFloor) != 0) {
 				result["start_floor"] = profile.StartFloor.ToString();
