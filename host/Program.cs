@@ -16,9 +16,9 @@ public static class Program
 		TextReader script = pArgs.Length > 0 && pArgs[0] != "-" ? new StreamReader(pArgs[0]) : Console.In;
 		Application.persistentDataPath = saveFolder;
 		Screen.SetResolution(480, 800, true);
-		using (var server = new GameServer(Path.Combine(Engine.ResourcesFolder, "LiveSettings.json")))
+		using (var server = new GameServer.SettingsServer(Path.Combine(AppContext.BaseDirectory, "LiveSettings.json")))
 		{
-			LiveSettingsManager.ServerUrl = server.Url;
+			LiveSettingsManager.SettingsURL = server.URL;
 			Scenes.Register();
 			Application.LoadLevel("LoadingScreen");
 			Engine.Step(FrameTime);
