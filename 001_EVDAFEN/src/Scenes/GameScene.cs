@@ -91,12 +91,14 @@ public static class GameScene
 		};
 	}
 
-	private static T State<T>(GameObject pContainer, string pName, bool pDarkBackground = false, bool pCoinCounter = false) where T : MenuState
+	/// <summary>A screen; with pGetMoreCoins, the coin counter shown on it opens the shop's coin tab.</summary>
+	private static T State<T>(GameObject pContainer, string pName, bool pDarkBackground = false, bool pCoinCounter = false, bool pGetMoreCoins = false) where T : MenuState
 	{
 		var state = Scenes.Add<T>(pContainer, pName);
 		state.Name = pName;
 		state.WantsDarkBackground = pDarkBackground;
 		state.WantsCoinCounter = pCoinCounter;
+		state.WantsGetMoreCoinsButton = pGetMoreCoins;
 		return state;
 	}
 
@@ -118,7 +120,7 @@ public static class GameScene
 		var stunts = _context.StuntManager;
 
 		// Start
-		var start = State<StartMenuState>(pContainer, "Start", false, true);
+		var start = State<StartMenuState>(pContainer, "Start", false, true, true);
 		var panel = Panel(start);
 		Scenes.Add<GameLogo>(panel, "Logo", 0, 6);
 		Scenes.Sprite<tk2dSprite>(panel, "Sun", "Interface", 0, 6).gameObject.AddComponent<SimpleSun>();
@@ -210,7 +212,7 @@ public static class GameScene
 
 	private static void BuildBoosterSelect(GameObject pContainer)
 	{
-		var picker = State<BoosterSelectMenuState>(pContainer, "BoosterSelect", true, true);
+		var picker = State<BoosterSelectMenuState>(pContainer, "BoosterSelect", true, true, true);
 		var panel = Panel(picker);
 		picker.GameContext = _context;
 		picker.CoinCounter = _coinCounter;
@@ -308,13 +310,13 @@ public static class GameScene
 		queue.TokenScale = Vector3.one;
 		queue.Spacing = 0.8f;
 		var meter = Scenes.Sprite<tk2dSprite>(hud, "HeightMeter", "Interface", -5.5f, 0);
-		meter.gameObject.AddComponent<MeshFilter>();
+		meter.gameObject.AddComponent<MeshFilter>().sharedMesh = Scenes.Quad(0.3f, 12);
 		meter.gameObject.AddComponent<VerticalPercentageMeter>();
 	}
 
 	private static void BuildMyStuff(GameObject pContainer)
 	{
-		var myStuff = State<MyStuffMenuState>(pContainer, "MyStuff", true, true);
+		var myStuff = State<MyStuffMenuState>(pContainer, "MyStuff", true, true, true);
 		var panel = Panel(myStuff);
 		myStuff.StuntManager = _context.StuntManager;
 		var tabs = Scenes.Add<TabbedContainer>(panel, "Tabs");
@@ -387,7 +389,7 @@ public static class GameScene
 
 	private static void BuildPostGame(GameObject pContainer)
 	{
-		var post = State<PostGameMenuState>(pContainer, GameContext.PostGameStateName, true, true);
+		var post = State<PostGameMenuState>(pContainer, GameContext.PostGameStateName, true, true, true);
 		var panel = Panel(post);
 		post.StuntManager = _context.StuntManager;
 		post.ScoreText = Scenes.Text(panel, "Score", 0, 7);

@@ -32,8 +32,7 @@ public static class LoadingScreenScene
 		screen.Text = Scenes.Bistate(text, 0, 10);
 		screen.TipText = Scenes.Text(text, "Tip");
 
-		var loading = Scenes.Text(content, "LoadingText", -1, -8);
-		loading.text = "LOADING";
+		var loading = Scenes.Text(content, "LoadingText", -1, -8, "ls_loading");
 		screen.LoadingText = Scenes.Bistate(loading.gameObject, 0, -10);
 
 		var dots = Scenes.Text(content, "LoadingDots", 2, -8);

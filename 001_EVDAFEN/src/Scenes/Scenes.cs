@@ -76,11 +76,23 @@ public static class Scenes
 	{
 		var fade = Add<BackgroundFade>(pParent, pName);
 		fade.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material("Background");
+		fade.gameObject.AddComponent<MeshFilter>().sharedMesh = Quad(1, 1);
 		fade.FadedInAlpha = 1;
 		fade.FadedOutAlpha = 0;
 		fade.FadeTime = 0.3f;
 		fade.VisibleByDefault = pVisible;
 		return fade;
+	}
+
+	/// <summary>A quad centred on its object: vertices 0 and 1 are the bottom edge, 2 and 3 the top.</summary>
+	internal static Mesh Quad(float pWidth, float pHeight)
+	{
+		var mesh = new Mesh();
+		mesh.vertices = new[] { new Vector3(-pWidth / 2, -pHeight / 2, 0), new Vector3(pWidth / 2, -pHeight / 2, 0), new Vector3(-pWidth / 2, pHeight / 2, 0), new Vector3(pWidth / 2, pHeight / 2, 0) };
+		mesh.uv = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) };
+		mesh.colors = new[] { Color.white, Color.white, Color.white, Color.white };
+		mesh.triangles = new[] { 0, 2, 1, 2, 3, 1 };
+		return mesh;
 	}
 
 	internal static Camera Camera(GameObject pParent, string pName, float pSize, float pDepth)
