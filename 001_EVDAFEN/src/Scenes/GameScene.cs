@@ -277,7 +277,9 @@ public static class GameScene
 		stuntInfo.Icon = Scenes.Sprite<tk2dSprite>(stuntInfo.gameObject, "Icon", "Stunts", -3, 0);
 		stuntInfo.ShowForSeconds = 3;
 
-		var highscore = Scenes.Add<HighscoreDetector>(hud, "HighscoreDetector");
+		// The detectors belong to the round; what they show is on the HUD.
+		var round = _context.transform.parent.gameObject;
+		var highscore = Scenes.Add<HighscoreDetector>(round, "HighscoreDetector");
 		highscore.GameContext = _context;
 		highscore.GameCamera = _context.TrackingCamera.GetComponentInChildren<Camera>();
 		var popup = Scenes.Text(hud, "HighscorePopup", 0, 4).gameObject;
@@ -297,7 +299,7 @@ public static class GameScene
 		var warning = Scenes.Add<WarningSign>(hud, "WarningSign", 0, 3);
 		warning.Text = Scenes.Text(warning.gameObject, "Text");
 		warning.Sprite = Scenes.Sprite<tk2dSprite>(warning.gameObject, "Sign", "Interface");
-		var hurry = Scenes.Add<DeathLineHurryUpEffects>(hud, "DeathLineHurryUpEffects");
+		var hurry = Scenes.Add<DeathLineHurryUpEffects>(round, "DeathLineHurryUpEffects");
 		hurry.GameContext = _context;
 		hurry.DeathLine = _context.RisingDeathLine;
 		hurry.WarningSign = warning;
