@@ -242,7 +242,7 @@ public static class GameScene
 		game.GameContext = _context;
 		var hud = game.gameObject;
 		var pause = Scenes.Button(hud, "Pause", hud, "OnPauseButtonClicked", 5, 9);
-		game.PauseButton = Scenes.Bistate(pause.gameObject, 3, 0, true);
+		game.PauseButton = Scenes.Bistate(pause.gameObject, 3, 0);
 		game.OnScreenControls = Scenes.Bistate(Scenes.Child(hud, "OnScreenControls", 0, -9), 0, -5, true);
 
 		var score = Scenes.Text(hud, "Score", -4, 9);
