@@ -14,10 +14,5 @@ namespace EVDAFEN
 			Spacing = pSpacing;
 			Positions = pPositions;
 		}
-
-		public int Count
-		{
-			get { return Positions.Length / 2; }
-		}
 	}
 }
