@@ -33,7 +33,12 @@ public class MenuBoosterSelectTests
 	{
 		var go = new GameObject(typeof(T).Name);
 		go.transform.parent = pParent;
-		return go.AddComponent<T>();
+		T component = go.AddComponent<T>();
+		if (component is tk2dTextMesh)
+		{
+			((tk2dTextMesh)(object)component).font = Resources.Load<tk2dFontData>("Fonts/Default");
+		}
+		return component;
 	}
 
 	private static TransformBistate Bistate(Transform pParent)
