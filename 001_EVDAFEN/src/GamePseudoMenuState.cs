@@ -22,6 +22,11 @@ public class GamePseudoMenuState : MenuState
 		GameContext.PauseChanged += OnPauseChanged;
 		uFuga.onApplicationPause += OnApplicationPause;
 	}
+
+	protected void OnDestroy()
+	{
+		uFuga.onApplicationPause -= OnApplicationPause;
+	}
 	
 	protected void Start()
 	{

@@ -398,6 +398,7 @@ public static class GameScene
 		post.FloorText = Scenes.Text(panel, "Floor", 0, 6);
 		post.CoinsText = Scenes.Text(panel, "Coins", 0, 5);
 		var animation = Scenes.Add<PostgameCoinsAnimation>(panel, "CoinsAnimation");
+		post.CoinsAnimation = animation;
 		animation.MovementPath = new[] { post.CoinsText.transform, _coinCounter.transform };
 		animation.DestinationIcon = Scenes.Sprite<tk2dSprite>(_coinCounter.gameObject, "Icon", "Interface", -1, 0);
 		animation.CoinCounter = _coinCounter;
