@@ -38,6 +38,14 @@ public static class GameScene
 	/// <summary>The objects of the round the prefab leaves out: records, milestones, rewards and effects.</summary>
 	private static void BuildRound(GameObject pRound)
 	{
+		// The scene's tuning: a standing jump clears a floor (4.71 apart), a jump at full run speed
+		// about three (the tutorial's first jump).
+		var movement = _context.Player.GetComponent<PlayerMovement>();
+		movement.JumpSpeed = 26;
+		movement.RunSpeed = 30;
+		movement.RunAcceleration = 4;
+		movement.MaximumHorizontalSpeed = 20;
+		movement.JumpHorizontalContribution = 2.2f;
 		var camera = _context.TrackingCamera.GetComponentInChildren<Camera>();
 		camera.orthographicSize = 10;
 		var deathLine = _context.RisingDeathLine;
@@ -398,6 +406,7 @@ public static class GameScene
 		post.FloorText = Scenes.Text(panel, "Floor", 0, 6);
 		post.CoinsText = Scenes.Text(panel, "Coins", 0, 5);
 		var animation = Scenes.Add<PostgameCoinsAnimation>(panel, "CoinsAnimation");
+		post.CoinsAnimation = animation;
 		animation.MovementPath = new[] { post.CoinsText.transform, _coinCounter.transform };
 		animation.DestinationIcon = Scenes.Sprite<tk2dSprite>(_coinCounter.gameObject, "Icon", "Interface", -1, 0);
 		animation.CoinCounter = _coinCounter;
