@@ -63,4 +63,24 @@ public class StartTests
 		Assert.Equal("MyStuff", Menu.ActiveState.Name);
 		Assert.Equal(MyStuffMenuState.CoinTabPageIndex, ((MyStuffMenuState)Menu.ActiveState).ActiveParameters.StartingTab);
 	}
+
+	[Fact]
+	public void ARoundStartedFromTheMenuEndsOnAFallAndShowsItsResults()
+	{
+		Wait(3);
+		var context = (GameContext)UnityEngine.Object.FindObjectOfType(typeof(GameContext));
+		// The death line starts above the player, so the round's first frames are its fall.
+		context.RisingDeathLine.StartingHeight = 5;
+		GameObject.Find("Start/Panel/Play").GetComponent<tk2dButton>().Press();
+		Wait(1);
+		GameObject.Find("BoosterSelect/Panel/StartGame").GetComponent<tk2dButton>().Press();
+		Wait(1);
+		Assert.Equal("Kickback", Menu.ActiveState.Name);
+
+		Wait(8);
+
+		Assert.True(context.IsGameOver);
+		Assert.Equal(GameContext.PostGameStateName, Menu.ActiveState.Name);
+		Assert.Equal(1, PlayerProfileRegistry.Instance.ActiveProfile.Stats.GamesPlayed);
+	}
 }
