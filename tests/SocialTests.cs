@@ -196,14 +196,20 @@ public class SocialTests
 	public void RoundResultsReachTheLeaderboardsUnderPrefixedIds()
 	{
 		PlayerProfileRegistry.Instance.ActiveProfile.Name = "Jo";
-		var submitter = new LeaderboardSubmitter();
+		PlayerProfileRegistry.Instance.ActiveProfile.GiveCoins(900);
+		var round = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Round", typeof(GameObject)));
+		var context = round.GetComponentInChildren<GameContext>();
+		Engine.Step(0.1f);
+		context.RisingDeathLine.StartingHeight = 5;
 
-		submitter.SubmitTopFloor(42);
-		submitter.SubmitCoinsCollected(7);
-		submitter.SubmitAlltimeCoinsCollected(900);
+		context.StartGame(context.NextGameParameters);
+		for (int i = 0; i < 10; i++)
+			Engine.Step(0.1f);
 
-		Assert.Equal("Jo:42", string.Join(",", LeaderboardService.GetScores(uFuga.BuildVariables.LeaderboardPrefix + "topfloor").Select(s => s.PlayerName + ":" + s.Value)));
-		Assert.Equal(7, LeaderboardService.GetScores(uFuga.BuildVariables.LeaderboardPrefix + "topcoins").Single().Value);
-		Assert.Equal(900, LeaderboardService.GetScores(uFuga.BuildVariables.LeaderboardPrefix + "alltimecoins").Single().Value);
+		Assert.True(context.IsGameOver);
+		string prefix = uFuga.BuildVariables.LeaderboardPrefix;
+		Assert.Equal("Jo:" + context.HighestFloorLevelThisRound, string.Join(",", LeaderboardService.GetScores(prefix + "topfloor").Select(s => s.PlayerName + ":" + s.Value)));
+		Assert.Equal(context.CoinsCollectedThisRound, LeaderboardService.GetScores(prefix + "topcoins").Single().Value);
+		Assert.Equal(900, LeaderboardService.GetScores(prefix + "alltimecoins").Single().Value);
 	}
 }

@@ -290,6 +290,10 @@ public class GameContext : MonoBehaviour
 				CompletedStunts = StuntManager != null && StuntManager.HasCompletedStunts
 			};
 			profile.RegisterGameResults(_lastResults);
+			var leaderboards = new LeaderboardSubmitter();
+			leaderboards.SubmitTopFloor(_lastResults.Floor);
+			leaderboards.SubmitCoinsCollected(_lastResults.CoinsCollected);
+			leaderboards.SubmitAlltimeCoinsCollected(profile.LifetimeCoins);
 			profile.StuntsProgress.IncreaseGamesPlayed();
 			Invoke("ShowResults", delay);
 		}
