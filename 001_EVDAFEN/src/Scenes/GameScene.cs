@@ -293,6 +293,7 @@ public static class GameScene
 		beat.GameContext = _context;
 		beat.HighscoreDetector = highscore;
 		beat.Portrait = Scenes.Add<MeshRenderer>(beatFriend, "Portrait", -3, 0);
+		beat.Portrait.sharedMaterial = new Material("Portrait");
 		beat.Text = Scenes.Text(beatFriend, "Text", 1, 0);
 		beat.MaximumTextWidth = 8;
 
