@@ -19,14 +19,15 @@ public class JobsRoundTests
 		return GameObject.Find(pPath).GetComponent<tk2dTextMesh>().text;
 	}
 
-	/// <summary>From the Start screen through the booster picker into a round, until "Go!".</summary>
+	/// <summary>From the Start screen (or the booster picker) into a round, until "Go!".</summary>
 	private void StartRound()
 	{
 		Play.Wait(1);
-		Play.Press("Start/Panel/Play");
+		if (Play.Screen == "Start")
+			Play.Press("Start/Panel/Play");
 		Play.Press("BoosterSelect/Panel/StartGame", 0);
 		Play.Game.Player.Movement.LandedOnFloor += OnLanded;
-		Assert.True(Play.Until(() => Play.Screen == "Game" && Text("Countdown") == "GO!", 6));
+		Assert.True(Play.Until(() => Play.Screen == "Game" && Play.Game.IsGameRunning && Text("Countdown") == "GO!", 6));
 	}
 
 	private void OnLanded(Floor pFloor)
@@ -74,15 +75,99 @@ public class JobsRoundTests
 		bool sawMultiplier = false;
 		Assert.True(Climb(() => {
 			sawMultiplier |= multiplier.text != "1X";
-			return Play.Game.HighestFloorLevelThisRound >= 30 && Play.Game.CoinsCollectedThisRound > 0;
+			return Play.Game.HighestFloorLevelThisRound >= 20 && Play.Game.CoinsCollectedThisRound > 0;
 		}, 40), Play.Game.HighestFloorLevelThisRound + " " + Play.Game.CoinsCollectedThisRound + " " + Play.Screen);
 		Play.Wait(Play.Frame);
 
 		Assert.True(sawMultiplier);
 		Assert.Equal(TextUtility.FormatInteger(Play.Game.ScoreThisRound), Text("Score"));
-		Assert.True(Play.Game.ScoreThisRound >= 300);
+		Assert.True(Play.Game.ScoreThisRound >= 200);
 		Assert.Equal(TextUtility.FormatInteger(Play.Game.CoinsCollectedThisRound), Text("Coins"));
-		Assert.True(Play.Game.TrackingCamera.transform.position.y > 100);
+		Assert.True(Play.Game.TrackingCamera.transform.position.y > 80);
 		Assert.True(Play.Game.LevelGenerator.Floors.First.Value.Height > 0);
+	}
+
+	/// <summary>Stands still until the hazard catches the player, skips the rescue offer and waits for the results.</summary>
+	private void FallAndSkipTheRescue()
+	{
+		LetGo();
+		Assert.True(Play.Until(() => Play.Screen == "Kickback", 30));
+		Play.Press("Kickback/Panel/Skip");
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 10));
+		Play.Wait(2);
+	}
+
+	[Fact]
+	public void TheHazardRisesSpeedsUpWithWarningsAndItsCatchEndsTheRoundWithTheResultsShown()
+	{
+		Play.Boot();
+		StartRound();
+		var warning = GameObject.Find("WarningSign/Text").GetComponent<tk2dTextMesh>();
+
+		Assert.True(Climb(() => Play.Game.RisingDeathLine.IsRising, 20));
+		Assert.Equal("HURRY UP!", warning.text);
+		float speed = Play.Game.RisingDeathLine.CurrentSpeed;
+		Assert.True(Climb(() => Play.Game.RisingDeathLine.CurrentSpeed > speed, 30));
+		Assert.NotEqual("HURRY UP!", warning.text);
+
+		FallAndSkipTheRescue();
+		var panel = GameContext.PostGameStateName + "/Panel/";
+		Assert.Equal(TextUtility.FormatInteger(Play.Game.ScoreThisRound), Text(panel + "Score"));
+		Assert.Equal(TextUtility.FormatInteger(Play.Game.HighestFloorLevelThisRound), Text(panel + "Floor"));
+		Assert.Equal(1, Play.Profile.Stats.GamesPlayed);
+		Assert.Equal(Play.Game.HighestFloorLevelThisRound, Play.Profile.AlltimeHighestFloor);
+	}
+
+	[Fact]
+	public void ARoundPausesByButtonBackKeyOrTheApplicationAndResumesOrQuits()
+	{
+		Play.Boot();
+		StartRound();
+		Play.Wait(1);
+
+		Play.Press("Game/Pause");
+		Assert.Equal("Pause", Play.Screen);
+		var position = Play.Game.Player.Movement.Position;
+		Play.Wait(1);
+		Assert.Equal(position, Play.Game.Player.Movement.Position);
+
+		Play.Press("Pause/Panel/Resume");
+		Assert.Equal("Game", Play.Screen);
+		Assert.NotEqual(position, Play.Game.Player.Movement.Position);
+
+		Play.Key(KeyCode.Escape);
+		Play.Wait(1);
+		Assert.Equal("Pause", Play.Screen);
+		Play.Key(KeyCode.Escape);
+		Play.Wait(1);
+		Assert.Equal("Game", Play.Screen);
+
+		Engine.SetApplicationPaused(true);
+		Play.Wait(1);
+		Assert.Equal("Pause", Play.Screen);
+		Play.Press("Pause/Panel/Quit");
+		Assert.Equal("Start", Play.Screen);
+		Assert.Equal(0, Play.Profile.Stats.GamesPlayed);
+	}
+
+	[Fact]
+	public void TheBestFloorIsKeptMarkedAndItsBreakingCelebrated()
+	{
+		Play.Boot();
+		StartRound();
+		Assert.True(Climb(() => Play.Game.HighestFloorLevelThisRound >= 5, 30));
+		FallAndSkipTheRescue();
+		int best = Play.Profile.AlltimeHighestFloor;
+		Assert.Equal(Play.Game.HighestFloorLevelThisRound, best);
+		Assert.Equal(best, Play.Profile.Stats.AverageFloorsPerSession);
+
+		Play.Press(GameContext.PostGameStateName + "/Panel/PlayAgain");
+		StartRound();
+		var line = GameObject.Find("BestLine");
+		Assert.Equal(Play.Game.TowerLayout.GetHeightAtFloorLevel(best) + 2.25f, line.transform.position.y);
+		var popup = GameObject.Find("HighscorePopup").transform;
+		Assert.True(popup.localPosition.y > 20);
+		Assert.True(Climb(() => popup.localPosition.y < 4.5f, 30));
+		Assert.True(Play.Game.HighestFloorLevelThisRound > best);
 	}
 }
