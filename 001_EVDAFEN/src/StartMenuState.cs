@@ -6,8 +6,11 @@ using UnityEngine;
 /// </summary>
 public class StartMenuState : MenuState
 {
+	public MyStuffNotificationBall ShopNotificationBall;
+
 	protected override void EnterState(object pExtraParameter)
 	{
+		ShopNotificationBall.Refresh();
 		Invoke("OnEnteredState", TweenInBistates());
 	}
 

@@ -128,7 +128,7 @@ public static class GameScene
 		var shop = Button(panel, start, "Shop", "OnShopButton", 0, -2, "mn_shop");
 		var ball = Scenes.Text(shop.gameObject, "NotificationBall", 2, 0.5f);
 		ball.gameObject.AddComponent<NotificationBall>().NumberTextMesh = ball;
-		ball.gameObject.AddComponent<MyStuffNotificationBall>();
+		start.ShopNotificationBall = ball.gameObject.AddComponent<MyStuffNotificationBall>();
 		Button(panel, start, "Settings", "OnSettingsButton", -3, -4, "mn_settings");
 		Button(panel, start, "Stunts", "OnStuntsButton", 3, -4, "mn_stunts");
 		BuildCrossPromotion(panel);
@@ -402,6 +402,7 @@ public static class GameScene
 		animation.DestinationIcon = Scenes.Sprite<tk2dSprite>(_coinCounter.gameObject, "Icon", "Interface", -1, 0);
 		animation.CoinCounter = _coinCounter;
 		animation.AnimatedCoinPrefab = Resources.Load<tk2dAnimatedSprite>("Prefabs/AnimatedCoin");
+		post.CoinsAnimation = animation;
 		Button(panel, post, "Continue", "OnContinueButton", -3, -8, "gn_ok");
 		Button(panel, post, "PlayAgain", "OnPlayAgainButton", 3, -8, "mn_play");
 

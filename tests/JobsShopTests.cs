@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using EVDAFEN;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The shop, the wallet, trophies, saving and the screens' text, driven from the boot scene.
+/// </summary>
+[Collection("Engine")]
+public class JobsShopTests
+{
+	/// <summary>A new run at the Start screen once it has tweened in, the wallet holding pCoins.</summary>
+	private static void BootWithCoins(int pCoins, string pSaveFolder = null)
+	{
+		Play.Boot(pSaveFolder);
+		Play.Profile.GiveBonusCoins(pCoins);
+		Play.Wait(1);
+	}
+
+	private static ShopItemPanel Item(string pCaption)
+	{
+		return Play.Menu.ActiveState.GetComponentsInChildren<ShopItemPanel>().First(p => p.Caption == pCaption);
+	}
+
+	/// <summary>Opens the shop row showing pCaption and presses its action button.</summary>
+	private static ShopItemPanel Buy(string pCaption)
+	{
+		var panel = Item(pCaption);
+		panel.GetComponent<tk2dButton>().Press();
+		Play.Wait(0.5f);
+		panel.ActionButton.Press();
+		Play.Wait(1);
+		return panel;
+	}
+
+	private static string Text(string pPath)
+	{
+		return GameObject.Find(pPath).GetComponent<tk2dTextMesh>().text;
+	}
+
+	[Fact]
+	public void UpgradingAPowerupInTheShopTakesItsPriceAndFillsItsGauge()
+	{
+		BootWithCoins(1000);
+		Play.Press("Start/Panel/Shop");
+
+		var panel = Buy("COIN MAGNET");
+
+		Assert.Equal(750, Play.Profile.CoinBalance);
+		Assert.Equal(LevelGaugeSegment.State.Active, panel.LevelGauge.Segments[0].CurrentState);
+		Assert.Equal(LevelGaugeSegment.State.Inactive, panel.LevelGauge.Segments[1].CurrentState);
+		Assert.Equal("Message", Play.Menu.ActivePopup.Name);
+	}
+
+	[Fact]
+	public void BoostersAndHatsAreBoughtWithCoinsAndTheHatIsWorn()
+	{
+		BootWithCoins(5000);
+		Play.Press("Start/Panel/Shop");
+		Play.Press("MyStuff/Panel/Tabs/TabStrip/BoostersTab");
+		Assert.Equal("Owned: 1", Buy("ROCKET").SubCaption);
+
+		Play.Press("MyStuff/Panel/Tabs/TabStrip/ClothesTab");
+		var cap = Buy("CAP");
+
+		Assert.Equal(1500, Play.Profile.CoinBalance);
+		Assert.True(cap.IsEquipIconVisible);
+		Assert.Equal("Cap", Play.Profile.GetCustomizationSettings().HatId);
+	}
+
+	[Fact]
+	public void ACoinPackIsAnsweredUnpaidAndTheOutOfCoinsHintOpensTheCoinTab()
+	{
+		BootWithCoins(0);
+		Play.Press("Start/Panel/Shop");
+		Play.Press("MyStuff/Panel/Tabs/TabStrip/CoinsTab");
+		Buy("10,000 COINS");
+		Assert.Equal(0, Play.Profile.CoinBalance);
+		Assert.Equal("0", Text("CoinCounter"));
+
+		Play.Press("MyStuff/Panel/Tabs/TabStrip/BoostersTab");
+		Buy("ROCKET");
+		Play.Press("Message/Button1");
+
+		Assert.Equal(MyStuffMenuState.CoinTabPageIndex, ((MyStuffMenuState)Play.Menu.ActiveState).TabbedContainer.TabStrip.ActiveTabIndex);
+	}
+
+	[Fact]
+	public void TheWalletCountsUpTheCoinsOfARoundAndTheShopBadgeCountsWhatTheyBuy()
+	{
+		BootWithCoins(600);
+		Assert.Equal("600", Text("CoinCounter"));
+
+		Play.Press("Start/Panel/Play");
+		Play.Press("BoosterSelect/Panel/StartGame", 4);
+		var coin = UnityEngine.Object.FindObjectsOfType(typeof(CoinPickup)).Cast<CoinPickup>().First(c => c.gameObject.activeInHierarchy);
+		Play.Game.Player.Movement.Position = coin.transform.position;
+		Play.Wait(0.2f);
+		string balance = Play.Profile.CoinBalance.ToString();
+		Play.Game.Player.Movement.Position = new Vector2(0, -50);
+
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 10));
+		Assert.True(Play.Until(() => Text("CoinCounter") == "600", 1));
+		Assert.True(Play.Until(() => Text("CoinCounter") == balance, 3));
+		Play.Press("PostGame/Panel/Continue");
+		Assert.Equal("11", Text("Start/Panel/Shop/NotificationBall"));
+		Assert.Equal(Vector3.one, GameObject.Find("Start/Panel/Shop/NotificationBall").transform.localScale);
+	}
+}
