@@ -10,7 +10,8 @@ public class StartMenuState : MenuState
 
 	protected override void EnterState(object pExtraParameter)
 	{
-		ShopNotificationBall.Refresh();
+		if (ShopNotificationBall != null)
+			ShopNotificationBall.Refresh();
 		Invoke("OnEnteredState", TweenInBistates());
 	}
 
