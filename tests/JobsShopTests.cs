@@ -109,4 +109,78 @@ public class JobsShopTests
 		Assert.Equal("11", Text("Start/Panel/Shop/NotificationBall"));
 		Assert.Equal(Vector3.one, GameObject.Find("Start/Panel/Shop/NotificationBall").transform.localScale);
 	}
+
+	[Fact]
+	public void TheTrophyCaseShowsTheTrophiesTheSavedProfileOwns()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N"));
+		Play.Boot(folder);
+		Play.Profile.CollectibleInventory.GiveCollectible("Trophy02");
+		PlayerProfileRegistry.Instance.SaveProfiles();
+
+		Play.Boot(folder);
+
+		Assert.Equal(1f, GameObject.Find("Start/Panel/Trophies/Trophy02").GetComponent<tk2dSprite>().color.a);
+		Assert.Equal(0f, GameObject.Find("Start/Panel/Trophies/Trophy01").GetComponent<tk2dSprite>().color.a);
+	}
+
+	[Fact]
+	public void TheWalletUpgradesAndControlsAreKeptForTheNextRun()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N"));
+		BootWithCoins(1000, folder);
+		Play.Press("Start/Panel/Settings");
+		Play.Press("Settings/Panel/Touch");
+		Play.Press("Settings/Panel/Back");
+		Play.Press("Start/Panel/Shop");
+		Buy("COIN MAGNET");
+
+		Play.Boot(folder);
+		Play.Wait(1);
+
+		Assert.Equal("750", Text("CoinCounter"));
+		Play.Press("Start/Panel/Settings");
+		Assert.True(GameObject.Find("Settings/Panel/Touch/Selected").activeSelf);
+		Play.Press("Settings/Panel/Back");
+		Play.Press("Start/Panel/Shop");
+		Assert.Equal(LevelGaugeSegment.State.Active, Item("COIN MAGNET").LevelGauge.Segments[0].CurrentState);
+	}
+
+	/// <summary>The shown screen's (and popup's) text meshes that still show a string id in place of its text.</summary>
+	private static string[] RawIds()
+	{
+		var shown = new[] { Play.Menu.ActiveState, Play.Menu.ActivePopup }.Where(s => s != null);
+		return shown.SelectMany(s => s.GetComponentsInChildren<tk2dTextMesh>()).Select(t => t.text)
+			.Where(t => t != null && Regex.IsMatch(t, "^[a-z]+_[A-Za-z0-9_]+$")).ToArray();
+	}
+
+	[Fact]
+	public void NoShownScreenShowsARawStringId()
+	{
+		Play.Boot();
+		Play.Wait(1);
+		var seen = new System.Collections.Generic.List<string>();
+		Action look = () => seen.AddRange(RawIds().Select(t => Play.Screen + ": " + t));
+		foreach (var path in new[] { "Start/Panel/Settings", "Settings/Panel/Credits", "Credits/Panel/Back", "Settings/Panel/Back",
+			"Start/Panel/Stunts", "ActiveStunts/Panel/Back", "Start/Panel/Shop", "MyStuff/Panel/Tabs/TabStrip/BoostersTab",
+			"MyStuff/Panel/Tabs/TabStrip/ClothesTab", "MyStuff/Panel/Tabs/TabStrip/CoinsTab", "MyStuff/Panel/Back", "Start/Panel/Play" })
+		{
+			look();
+			Play.Press(path);
+		}
+		look();
+		Play.Press("BoosterSelect/Panel/StartGame", 4);
+		look();
+		Play.Press("Game/Pause");
+		look();
+		Play.Press("Pause/Panel/Resume", 4);
+		Play.Game.Player.Movement.Position = new Vector2(0, 40);
+		Play.Wait(0.2f);
+		Play.Game.Player.Movement.Position = new Vector2(0, -50);
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 10));
+		Play.Wait(1);
+		look();
+
+		Assert.Empty(seen);
+	}
 }
