@@ -56,14 +56,16 @@ public class JobsShopTests
 	}
 
 	[Fact]
-	public void BoostersAndHatsAreBoughtWithCoinsAndTheHatIsWorn()
+	public void BoostersAndHatsAreBoughtWithCoinsAndAnOwnedHatIsWornAgainForFree()
 	{
-		BootWithCoins(5000);
+		BootWithCoins(10000);
 		Play.Press("Start/Panel/Shop");
 		Play.Press("MyStuff/Panel/Tabs/TabStrip/BoostersTab");
 		Assert.Equal("Owned: 1", Buy("ROCKET").SubCaption);
 
 		Play.Press("MyStuff/Panel/Tabs/TabStrip/ClothesTab");
+		Buy("CAP");
+		Assert.True(Buy("TOP HAT").IsEquipIconVisible);
 		var cap = Buy("CAP");
 
 		Assert.Equal(1500, Play.Profile.CoinBalance);

@@ -381,6 +381,10 @@ public class ShopItemPanel : FoldoutListPanel
 		{
 			ActionButton.gameObject.SetActive(false);
 		}
+		else
+		{
+			ActionButton.gameObject.SetActive(true);
+		}
 		
 		LockTextBox.gameObject.SetActive(_isLockVisible);
 		DescriptionObject.gameObject.SetActive(!_isLockVisible);
