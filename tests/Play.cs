@@ -11,14 +11,14 @@ public static class Play
 {
 	public const float Frame = 1f / 30f;
 
-	/// <summary>A new run on a new save folder (or pSaveFolder, to read an earlier run's saves), at the Start screen.</summary>
+	/// <summary>A new run on a new save folder (or pSaveFolder, to read an earlier run's saves), once the Start screen is in.</summary>
 	public static void Boot(string pSaveFolder = null)
 	{
 		Engine.Reset();
 		Application.persistentDataPath = pSaveFolder ?? Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N"));
 		Scenes.Register();
 		Application.LoadLevel("LoadingScreen");
-		Until(() => Menu != null && Menu.ActiveState != null && Menu.ActiveState.Name == "Start", 10);
+		Until(() => Menu != null && Menu.ActiveState != null && Menu.ActiveState.Name == "Start" && !Menu.IsSwitchingStates, 10);
 	}
 
 	public static void Wait(float pSeconds)
