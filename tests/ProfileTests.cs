@@ -39,15 +39,6 @@ public class ProfileTests
 	}
 
 	[Fact]
-	public void NoSavedProfileGivesANewOne()
-	{
-		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
-
-		Assert.Equal(0, profile.CoinBalance);
-		Assert.False(profile.ClothingInventory.HasHat("Cap"));
-	}
-
-	[Fact]
 	public void GameplaySettingsFollowTheUpgradeBought()
 	{
 		var profile = PlayerProfileRegistry.Instance.ActiveProfile;

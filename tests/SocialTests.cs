@@ -195,6 +195,7 @@ public class SocialTests
 	[Fact]
 	public void RoundResultsReachTheLeaderboardsUnderPrefixedIds()
 	{
+		LeaderboardService.IsConnected = true;
 		PlayerProfileRegistry.Instance.ActiveProfile.Name = "Jo";
 		PlayerProfileRegistry.Instance.ActiveProfile.GiveCoins(900);
 		var round = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Round", typeof(GameObject)));

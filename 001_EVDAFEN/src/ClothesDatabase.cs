@@ -47,18 +47,6 @@ public class ClothesDatabase : ScriptableDatabase<ClothesDatabase>
         this.AvailableClothes = list.ToArray();
     }
 
-    public ClothesDatabase.ClothesData FindClothes(string pId)
-    {
-        foreach (ClothesDatabase.ClothesData clothesData in this.AvailableClothes)
-        {
-            if (clothesData.Id == pId)
-            {
-                return clothesData;
-            }
-        }
-        return null;
-    }
-
     /// <summary>
     /// Counts clothes the profile can buy right now: unlocked, at or below the player's level, in
     /// the shop, not owned, and within the coin balance.

@@ -59,14 +59,13 @@ public class LeaderboardTray : MonoBehaviour
             if (entry == FacebookScoresManager.Instance.MyEntry)
             {
                 _icons[_icons.Count - 1].Icon.SetMarked(true);
-
-                // Scrolls so the player's row appears third from the top of the aperture; for
-                // example, the player at index 5 scrolls to row 3.
                 myIndex = _icons.Count - 1;
             }
         }
+        // Scrolls so the player's row appears third from the top of the aperture; for
+        // example, the player at index 5 scrolls to row 3.
         if (myIndex >= 0)
-            Container.MoveTo(Mathf.Max(0f, (myIndex - 2) * Spacing));
+            Container.MoveTo((myIndex - 2) * Spacing);
     }
     
     protected void AddIcon(FacebookScoresManager.Entry pEntry)

@@ -73,7 +73,7 @@ public class PostgameSocialPane : MonoBehaviour
 
     private void OnScoresRefreshed()
     {
-        // Unsubscribes first, so each connect submits the high score and shows the leaderboard
+        // Unsubscribes first, so each refresh submits the high score and shows the leaderboard
         // only once.
         FacebookScoresManager.Instance.ScoresRefreshed -= OnScoresRefreshed;
 

@@ -11,10 +11,6 @@ public class RewardTokenDatabase : ScriptableDatabase<RewardTokenDatabase>
 	{
 		public string Id;
 		public int Coins;
-		/// <summary>
-		/// A trophy given instead of coins; empty for none.
-		/// </summary>
-		public string CollectibleId;
 		public float ProbabilityWeight = 1.0f;
 	}
 

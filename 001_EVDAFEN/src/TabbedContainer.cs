@@ -56,7 +56,10 @@ public class TabbedContainer : MonoBehaviour
 	
 	private void OnActiveTabIndexChanged(int pPageIndex)
 	{
-		if (pPageIndex != _currentPage) SwitchToPage(pPageIndex);
+		if (pPageIndex != _currentPage)
+		{
+			SwitchToPage(pPageIndex);
+		}
 	}
 	
 	private void UpdateVisiblePage()

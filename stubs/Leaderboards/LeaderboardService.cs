@@ -1,5 +1,6 @@
 // Stands in for the online leaderboard service: boards by id that take a player's name and score. There
-// is no server here; the submitted scores are kept in memory, in order, so the host or a test can read them.
+// is no server here: it is not connected and takes nothing unless a test's own call connects it; then the
+// submitted scores are kept in memory, in order, so the test can read them.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,13 +14,25 @@ public static class LeaderboardService
 
 	private static readonly Dictionary<string, List<Score>> sBoards = new Dictionary<string, List<Score>>();
 
+	/// <summary>Test call: whether the player is signed in to the service.</summary>
+	public static bool IsConnected;
+
 	static LeaderboardService()
 	{
-		Engine.Resetting += sBoards.Clear;
+		Engine.Resetting += () =>
+		{
+			sBoards.Clear();
+			IsConnected = false;
+		};
 	}
 
 	public static void SubmitScore(string pLeaderboardId, string pPlayerName, int pScore)
 	{
+		if (!IsConnected)
+		{
+			Debug.Log("Leaderboards: not connected, score for " + pLeaderboardId + " dropped");
+			return;
+		}
 		List<Score> board;
 		if (!sBoards.TryGetValue(pLeaderboardId, out board))
 		{
@@ -29,7 +42,7 @@ public static class LeaderboardService
 		board.Add(new Score { PlayerName = pPlayerName, Value = pScore });
 	}
 
-	/// <summary>Host or test call: the scores submitted to a board, oldest first (empty for an unknown id).</summary>
+	/// <summary>Test call: the scores submitted to a board, oldest first (empty for an unknown id).</summary>
 	public static IList<Score> GetScores(string pLeaderboardId)
 	{
 		List<Score> board;

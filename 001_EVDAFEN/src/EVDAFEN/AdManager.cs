@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace EVDAFEN
@@ -28,23 +27,16 @@ namespace EVDAFEN
 			}
 		}
 
-		private readonly HashSet<string> _preparedAds = new HashSet<string>();
-
 		public void PrepareAd(string pPlacement, AdType pType)
 		{
-			_preparedAds.Add(pPlacement);
 			FlurryAds.fetchAdForSpace(pPlacement);
 		}
 
 		/// <summary>
-		/// pDepth is where the ad sits among the interface layers. An ad not prepared is prepared first.
+		/// pDepth is where the ad sits among the interface layers.
 		/// </summary>
 		public void ShowAd(string pPlacement, AdType pType, int pDepth)
 		{
-			if (!_preparedAds.Contains(pPlacement))
-			{
-				PrepareAd(pPlacement, pType);
-			}
 			if (!FlurryAds.displayAdForSpace(pPlacement))
 			{
 				Debug.Log("No " + pType + " ad shown for " + pPlacement);
@@ -53,7 +45,6 @@ namespace EVDAFEN
 
 		public void RemoveAd(string pPlacement)
 		{
-			_preparedAds.Remove(pPlacement);
 			FlurryAds.removeAdFromSpace(pPlacement);
 		}
 	}

@@ -38,7 +38,7 @@ namespace EVDAFEN
 		public Promo GetRandomPromo()
 		{
 			JValue promos = LiveSettingsManager.Instance.Promos;
-			if (promos == null || !promos.IsArray || promos.AsList.Count == 0) {
+			if (promos.AsList.Count == 0) {
 				return null;
 			}
 			JValue promo = RandomExtensions.Choose(promos.AsList);

@@ -88,11 +88,11 @@ namespace EVDAFEN
         }
 
         /// <summary>
-        /// Callers check the balance first; the balance never goes below 0.
+        /// Callers check the balance first.
         /// </summary>
         public void TakeCoins(int pCoins)
         {
-            SetCoinBalance(Math.Max(0, _coinBalance - pCoins));
+            SetCoinBalance(_coinBalance - pCoins);
         }
 
         public void OnPurchase(int pTier)
@@ -107,8 +107,7 @@ namespace EVDAFEN
         {
             foreach (var item in pItems)
             {
-                if (item.Value > 0)
-                    BoosterInventory.GiveBoosters(item.Key, item.Value);
+                BoosterInventory.GiveBoosters(item.Key, item.Value);
             }
         }
 

@@ -53,13 +53,6 @@ namespace EVDAFEN
             }
         }
 
-        public int GetHighestFloorOnSpeedup(int pSpeedupIndex)
-        {
-            int record;
-            _highestFloorOnSpeedup.TryGetValue(pSpeedupIndex, out record);
-            return record;
-        }
-
         public JValue Serialize()
         {
             var json = JValue.EmptyObject;

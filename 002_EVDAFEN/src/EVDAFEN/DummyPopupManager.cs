@@ -8,10 +8,6 @@ namespace EVDAFEN
 	/// </summary>
 	public class DummyPopupManager : PopupManager
 	{
-		public DummyPopupManager()
-		{
-		}
-
 		public override void ShowMessageWithButton(string pTitle, string pMsg, string pBtn, MessageCallback pOnResponse = null)
 		{
 			Debug.Log("PopupManager: " + pTitle + " - " + pMsg + " [" + pBtn + "]");

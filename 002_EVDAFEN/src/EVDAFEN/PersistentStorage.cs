@@ -50,16 +50,6 @@ namespace EVDAFEN
 			return _values.TryGetValue(pKey, out value) ? value : pDefault;
 		}
 
-		public bool Has(string pKey)
-		{
-			return _values.ContainsKey(pKey);
-		}
-
-		public void Remove(string pKey)
-		{
-			_values.Remove(pKey);
-		}
-
 		/// <summary>
 		/// A copy of every key and value.
 		/// </summary>

@@ -42,10 +42,6 @@ namespace EVDAFEN
 			}
 		}
 
-		protected PopupManager()
-		{
-		}
-
 		public abstract void ShowMessageWithButton(string pTitle, string pMsg, string pBtn, MessageCallback pOnResponse = null);
 
 		public abstract void ShowMessageWithButtons(string pTitle, string pMsg, string pBtn1, string pBtn2, MessageCallback pOnResponse);

@@ -39,10 +39,6 @@ namespace EVDAFEN
 		protected string _pendingProductId;
 		protected int _pendingQuantity;
 
-		protected PurchaseManager()
-		{
-		}
-
 		public abstract bool IsAvailable { get; }
 
 		public abstract void RestorePurchases();

@@ -30,10 +30,6 @@ namespace EVDAFEN
 			}
 		}
 
-		protected ReviewManager()
-		{
-		}
-
 		public abstract void AskForReview(int pLaunchCount, int pHoursBetweenPrompts, string pTitle, string pMessage);
 
 		public abstract void AskForReviewNow(string pTitle, string pMessage);

@@ -30,10 +30,6 @@ namespace EVDAFEN
 			}
 		}
 
-		protected TwitterManager()
-		{
-		}
-
 		public abstract void Initialize(string pConsumerKey, string pConsumerSecret);
 
 		/// <summary>
