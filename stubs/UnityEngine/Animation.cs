@@ -46,11 +46,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool IsPlaying(string pName)
-		{
-			return _playing == pName;
-		}
-
 		public void Stop()
 		{
 			_playing = null;

@@ -33,18 +33,6 @@ namespace UnityEngine
 		public int length { get { return keys.Length; } }
 
 		// Returns the new key's index, or -1 if a key already sits at that time.
-		public int AddKey(Keyframe pKey)
-		{
-			List<Keyframe> list = new List<Keyframe>(keys);
-			int i = 0;
-			while (i < list.Count && list[i].time < pKey.time)
-				i++;
-			if (i < list.Count && list[i].time == pKey.time)
-				return -1;
-			list.Insert(i, pKey);
-			keys = list.ToArray();
-			return i;
-		}
 
 		public float Evaluate(float pTime)
 		{
@@ -79,9 +67,5 @@ namespace UnityEngine
 			return new AnimationCurve(new Keyframe(pTimeStart, pValueStart, 0f, tangent), new Keyframe(pTimeEnd, pValueEnd, tangent, 0f));
 		}
 
-		public static AnimationCurve EaseInOut(float pTimeStart, float pValueStart, float pTimeEnd, float pValueEnd)
-		{
-			return new AnimationCurve(new Keyframe(pTimeStart, pValueStart), new Keyframe(pTimeEnd, pValueEnd));
-		}
 	}
 }

@@ -243,9 +243,5 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string pTag)
-		{
-			return Engine.SceneObjects.FirstOrDefault(go => go.tag == pTag && go.activeInHierarchy);
-		}
 	}
 }

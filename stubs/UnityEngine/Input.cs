@@ -60,11 +60,6 @@ namespace UnityEngine
 			return sDown.Contains(pKey);
 		}
 
-		public static bool GetKeyUp(KeyCode pKey)
-		{
-			return sUp.Contains(pKey);
-		}
-
 		/// <summary>-1, 0 or 1 from the held left/A and right/D keys; the only axis set up.</summary>
 		public static float GetAxis(string pAxisName)
 		{
@@ -86,11 +81,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int pButton)
 		{
 			return pButton == 0 && sTouches.Count > 0 && sTouches[0].phase == TouchPhase.Began;
-		}
-
-		public static bool GetMouseButtonUp(int pButton)
-		{
-			return pButton == 0 && sTouches.Count > 0 && sTouches[0].phase == TouchPhase.Ended;
 		}
 
 		#region Host calls

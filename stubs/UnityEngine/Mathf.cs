@@ -6,7 +6,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Infinity = float.PositiveInfinity;
 		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI * 2f / 360f;
 		public const float Rad2Deg = 360f / (PI * 2f);
@@ -75,7 +74,6 @@ namespace UnityEngine
 		public static float Clamp01(float pValue) { return Clamp(pValue, 0f, 1f); }
 
 		public static float Lerp(float pFrom, float pTo, float pT) { return pFrom + (pTo - pFrom) * Clamp01(pT); }
-		public static float InverseLerp(float pFrom, float pTo, float pValue) { return pFrom != pTo ? Clamp01((pValue - pFrom) / (pTo - pFrom)) : 0f; }
 
 		public static float MoveTowards(float pCurrent, float pTarget, float pMaxDelta)
 		{
@@ -84,14 +82,8 @@ namespace UnityEngine
 
 		public static float Repeat(float pT, float pLength) { return pT - (float)Math.Floor(pT / pLength) * pLength; }
 
-		public static bool Approximately(float pA, float pB)
-		{
-			return Math.Abs(pB - pA) < Math.Max(1E-06f * Math.Max(Math.Abs(pA), Math.Abs(pB)), Epsilon * 8f);
-		}
-
 		// Rounding halves to even, as the engine does.
 		public static float Floor(float pF) { return (float)Math.Floor(pF); }
-		public static float Ceil(float pF) { return (float)Math.Ceiling(pF); }
 		public static float Round(float pF) { return (float)Math.Round(pF); }
 		public static int FloorToInt(float pF) { return (int)Math.Floor(pF); }
 		public static int CeilToInt(float pF) { return (int)Math.Ceiling(pF); }

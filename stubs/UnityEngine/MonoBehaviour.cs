@@ -8,8 +8,6 @@ namespace UnityEngine
 		internal bool _awoken;
 		internal bool _started;
 
-		public bool useGUILayout { get; set; }
-
 		public Coroutine StartCoroutine(IEnumerator pRoutine)
 		{
 			return Engine.StartCoroutine(this, pRoutine, null);
@@ -36,11 +34,6 @@ namespace UnityEngine
 		{
 			if (pRoutine != null)
 				pRoutine._done = true;
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this, null);
 		}
 
 		public void Invoke(string pMethodName, float pTime)

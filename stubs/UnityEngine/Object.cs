@@ -16,11 +16,6 @@ namespace UnityEngine
 			set { _name = value; }
 		}
 
-		public int GetInstanceID()
-		{
-			return _id;
-		}
-
 		public override int GetHashCode()
 		{
 			return _id;

@@ -165,27 +165,6 @@ namespace UnityEngine
 			return t;
 		}
 
-		public Transform FindChild(string pName)
-		{
-			return Find(pName);
-		}
-
-		public bool IsChildOf(Transform pParent)
-		{
-			for (var t = this; t != null; t = t._parent)
-			{
-				if (t == pParent)
-					return true;
-			}
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (var child in _children.ToArray())
-				child.parent = null;
-		}
-
 		public Vector3 TransformPoint(Vector3 pPoint)
 		{
 			return localToWorldMatrix.MultiplyPoint3x4(pPoint);
@@ -199,11 +178,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(Vector3 pDirection)
 		{
 			return rotation * pDirection;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 pDirection)
-		{
-			return Quaternion.Inverse(rotation) * pDirection;
 		}
 
 		public void Translate(Vector3 pTranslation, Space pRelativeTo = Space.Self)

@@ -44,7 +44,6 @@ namespace UnityEngine
 		}
 
 		public static float Dot(Vector3 pA, Vector3 pB) { return pA.x * pB.x + pA.y * pB.y + pA.z * pB.z; }
-		public static Vector3 Cross(Vector3 pA, Vector3 pB) { return new Vector3(pA.y * pB.z - pA.z * pB.y, pA.z * pB.x - pA.x * pB.z, pA.x * pB.y - pA.y * pB.x); }
 		public static float Distance(Vector3 pA, Vector3 pB) { return (pA - pB).magnitude; }
 		public static Vector3 Scale(Vector3 pA, Vector3 pB) { return new Vector3(pA.x * pB.x, pA.y * pB.y, pA.z * pB.z); }
 		public void Scale(Vector3 pScale) { x *= pScale.x; y *= pScale.y; z *= pScale.z; }
