@@ -16,6 +16,8 @@ public class CrossPromotionButton : MonoBehaviour
     {
         // Subscribed once here. Refresh may run again later to pick another random promo.
         Button.ButtonPressedEvent += OnButtonPress;
+        // The promos come with the live settings, which may arrive after this.
+        EVDAFEN.LiveSettingsManager.Instance.SettingsUpdated += Refresh;
 
         this.Refresh();
     }

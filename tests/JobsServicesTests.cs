@@ -1,0 +1,93 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using EVDAFEN;
+using GameServer;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The jobs that reach services beside the game: links, the game server's live settings, offers and ads.</summary>
+[Collection("Engine")]
+public class JobsServicesTests : IDisposable
+{
+	private readonly string _file = Path.GetTempFileName();
+	private SettingsServer _server;
+
+	public void Dispose()
+	{
+		LiveSettingsManager.SettingsURL = null;
+		if (_server != null)
+			_server.Dispose();
+		File.Delete(_file);
+	}
+
+	/// <summary>Boots with the game server handing out pSettings, as the host does with its file, and steps
+	/// frames, giving the server real time to answer, until pArrived holds and the Start screen has settled.</summary>
+	private void BootWithSettings(string pSettings, Func<bool> pArrived)
+	{
+		File.WriteAllText(_file, pSettings);
+		_server = new SettingsServer(_file);
+		LiveSettingsManager.SettingsURL = _server.URL;
+		Play.Boot();
+		for (int i = 0; i < 300 && !(pArrived() && !Play.Menu.IsSwitchingStates); i++)
+		{
+			Engine.Step(Play.Frame);
+			Thread.Sleep(10);
+		}
+	}
+
+	private static void PickBooster(string pId)
+	{
+		UnityEngine.Object.FindObjectsOfType(typeof(BoosterSelectButton)).Cast<BoosterSelectButton>().First(b => b.BoosterMetadata.Id == pId).GetComponent<tk2dButton>().Press();
+		Play.Wait(Play.Frame);
+	}
+
+	private static bool Logged(string pLine)
+	{
+		return Engine.Log.Any(line => line.Contains(pLine));
+	}
+
+	[Fact]
+	public void TheCrossPromotionAndTheCreditsLinkOpenTheirAddresses()
+	{
+		BootWithSettings("{\"Promos\": [{\"id\": \"Other\", \"url\": \"http://game.example/other\", \"text\": \"Try it\", \"param\": \"blue\"}]}",
+			() => GameObject.Find("Start/Panel/CrossPromotion/Button") != null);
+		Play.Press("Start/Panel/CrossPromotion/Button");
+		Play.Press("Start/Panel/Settings");
+		Play.Press("Settings/Panel/Credits");
+		Assert.Equal("Credits", Play.Screen);
+		Play.Press("Credits/Panel/Link");
+
+		Assert.True(Logged("OpenURL http://game.example/other"));
+		Assert.True(Logged("OpenURL http://www.studio.example/"));
+		Assert.Contains(GameObject.Find("Credits/Scroll").GetComponentsInChildren<tk2dTextMesh>(), text => text.text == "Everyone who plays");
+	}
+
+	[Fact]
+	public void TheGameServersPriceIsWhatABoosterCosts()
+	{
+		BootWithSettings("{\"PriceOverrides\": {\"booster.Coinucopia\": 7}}",
+			() => BoosterDatabase.Instance.GetBooster("Coinucopia").GetCoinCost() == 7);
+		Play.Profile.GiveBonusCoins(100);
+		Play.Press("Start/Panel/Play");
+		PickBooster("Coinucopia");
+		Play.Press("BoosterSelect/Panel/StartGame", Play.Frame);
+
+		Assert.Equal(93, Play.Profile.CoinBalance);
+	}
+
+	[Fact]
+	public void WithBannersAndFeaturedOffersSwitchedOnNoneIsShownAndTheScreensCarryOn()
+	{
+		BootWithSettings("{\"ShowBannersInBoosterScreen\": true, \"ShowFeaturedOfferInShop\": true}",
+			() => LiveSettingsManager.Instance.ShowFeaturedOfferInShop);
+		Play.Press("Start/Panel/Shop");
+		Play.Press("MyStuff/Panel/Back");
+		Assert.Equal("Start", Play.Screen);
+		Play.Press("Start/Panel/Play");
+
+		Assert.Equal("BoosterSelect", Play.Screen);
+		Assert.True(Logged("No Banner ad shown for BoosterMenu"));
+	}
+}
