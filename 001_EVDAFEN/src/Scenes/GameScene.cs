@@ -38,6 +38,14 @@ public static class GameScene
 	/// <summary>The objects of the round the prefab leaves out: records, milestones, rewards and effects.</summary>
 	private static void BuildRound(GameObject pRound)
 	{
+		// The scene's tuning: a standing jump clears a floor (4.71 apart), a jump at full run speed
+		// about three (the tutorial's first jump).
+		var movement = _context.Player.GetComponent<PlayerMovement>();
+		movement.JumpSpeed = 26;
+		movement.RunSpeed = 30;
+		movement.RunAcceleration = 4;
+		movement.MaximumHorizontalSpeed = 20;
+		movement.JumpHorizontalContribution = 2.2f;
 		var camera = _context.TrackingCamera.GetComponentInChildren<Camera>();
 		camera.orthographicSize = 10;
 		var deathLine = _context.RisingDeathLine;
@@ -293,6 +301,7 @@ public static class GameScene
 		beat.GameContext = _context;
 		beat.HighscoreDetector = highscore;
 		beat.Portrait = Scenes.Add<MeshRenderer>(beatFriend, "Portrait", -3, 0);
+		beat.Portrait.sharedMaterial = new Material("Portrait");
 		beat.Text = Scenes.Text(beatFriend, "Text", 1, 0);
 		beat.MaximumTextWidth = 8;
 
@@ -398,6 +407,7 @@ public static class GameScene
 		post.FloorText = Scenes.Text(panel, "Floor", 0, 6);
 		post.CoinsText = Scenes.Text(panel, "Coins", 0, 5);
 		var animation = Scenes.Add<PostgameCoinsAnimation>(panel, "CoinsAnimation");
+		post.CoinsAnimation = animation;
 		animation.MovementPath = new[] { post.CoinsText.transform, _coinCounter.transform };
 		animation.DestinationIcon = Scenes.Sprite<tk2dSprite>(_coinCounter.gameObject, "Icon", "Interface", -1, 0);
 		animation.CoinCounter = _coinCounter;
