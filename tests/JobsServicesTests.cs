@@ -65,16 +65,21 @@ public class JobsServicesTests : IDisposable
 	}
 
 	[Fact]
-	public void TheGameServersPriceIsWhatABoosterCosts()
+	public void TheGameServersBoosterPriceIsPaidAndItsKickbackTimerEndsTheOffer()
 	{
-		BootWithSettings("{\"PriceOverrides\": {\"booster.Coinucopia\": 7}}",
+		BootWithSettings("{\"PriceOverrides\": {\"booster.Coinucopia\": 7}, \"KickbackTimer\": 2}",
 			() => BoosterDatabase.Instance.GetBooster("Coinucopia").GetCoinCost() == 7);
 		Play.Profile.GiveBonusCoins(100);
+		// The death line starts above the player, so the round's first frames are its fall.
+		Play.Game.RisingDeathLine.StartingHeight = 5;
 		Play.Press("Start/Panel/Play");
 		PickBooster("Coinucopia");
 		Play.Press("BoosterSelect/Panel/StartGame", Play.Frame);
-
 		Assert.Equal(93, Play.Profile.CoinBalance);
+		Play.Wait(1);
+		Assert.Equal("Kickback", Play.Screen);
+
+		Assert.True(Play.Until(() => Play.Screen != "Kickback", 2));
 	}
 
 	[Fact]
@@ -89,5 +94,30 @@ public class JobsServicesTests : IDisposable
 
 		Assert.Equal("BoosterSelect", Play.Screen);
 		Assert.True(Logged("No Banner ad shown for BoosterMenu"));
+	}
+
+	[Fact]
+	public void ConnectingAfterARoundShowsFriendsOnTheBoardAndBesideTheTowerAndTheRoundGoesOnline()
+	{
+		BootWithSettings("{\"FacebookConnectReward\": {\"Coins\": 500}}", () => LiveSettingsManager.Instance.FacebookConnectReward.Coins == 500);
+		Facebook.SignIn("me", "Me");
+		Facebook.AddFriend("ann", "Ann", 30, null);
+		Play.Game.RisingDeathLine.StartingHeight = 5;
+		Play.Press("Start/Panel/Play");
+		Play.Press("BoosterSelect/Panel/StartGame", 2);
+		Play.Press("Kickback/Panel/Skip", 3);
+		Assert.Equal(GameContext.PostGameStateName, Play.Screen);
+		Assert.Equal("500", GameObject.Find("PostGame/Panel/Social/PlzConnect/Rewards/Coins").GetComponent<tk2dTextMesh>().text);
+
+		Play.Press("PostGame/Panel/Social/PlzConnect/Facebook");
+
+		Assert.Equal(500, Play.Profile.CoinBalance);
+		Assert.Null(GameObject.Find("PostGame/Panel/Social/PlzConnect"));
+		Assert.Equal(new[] { "ANN", "ME" }, GameObject.Find("PostGame/Panel/Social/Leaderboard").GetComponentsInChildren<LeaderboardFriendIcon>().Select(row => row.NameText.text));
+		Assert.Single(LeaderboardService.GetScores(uFuga.BuildVariables.LeaderboardPrefix + "topfloor"));
+
+		Play.Press("PostGame/Panel/PlayAgain");
+		Play.Press("BoosterSelect/Panel/StartGame");
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(FriendScoreIndicator)).Cast<FriendScoreIndicator>(), marker => marker.gameObject.activeInHierarchy && marker.ScoreText.text == "30");
 	}
 }

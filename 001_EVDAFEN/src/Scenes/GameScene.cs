@@ -11,6 +11,7 @@ public static class GameScene
 	private static MenuStateCollection _menu;
 	private static Camera _uiCamera;
 	private static InventoryCoinCounter _coinCounter;
+	private const int InterfaceLayer = 5;
 
 	public static void Setup()
 	{
@@ -87,7 +88,11 @@ public static class GameScene
 		speedups.GameContext = _context;
 		speedups.RisingDeathLine = deathLine;
 
-		var friends = Scenes.Add<FriendScoreOrganizer>(pRound, "FriendScoreOrganizer");
+		// The friend markers sit in interface space below the organizer, at the top of the screen; it finds
+		// the interface camera by the interface layer, which the tower camera leaves out.
+		var friends = Scenes.Add<FriendScoreOrganizer>(pRound, "FriendScoreOrganizer", -4.5f, 7);
+		friends.gameObject.layer = InterfaceLayer;
+		camera.cullingMask = ~(1 << InterfaceLayer);
 		friends.GameContext = _context;
 		friends.IndicatorPrefab = Resources.Load<FriendScoreIndicator>("Prefabs/FriendScoreIndicator");
 		friends.PreviewStackCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
