@@ -23,14 +23,14 @@ public class JobsServicesTests : IDisposable
 	}
 
 	/// <summary>Boots with the game server handing out pSettings, as the host does with its file, and steps
-	/// frames, giving the server real time to answer, until pArrived holds and the Start screen has settled.</summary>
+	/// frames, giving the server real time to answer, until pArrived holds.</summary>
 	private void BootWithSettings(string pSettings, Func<bool> pArrived)
 	{
 		File.WriteAllText(_file, pSettings);
 		_server = new SettingsServer(_file);
 		LiveSettingsManager.SettingsURL = _server.URL;
 		Play.Boot();
-		for (int i = 0; i < 300 && !(pArrived() && !Play.Menu.IsSwitchingStates); i++)
+		for (int i = 0; i < 300 && !pArrived(); i++)
 		{
 			Engine.Step(Play.Frame);
 			Thread.Sleep(10);
