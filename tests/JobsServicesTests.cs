@@ -49,7 +49,7 @@ public class JobsServicesTests : IDisposable
 	}
 
 	[Fact]
-	public void TheCrossPromotionAndTheCreditsLinkOpenTheirAddresses()
+	public void TheCrossPromotionAndTheCreditsLinkOpenTheirAddressesAndTheGameIsRatedAndShared()
 	{
 		BootWithSettings("{\"Promos\": [{\"id\": \"Other\", \"url\": \"http://game.example/other\", \"text\": \"Try it\", \"param\": \"blue\"}]}",
 			() => GameObject.Find("Start/Panel/CrossPromotion/Button") != null);
@@ -58,10 +58,15 @@ public class JobsServicesTests : IDisposable
 		Play.Press("Settings/Panel/Credits");
 		Assert.Equal("Credits", Play.Screen);
 		Play.Press("Credits/Panel/Link");
+		Assert.Contains(GameObject.Find("Credits/Scroll").GetComponentsInChildren<tk2dTextMesh>(), text => text.text == "Everyone who plays");
+		Play.Press("Credits/Panel/Back");
+		Play.Press("Settings/Panel/Rate");
+		Play.Press("Settings/Panel/Share");
 
 		Assert.True(Logged("OpenURL http://game.example/other"));
 		Assert.True(Logged("OpenURL http://www.studio.example/"));
-		Assert.Contains(GameObject.Find("Credits/Scroll").GetComponentsInChildren<tk2dTextMesh>(), text => text.text == "Everyone who plays");
+		Assert.True(Logged("ReviewManager: AskForReviewNow: Enjoying the game?"));
+		Assert.True(Logged("PopupManager: Share - Could not sign in to Twitter."));
 	}
 
 	[Fact]

@@ -2,8 +2,8 @@ using EVDAFEN;
 using UnityEngine;
 
 /// <summary>
-/// The settings screen ("Settings"): steering by touch or by tilt, which the profile keeps, and
-/// the way to the credits.
+/// The settings screen ("Settings"): steering by touch or by tilt, which the profile keeps, the
+/// way to the credits, rating the game and sharing it on Twitter.
 /// </summary>
 public class SettingsMenuState : MenuState
 {
@@ -48,6 +48,31 @@ public class SettingsMenuState : MenuState
 	private void OnCreditsButton()
 	{
 		MenuStateCollection.SwitchToState("Credits");
+	}
+
+	private void OnRateButton()
+	{
+		LanguageManager lang = LanguageManager.Instance;
+		ReviewManager.Instance.AskForReviewNow(lang.GetText("mn_rate_title"), lang.GetText("mn_rate_message"));
+	}
+
+	/// <summary>
+	/// Signs in to Twitter and posts the game's link; when signing in fails, a message says so.
+	/// </summary>
+	private void OnShareButton()
+	{
+		LanguageManager lang = LanguageManager.Instance;
+		TwitterManager.Instance.Authorize(pAuthorized =>
+		{
+			if (pAuthorized)
+			{
+				TwitterManager.Instance.PostStatusUpdate(lang.GetText("mn_share_text", uFuga.AppStoreURL));
+			}
+			else
+			{
+				PopupManager.Instance.ShowMessageWithButton(lang.GetText("mn_share"), lang.GetText("mn_share_failed"), lang.GetText("gn_ok"));
+			}
+		});
 	}
 
 	private void OnBackButton()

@@ -175,6 +175,8 @@ public static class GameScene
 		settings.TouchSelectedMark = Scenes.Sprite<tk2dSprite>(Button(panel, settings, "Touch", "OnTouchButton", -3, 2, "mn_touch").gameObject, "Selected", "Interface").gameObject;
 		settings.TiltSelectedMark = Scenes.Sprite<tk2dSprite>(Button(panel, settings, "Tilt", "OnTiltButton", 3, 2, "mn_tilt").gameObject, "Selected", "Interface").gameObject;
 		Button(panel, settings, "Credits", "OnCreditsButton", 0, -1, "mn_credits");
+		Button(panel, settings, "Rate", "OnRateButton", -3, -3.5f, "mn_rate");
+		Button(panel, settings, "Share", "OnShareButton", 3, -3.5f, "mn_share");
 		Button(panel, settings, "Back", "OnBackButton", 0, -6, "mn_back");
 
 		// Credits
