@@ -26,6 +26,11 @@ namespace EVDAFEN
         public bool IsConnectedToFacebook;
         public bool IsFreeOffersEnabled = true;
         public DateTime LastTimeSeenCreditsScreen = DateTime.MinValue;
+        /// <summary>
+        /// The calendar day the daily reward was last collected, and the streak day it counted as.
+        /// </summary>
+        public DateTime LastDailyRewardDay = DateTime.MinValue;
+        public int DailyRewardStreak;
 
         public bool OwnsPermanentDoubleCoinUnlock;
         public bool OwnsPermanentHigherStartFloorUnlock;
@@ -140,6 +145,8 @@ namespace EVDAFEN
             json["facebook"] = IsConnectedToFacebook;
             json["freeOffers"] = IsFreeOffersEnabled;
             json["creditsSeen"] = LastTimeSeenCreditsScreen.ToString("o", CultureInfo.InvariantCulture);
+            json["dailyRewardDay"] = LastDailyRewardDay.ToString("o", CultureInfo.InvariantCulture);
+            json["dailyRewardStreak"] = DailyRewardStreak;
             json["doubleCoins"] = OwnsPermanentDoubleCoinUnlock;
             json["higherStartFloor"] = OwnsPermanentHigherStartFloorUnlock;
             json["starterPack"] = OwnsStarterPack;
@@ -171,6 +178,10 @@ namespace EVDAFEN
             DateTime creditsSeen;
             if (DateTime.TryParse(pJson["creditsSeen"], CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out creditsSeen))
                 LastTimeSeenCreditsScreen = creditsSeen;
+            DateTime dailyRewardDay;
+            if (DateTime.TryParse(pJson["dailyRewardDay"], CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dailyRewardDay))
+                LastDailyRewardDay = dailyRewardDay;
+            DailyRewardStreak = pJson["dailyRewardStreak"];
             OwnsPermanentDoubleCoinUnlock = pJson["doubleCoins"];
             OwnsPermanentHigherStartFloorUnlock = pJson["higherStartFloor"];
             OwnsStarterPack = pJson["starterPack"];

@@ -442,18 +442,26 @@ public static class GameScene
 		promo.Icon = Scenes.Add<MeshRenderer>(promo.gameObject, "Icon", -2, 0);
 	}
 
-	/// <summary>The daily reward tile: one variant each for yesterday's, today's and tomorrow's reward.</summary>
+	/// <summary>The daily reward: the tiles of yesterday, today and tomorrow in the player's streak.</summary>
 	private static void BuildDailyReward(GameObject pState)
 	{
-		var tile = Scenes.Child(pState, "DailyReward", 0, 3);
+		var row = Scenes.Add<DailyRewardRow>(pState, "DailyReward", 0, 3);
+		row.DayRewards = new[] { 100, 150, 200, 250, 300, 400, 500 };
+		row.Tiles = new[] { DailyRewardTile(row.gameObject, "Yesterday", -4), DailyRewardTile(row.gameObject, "Today", 0), DailyRewardTile(row.gameObject, "Tomorrow", 4) };
+	}
+
+	/// <summary>A daily reward tile: one variant per state; only the current (collectable) one has a button.</summary>
+	private static DailyRewardButton DailyRewardTile(GameObject pRow, string pName, float pX)
+	{
+		var tile = Scenes.Child(pRow, pName, pX, 0);
 		Scenes.Bistate(tile, 12, 0, true);
 		var reward = tile.AddComponent<DailyRewardButton>();
 		var states = new[] { DailyRewardButton.State.Previous, DailyRewardButton.State.Current, DailyRewardButton.State.Next };
 		reward.StateButtons = new DailyRewardButton.StateButton[states.Length];
 		for (int i = 0; i < states.Length; i++)
 		{
-			var container = Scenes.Child(tile, states[i].ToString(), -4 + 4 * i, 0);
-			var button = Scenes.Button(container, "Collect", tile, "OnCollect", 0, -1);
+			var container = Scenes.Child(tile, states[i].ToString());
+			var button = states[i] == DailyRewardButton.State.Current ? Scenes.Button(container, "Collect", tile, "OnCollect", 0, -1) : null;
 			reward.StateButtons[i] = new DailyRewardButton.StateButton {
 				State = states[i],
 				Container = container,
@@ -462,9 +470,10 @@ public static class GameScene
 				SmallIconSprite = Scenes.Sprite<tk2dSprite>(container, "SmallIcon", "Interface", -1, 0),
 				LargeIconSprite = Scenes.Sprite<tk2dSprite>(container, "LargeIcon", "Interface", 0, 0),
 				Button = button,
-				ButtonTextMesh = Scenes.Text(button.gameObject, "Text"),
+				ButtonTextMesh = button == null ? null : Scenes.Text(button.gameObject, "Text"),
 			};
 		}
+		return reward;
 	}
 
 	private static void BuildMessagePopup(GameObject pContainer)
