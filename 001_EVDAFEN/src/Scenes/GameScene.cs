@@ -33,6 +33,9 @@ public static class GameScene
 		_menu.Background.gameObject.AddComponent<GradientFade>();
 		BuildStates(_menu.StateContainer);
 		BuildMessagePopup(_menu.PopupContainer);
+		// The interface is drawn, and its buttons and drags are seen, by the interface camera alone.
+		EVDAFEN.GameObjectUtility.SetLayerRecursively(ui, InterfaceLayer);
+		_uiCamera.cullingMask = 1 << InterfaceLayer;
 		menu.SetActive(true);
 	}
 
