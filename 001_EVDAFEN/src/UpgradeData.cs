@@ -26,6 +26,11 @@ public class MagnetUpgradeData
 [Serializable]
 public class UmbrellaUpgradeData
 {
+	/// <summary>
+	/// How far the umbrella floats the player up, and how fast.
+	/// </summary>
+	public float Height;
+	public float Speed;
 }
 
 [Serializable]

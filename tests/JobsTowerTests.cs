@@ -1,0 +1,57 @@
+using System.Linq;
+using EVDAFEN;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Jobs 5 to 7 (pickups and coins, special floors, tower layouts) through the program from its boot scene.
+/// </summary>
+[Collection("Engine")]
+public class JobsTowerTests
+{
+	/// <summary>From the Start screen through the booster picker into a round, its countdown over.</summary>
+	private static GameContext StartRound()
+	{
+		Play.Wait(2);
+		Play.Press("Start/Panel/Play");
+		Play.Press("BoosterSelect/Panel/StartGame", 4);
+		return Play.Game;
+	}
+
+	/// <summary>Drops the player onto the floor of pLevel, leaping up the generated floors until it is there.</summary>
+	private static Floor DropOnto(GameContext pGame, int pLevel, float pX = float.NaN)
+	{
+		var layout = pGame.TowerLayout;
+		while (true)
+		{
+			var floors = pGame.LevelGenerator.Floors.Where(f => f.Width > 0 && layout.GetFloorLevelAtHeight(f.OriginalHeight) <= pLevel);
+			var floor = floors.Last();
+			pGame.Player.Movement.Position = new Vector2(float.IsNaN(pX) ? (floor.Left + floor.Right) / 2 : pX, floor.Height + 0.5f);
+			pGame.Player.Movement.Velocity = new Vector2(0, -10);
+			Play.Wait(0.2f);
+			if (layout.GetFloorLevelAtHeight(floor.OriginalHeight) == pLevel)
+				return floor;
+		}
+	}
+
+	[Fact]
+	public void CoinsAndTheUmbrellaTakenInARoundReachTheSavedBalance()
+	{
+		Play.Boot();
+		Play.Profile.UpgradeInventory.SetLevel(Upgrades.Umbrella, 1);
+		var game = StartRound();
+
+		DropOnto(game, 9);
+		Assert.Equal(3, game.CoinsCollectedThisRound);
+
+		var umbrellaFloor = DropOnto(game, 20);
+		var umbrella = game.PickupGenerator.Pickups.OfType<UmbrellaPickup>().ElementAt(0);
+		DropOnto(game, 22, umbrella.Position.x);
+		Assert.True(Play.Until(() => game.Player.Movement.Position.y > umbrellaFloor.Height + 40, 3));
+
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 60));
+		int coins = game.CoinsCollectedThisRound;
+		Play.Boot(Application.persistentDataPath);
+		Assert.Equal(coins, Play.Profile.CoinBalance);
+	}
+}
