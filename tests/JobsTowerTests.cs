@@ -54,4 +54,20 @@ public class JobsTowerTests
 		Play.Boot(Application.persistentDataPath);
 		Assert.Equal(coins, Play.Profile.CoinBalance);
 	}
+
+	[Fact]
+	public void TheFirstGameClimbsTheTutorialFloorsAndTheNextTheBrandedTower()
+	{
+		Play.Boot();
+		var game = StartRound();
+		Assert.Equal(new[] { 20f, 0, 0, 8 }, game.LevelGenerator.Floors.Take(4).Select(f => f.Width));
+		DropOnto(game, 4);
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 60));
+
+		Play.Wait(2);
+		Play.Press("PostGame/Panel/PlayAgain");
+		Play.Press("BoosterSelect/Panel/StartGame", 4);
+		Assert.IsType<ZombieTowerLayout>(game.TowerLayout);
+		Assert.Equal("City", game.LevelGenerator.Floors.First.Value.Skin.Id);
+	}
 }
