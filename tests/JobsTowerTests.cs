@@ -38,6 +38,7 @@ public class JobsTowerTests
 	public void CoinsAndTheUmbrellaTakenInARoundReachTheSavedBalance()
 	{
 		Play.Boot();
+		// The umbrella as bought in the shop: a power-up not bought is locked.
 		Play.Profile.UpgradeInventory.SetLevel(Upgrades.Umbrella, 1);
 		var game = StartRound();
 
@@ -60,7 +61,9 @@ public class JobsTowerTests
 	{
 		Play.Boot();
 		var game = StartRound();
-		Assert.Equal(new[] { 20f, 0, 0, 8 }, game.LevelGenerator.Floors.Take(4).Select(f => f.Width));
+		Assert.IsType<TutorialTowerLayout>(game.TowerLayout);
+		Assert.Equal(new[] { 20f, 0, 0 }, game.LevelGenerator.Floors.Take(3).Select(f => f.Width));
+		Assert.Equal(-10, game.LevelGenerator.Floors.ElementAt(4).Left);
 		DropOnto(game, 4);
 		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 60));
 
@@ -69,5 +72,47 @@ public class JobsTowerTests
 		Play.Press("BoosterSelect/Panel/StartGame", 4);
 		Assert.IsType<ZombieTowerLayout>(game.TowerLayout);
 		Assert.Equal("City", game.LevelGenerator.Floors.First.Value.Skin.Id);
+	}
+
+	/// <summary>Climbs until a floor with a T on it is in the tower above the player.</summary>
+	private static Floor Find<T>(GameContext pGame) where T : Behaviour
+	{
+		Floor found;
+		while ((found = pGame.LevelGenerator.Floors.FirstOrDefault(f => f.GetComponent<T>() != null && f.GetComponent<T>().enabled && f.Height > pGame.Player.Movement.Position.y)) == null)
+			DropOnto(pGame, pGame.TowerLayout.GetFloorLevelAtHeight(pGame.LevelGenerator.Floors.Last.Value.OriginalHeight));
+		return found;
+	}
+
+	/// <summary>The highest the player gets within pSeconds.</summary>
+	private static float Peak(GameContext pGame, float pSeconds)
+	{
+		float peak = pGame.Player.Movement.Position.y;
+		Play.Until(() => (peak = Mathf.Max(peak, pGame.Player.Movement.Position.y)) < 0, pSeconds);
+		return peak;
+	}
+
+	[Fact]
+	public void HigherUpTheBrandedTowerFloorsMoveBounceAndBreak()
+	{
+		Play.Boot();
+		var game = StartRound();
+		var layout = game.TowerLayout;
+
+		var moving = Find<HorizontalMovingFloor>(game);
+		float left = moving.Left;
+		Play.Wait(0.5f);
+		Assert.NotEqual(left, moving.Left);
+
+		var ghost = Find<GhostFloor>(game);
+		Assert.True(Play.Until(() => !ghost.IsSolid, 5));
+
+		// Half a second after a standing jump from a plain floor the player is less than 6 up.
+		var bumper = Find<BumperFloor>(game);
+		DropOnto(game, layout.GetFloorLevelAtHeight(bumper.OriginalHeight));
+		Assert.True(Peak(game, 0.5f) > bumper.Height + 10);
+
+		var breaking = Find<BreakingFloor>(game);
+		DropOnto(game, layout.GetFloorLevelAtHeight(breaking.OriginalHeight));
+		Assert.True(breaking.IsDisintegrated);
 	}
 }

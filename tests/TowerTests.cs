@@ -161,6 +161,20 @@ public class TowerTests
 	}
 
 	[Fact]
+	public void AnUmbrellaNotBoughtIsLockedAndStaysUntaken()
+	{
+		var context = StartRound(new ArcadeModeTowerLayout());
+		var umbrella = (UmbrellaPickup)UnityEngine.Object.Instantiate(Resources.Load("Pickups/Umbrella", typeof(UmbrellaPickup)));
+		umbrella.ResetAndPlace(context, context.Player.Movement.Position, null);
+		context.PickupGenerator.RegisterPickup(umbrella);
+		Steps(2);
+
+		Assert.True(umbrella.HasLockedStyle);
+		Assert.False(umbrella.HasBeenTaken);
+		Assert.Empty(context.Player.ActivePowers);
+	}
+
+	[Fact]
 	public void ATreasureFloorPaysOnce()
 	{
 		var context = StartRound(new ArcadeModeTowerLayout());

@@ -66,6 +66,13 @@ namespace EVDAFEN
         }
 
         private static StatsManager _instance = null;
+
+        static StatsManager()
+        {
+            // A fresh run of the program loads its statistics again.
+            Engine.Resetting += () => _instance = null;
+        }
+
         /// <summary>
         /// Created on first access. The constructor loads stored values and hooks pause and quit.
         /// </summary>

@@ -103,8 +103,8 @@ namespace EVDAFEN
 		
 		static uFuga()
 		{
-			// A fresh run of the program reads its stores again.
-			Engine.Resetting += () => _storage = null;
+			// A fresh run of the program reads its stores again, and no one from the last run listens.
+			Engine.Resetting += () => { _storage = null; onApplicationPause = null; onApplicationQuit = null; };
 		}
 		
 
