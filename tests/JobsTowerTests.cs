@@ -12,7 +12,6 @@ public class JobsTowerTests
 	/// <summary>From the Start screen through the booster picker into a round, its countdown over.</summary>
 	private static GameContext StartRound()
 	{
-		Play.Wait(2);
 		Play.Press("Start/Panel/Play");
 		Play.Press("BoosterSelect/Panel/StartGame", 4);
 		return Play.Game;
@@ -65,9 +64,7 @@ public class JobsTowerTests
 		Assert.Equal(new[] { 20f, 0, 0 }, game.LevelGenerator.Floors.Take(3).Select(f => f.Width));
 		Assert.Equal(-10, game.LevelGenerator.Floors.ElementAt(4).Left);
 		DropOnto(game, 4);
-		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 60));
-
-		Play.Wait(2);
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName && !Play.Menu.IsSwitchingStates, 60));
 		Play.Press("PostGame/Panel/PlayAgain");
 		Play.Press("BoosterSelect/Panel/StartGame", 4);
 		Assert.IsType<ZombieTowerLayout>(game.TowerLayout);
