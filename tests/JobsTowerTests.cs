@@ -33,6 +33,15 @@ public class JobsTowerTests
 		}
 	}
 
+	/// <summary>Climbs until a T is in the tower above the player, then drops the player on the floor under it.</summary>
+	private static Floor TakeNext<T>(GameContext pGame) where T : Pickup
+	{
+		T found;
+		while ((found = pGame.PickupGenerator.Pickups.OfType<T>().FirstOrDefault(p => !p.HasBeenTaken && p.Position.y > pGame.Player.Movement.Position.y + 2)) == null)
+			DropOnto(pGame, pGame.TowerLayout.GetFloorLevelAtHeight(pGame.LevelGenerator.Floors.Last.Value.OriginalHeight));
+		return DropOnto(pGame, pGame.TowerLayout.GetFloorLevelAtHeight(found.Position.y - 1), found.Position.x);
+	}
+
 	[Fact]
 	public void CoinsAndTheUmbrellaTakenInARoundReachTheSavedBalance()
 	{
@@ -44,9 +53,7 @@ public class JobsTowerTests
 		DropOnto(game, 9);
 		Assert.Equal(3, game.CoinsCollectedThisRound);
 
-		var umbrellaFloor = DropOnto(game, 20);
-		var umbrella = game.PickupGenerator.Pickups.OfType<UmbrellaPickup>().ElementAt(0);
-		DropOnto(game, 22, umbrella.Position.x);
+		var umbrellaFloor = TakeNext<UmbrellaPickup>(game);
 		Assert.True(Play.Until(() => game.Player.Movement.Position.y > umbrellaFloor.Height + 40, 3));
 
 		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 60));

@@ -175,6 +175,20 @@ public class TowerTests
 	}
 
 	[Fact]
+	public void ABoughtMagnetPullsInACoinOutOfReach()
+	{
+		var context = StartRound(new ArcadeModeTowerLayout());
+		PlayerProfileRegistry.Instance.ActiveProfile.UpgradeInventory.SetLevel(Upgrades.Magnet, 1);
+		var magnet = (MagnetPickup)UnityEngine.Object.Instantiate(Resources.Load("Pickups/Magnet", typeof(MagnetPickup)));
+		magnet.ResetAndPlace(context, context.Player.Movement.Position, null);
+		context.PickupGenerator.RegisterPickup(magnet);
+		context.PickupGenerator.GenerateCoin(context.Player.Movement.Position + new Vector2(5, 0));
+		Steps(30);
+
+		Assert.Equal(1, context.CoinsCollectedThisRound);
+	}
+
+	[Fact]
 	public void ATreasureFloorPaysOnce()
 	{
 		var context = StartRound(new ArcadeModeTowerLayout());

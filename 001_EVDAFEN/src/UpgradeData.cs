@@ -21,6 +21,10 @@ public class CartwheelUpgradeData
 [Serializable]
 public class MagnetUpgradeData
 {
+	/// <summary>
+	/// How long the magnet pulls coins in.
+	/// </summary>
+	public float Seconds;
 }
 
 [Serializable]
