@@ -178,6 +178,7 @@ public class BoosterSelectMenuState : MenuState
 		{
 			BoosterSelectButton button = Instantiate(BoosterButtonPrefab) as BoosterSelectButton;
 			_createdButtons.Add(button);
+			button.name = booster.Id;
 			
 			tk2dButton pressable = button.GetComponent<tk2dButton>();
 			

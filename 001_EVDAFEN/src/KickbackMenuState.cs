@@ -111,8 +111,9 @@ public class KickbackMenuState : MenuState
 	
 	private void OnRescueButton()
 	{
-		// Once the offer has expired, the button does nothing.
-		if (!_shouldBlockFalling)
+		// Once the offer has expired, the button does nothing; nor while the menu still switches,
+		// which would take the payment but refuse the switch back into the game.
+		if (!_shouldBlockFalling || MenuStateCollection.IsSwitchingStates)
 		{
 			return;
 		}
