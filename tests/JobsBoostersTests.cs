@@ -113,12 +113,13 @@ public class JobsBoostersTests
 		Play.Press("StuntCashin/Panel/Continue");
 		Assert.Equal("ActiveStunts", Play.Screen);
 		Assert.True(GameObject.Find("ActiveStunts/Panel/Stunt3").activeSelf);
+		string[] stunts = Play.Profile.StuntsProgress.ActiveStuntIds.ToArray();
 
 		Boot(folder);
 		Assert.Equal(1, Play.Profile.StuntsProgress.GetCompleteCount("ReachFloor25"));
-		Assert.Equal(3, Play.Profile.StuntsProgress.ActiveStuntIds.Count());
+		Assert.Equal(stunts, Play.Game.StuntManager.ActiveStunts.Select(s => s.Id));
 		StartRound();
 		Play.Wait(1);
-		Assert.NotEqual("", GameObject.Find("PregameStuntInfo/Text").GetComponent<tk2dTextMesh>().text);
+		Assert.StartsWith(Enumerable.First(Play.Game.StuntManager.ActiveStunts).GetFormattedName(), GameObject.Find("PregameStuntInfo/Text").GetComponent<tk2dTextMesh>().text);
 	}
 }

@@ -29,6 +29,12 @@ public class GamePseudoMenuState : MenuState
 		OnScreenControls.SnapOut();
 	}
 	
+	protected void OnDestroy()
+	{
+		// The pause event is static: a handler left behind would reach a destroyed round.
+		uFuga.onApplicationPause -= OnApplicationPause;
+	}
+	
 	protected void OnApplicationPause(bool pOnPause)
 	{
 		if (pOnPause)
