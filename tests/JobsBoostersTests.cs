@@ -40,7 +40,7 @@ public class JobsBoostersTests
 		Play.Profile.BoosterInventory.GiveForcedUseBoosters("PowerShower", 1);
 		int coins = Play.Profile.CoinBalance;
 
-		StartRound("Coinucopia", "QuickFix", "PowerShower");
+		StartRound("Coinucopia", "QuickFix");
 
 		Assert.Equal("Game", Play.Screen);
 		Assert.Equal(coins - 500 + Play.Game.CoinsCollectedThisRound, Play.Profile.CoinBalance);
