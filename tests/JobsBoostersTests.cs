@@ -96,7 +96,7 @@ public class JobsBoostersTests
 	}
 
 	[Fact]
-	public void AStuntBoughtOutIsCashedInSavedAndReplaced()
+	public void StuntsAreBoughtOutCashedInShownBeforeARoundAndKeptWithTheirProgress()
 	{
 		Boot();
 		string folder = Application.persistentDataPath;
@@ -121,5 +121,14 @@ public class JobsBoostersTests
 		StartRound();
 		Play.Wait(1);
 		Assert.StartsWith(Enumerable.First(Play.Game.StuntManager.ActiveStunts).GetFormattedName(), GameObject.Find("PregameStuntInfo/Text").GetComponent<tk2dTextMesh>().text);
+
+		Play.Game.PickupGenerator.GenerateCoin(Play.Game.Player.Movement.Position);
+		Play.Until(() => Play.Game.IsGameRunning, 5);
+		int collected = Play.Game.CoinsCollectedThisRound;
+		Assert.True(collected > 0);
+		Play.Press("Game/Pause");
+		Play.Press("Pause/Panel/Quit");
+		Boot(folder);
+		Assert.Equal(collected, Play.Profile.StuntsProgress.GetStuntProgress("CollectCoins100"));
 	}
 }
