@@ -10,13 +10,6 @@ using Xunit;
 [Collection("Engine")]
 public class JobsBoostersTests
 {
-	/// <summary>Play.Boot returns while the Start screen still tweens in, when buttons do not switch yet.</summary>
-	private static void Boot(string pSaveFolder = null)
-	{
-		Play.Boot(pSaveFolder);
-		Play.Until(() => !Play.Menu.IsSwitchingStates, 3);
-	}
-
 	private static void PickBooster(string pId)
 	{
 		Play.Press("BoosterSelect/Panel/Boosters/" + pId, Play.Frame);
@@ -34,7 +27,7 @@ public class JobsBoostersTests
 	[Fact]
 	public void PickedBoostersArePaidWithCoinsOrStockAndTheRoundStartsWithThem()
 	{
-		Boot();
+		Play.Boot();
 		Play.Profile.GiveBonusCoins(1000);
 		Play.Profile.BoosterInventory.GiveBoosters("QuickFix", 1);
 		Play.Profile.BoosterInventory.GiveForcedUseBoosters("PowerShower", 1);
@@ -52,7 +45,7 @@ public class JobsBoostersTests
 	[Fact]
 	public void BoostersWorkInTheRound()
 	{
-		Boot();
+		Play.Boot();
 		foreach (string id in new[] { "Shortcut250", "Coinucopia", "PowerShower", "QuickFix" })
 			Play.Profile.BoosterInventory.GiveBoosters(id, 1);
 		float interval = Play.Game.RisingDeathLine.DifficultyIncreaseIntervalFactor;
@@ -71,7 +64,7 @@ public class JobsBoostersTests
 	[Fact]
 	public void AFallOffersTheKickbackForStockThenCoinsThenItsTimerEndsTheRound()
 	{
-		Boot();
+		Play.Boot();
 		Play.Profile.GiveBonusCoins(5000);
 		Play.Profile.BoosterInventory.GiveBoosters("Shortcut250", 1);
 		Play.Profile.BoosterInventory.GiveBoosters("Kickback", 1);
@@ -98,7 +91,7 @@ public class JobsBoostersTests
 	[Fact]
 	public void StuntsAreBoughtOutCashedInShownBeforeARoundAndKeptWithTheirProgress()
 	{
-		Boot();
+		Play.Boot();
 		string folder = Application.persistentDataPath;
 		Play.Profile.GiveBonusCoins(1000);
 		int coins = Play.Profile.CoinBalance;
@@ -115,7 +108,7 @@ public class JobsBoostersTests
 		Assert.True(GameObject.Find("ActiveStunts/Panel/Stunt3").activeSelf);
 		string[] stunts = Play.Profile.StuntsProgress.ActiveStuntIds.ToArray();
 
-		Boot(folder);
+		Play.Boot(folder);
 		Assert.Equal(1, Play.Profile.StuntsProgress.GetCompleteCount("ReachFloor25"));
 		Assert.Equal(stunts, Play.Game.StuntManager.ActiveStunts.Select(s => s.Id));
 		StartRound();
@@ -128,7 +121,7 @@ public class JobsBoostersTests
 		Assert.True(collected > 0);
 		Play.Press("Game/Pause");
 		Play.Press("Pause/Panel/Quit");
-		Boot(folder);
+		Play.Boot(folder);
 		Assert.Equal(collected, Play.Profile.StuntsProgress.GetStuntProgress("CollectCoins100"));
 	}
 }
