@@ -52,7 +52,7 @@ public class JobsBoostersTests
 
 		UnityEngine.Random.seed = 1;
 		StartRound("Shortcut250", "Coinucopia", "PowerShower", "QuickFix");
-		// A round starts with about one coin on each four floors; more coins lays one or two on each.
+		// Without more coins these floors hold about one coin each; with it, two.
 		Assert.True(Play.Game.PickupGenerator.CoinPickups.Count >= 1.5f * Play.Game.LevelGenerator.Floors.Count);
 		Play.Wait(15);
 
