@@ -161,6 +161,34 @@ public class TowerTests
 	}
 
 	[Fact]
+	public void AnUmbrellaNotBoughtIsLockedAndStaysUntaken()
+	{
+		var context = StartRound(new ArcadeModeTowerLayout());
+		var umbrella = (UmbrellaPickup)UnityEngine.Object.Instantiate(Resources.Load("Pickups/Umbrella", typeof(UmbrellaPickup)));
+		umbrella.ResetAndPlace(context, context.Player.Movement.Position, null);
+		context.PickupGenerator.RegisterPickup(umbrella);
+		Steps(2);
+
+		Assert.True(umbrella.HasLockedStyle);
+		Assert.False(umbrella.HasBeenTaken);
+		Assert.Empty(context.Player.ActivePowers);
+	}
+
+	[Fact]
+	public void ABoughtMagnetPullsInACoinOutOfReach()
+	{
+		var context = StartRound(new ArcadeModeTowerLayout());
+		PlayerProfileRegistry.Instance.ActiveProfile.UpgradeInventory.SetLevel(Upgrades.Magnet, 1);
+		var magnet = (MagnetPickup)UnityEngine.Object.Instantiate(Resources.Load("Pickups/Magnet", typeof(MagnetPickup)));
+		magnet.ResetAndPlace(context, context.Player.Movement.Position, null);
+		context.PickupGenerator.RegisterPickup(magnet);
+		context.PickupGenerator.GenerateCoin(context.Player.Movement.Position + new Vector2(5, 0));
+		Steps(30);
+
+		Assert.Equal(1, context.CoinsCollectedThisRound);
+	}
+
+	[Fact]
 	public void ATreasureFloorPaysOnce()
 	{
 		var context = StartRound(new ArcadeModeTowerLayout());

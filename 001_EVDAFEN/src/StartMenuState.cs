@@ -6,8 +6,12 @@ using UnityEngine;
 /// </summary>
 public class StartMenuState : MenuState
 {
+	public MyStuffNotificationBall ShopNotificationBall;
+
 	protected override void EnterState(object pExtraParameter)
 	{
+		if (ShopNotificationBall != null)
+			ShopNotificationBall.Refresh();
 		Invoke("OnEnteredState", TweenInBistates());
 	}
 

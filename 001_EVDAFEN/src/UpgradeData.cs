@@ -21,11 +21,20 @@ public class CartwheelUpgradeData
 [Serializable]
 public class MagnetUpgradeData
 {
+	/// <summary>
+	/// How long the magnet pulls coins in.
+	/// </summary>
+	public float Seconds;
 }
 
 [Serializable]
 public class UmbrellaUpgradeData
 {
+	/// <summary>
+	/// How far the umbrella floats the player up, and how fast.
+	/// </summary>
+	public float Height;
+	public float Speed;
 }
 
 [Serializable]

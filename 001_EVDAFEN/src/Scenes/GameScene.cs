@@ -11,6 +11,7 @@ public static class GameScene
 	private static MenuStateCollection _menu;
 	private static Camera _uiCamera;
 	private static InventoryCoinCounter _coinCounter;
+	private const int InterfaceLayer = 5;
 
 	public static void Setup()
 	{
@@ -32,6 +33,9 @@ public static class GameScene
 		_menu.Background.gameObject.AddComponent<GradientFade>();
 		BuildStates(_menu.StateContainer);
 		BuildMessagePopup(_menu.PopupContainer);
+		// The interface is drawn, and its buttons and drags are seen, by the interface camera alone.
+		EVDAFEN.GameObjectUtility.SetLayerRecursively(ui, InterfaceLayer);
+		_uiCamera.cullingMask = 1 << InterfaceLayer;
 		menu.SetActive(true);
 	}
 
@@ -87,7 +91,11 @@ public static class GameScene
 		speedups.GameContext = _context;
 		speedups.RisingDeathLine = deathLine;
 
-		var friends = Scenes.Add<FriendScoreOrganizer>(pRound, "FriendScoreOrganizer");
+		// The friend markers sit in interface space below the organizer, at the top of the screen; it finds
+		// the interface camera by the interface layer, which the tower camera leaves out.
+		var friends = Scenes.Add<FriendScoreOrganizer>(pRound, "FriendScoreOrganizer", -4.5f, 7);
+		friends.gameObject.layer = InterfaceLayer;
+		camera.cullingMask = ~(1 << InterfaceLayer);
 		friends.GameContext = _context;
 		friends.IndicatorPrefab = Resources.Load<FriendScoreIndicator>("Prefabs/FriendScoreIndicator");
 		friends.PreviewStackCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
@@ -136,7 +144,7 @@ public static class GameScene
 		var shop = Button(panel, start, "Shop", "OnShopButton", 0, -2, "mn_shop");
 		var ball = Scenes.Text(shop.gameObject, "NotificationBall", 2, 0.5f);
 		ball.gameObject.AddComponent<NotificationBall>().NumberTextMesh = ball;
-		ball.gameObject.AddComponent<MyStuffNotificationBall>();
+		start.ShopNotificationBall = ball.gameObject.AddComponent<MyStuffNotificationBall>();
 		Button(panel, start, "Settings", "OnSettingsButton", -3, -4, "mn_settings");
 		Button(panel, start, "Stunts", "OnStuntsButton", 3, -4, "mn_stunts");
 		BuildCrossPromotion(panel);
@@ -170,6 +178,8 @@ public static class GameScene
 		settings.TouchSelectedMark = Scenes.Sprite<tk2dSprite>(Button(panel, settings, "Touch", "OnTouchButton", -3, 2, "mn_touch").gameObject, "Selected", "Interface").gameObject;
 		settings.TiltSelectedMark = Scenes.Sprite<tk2dSprite>(Button(panel, settings, "Tilt", "OnTiltButton", 3, 2, "mn_tilt").gameObject, "Selected", "Interface").gameObject;
 		Button(panel, settings, "Credits", "OnCreditsButton", 0, -1, "mn_credits");
+		Button(panel, settings, "Rate", "OnRateButton", -3, -3.5f, "mn_rate");
+		Button(panel, settings, "Share", "OnShareButton", 3, -3.5f, "mn_share");
 		Button(panel, settings, "Back", "OnBackButton", 0, -6, "mn_back");
 
 		// Credits
@@ -412,6 +422,7 @@ public static class GameScene
 		animation.DestinationIcon = Scenes.Sprite<tk2dSprite>(_coinCounter.gameObject, "Icon", "Interface", -1, 0);
 		animation.CoinCounter = _coinCounter;
 		animation.AnimatedCoinPrefab = Resources.Load<tk2dAnimatedSprite>("Prefabs/AnimatedCoin");
+		post.CoinsAnimation = animation;
 		Button(panel, post, "Continue", "OnContinueButton", -3, -8, "gn_ok");
 		Button(panel, post, "PlayAgain", "OnPlayAgainButton", 3, -8, "mn_play");
 
@@ -441,18 +452,26 @@ public static class GameScene
 		promo.Icon = Scenes.Add<MeshRenderer>(promo.gameObject, "Icon", -2, 0);
 	}
 
-	/// <summary>The daily reward tile: one variant each for yesterday's, today's and tomorrow's reward.</summary>
+	/// <summary>The daily reward: the tiles of yesterday, today and tomorrow in the player's streak.</summary>
 	private static void BuildDailyReward(GameObject pState)
 	{
-		var tile = Scenes.Child(pState, "DailyReward", 0, 3);
+		var row = Scenes.Add<DailyRewardRow>(pState, "DailyReward", 0, 3);
+		row.DayRewards = new[] { 100, 150, 200, 250, 300, 400, 500 };
+		row.Tiles = new[] { DailyRewardTile(row.gameObject, "Yesterday", -4), DailyRewardTile(row.gameObject, "Today", 0), DailyRewardTile(row.gameObject, "Tomorrow", 4) };
+	}
+
+	/// <summary>A daily reward tile: one variant per state; only the current (collectable) one has a button.</summary>
+	private static DailyRewardButton DailyRewardTile(GameObject pRow, string pName, float pX)
+	{
+		var tile = Scenes.Child(pRow, pName, pX, 0);
 		Scenes.Bistate(tile, 12, 0, true);
 		var reward = tile.AddComponent<DailyRewardButton>();
 		var states = new[] { DailyRewardButton.State.Previous, DailyRewardButton.State.Current, DailyRewardButton.State.Next };
 		reward.StateButtons = new DailyRewardButton.StateButton[states.Length];
 		for (int i = 0; i < states.Length; i++)
 		{
-			var container = Scenes.Child(tile, states[i].ToString(), -4 + 4 * i, 0);
-			var button = Scenes.Button(container, "Collect", tile, "OnCollect", 0, -1);
+			var container = Scenes.Child(tile, states[i].ToString());
+			var button = states[i] == DailyRewardButton.State.Current ? Scenes.Button(container, "Collect", tile, "OnCollect", 0, -1) : null;
 			reward.StateButtons[i] = new DailyRewardButton.StateButton {
 				State = states[i],
 				Container = container,
@@ -461,9 +480,10 @@ public static class GameScene
 				SmallIconSprite = Scenes.Sprite<tk2dSprite>(container, "SmallIcon", "Interface", -1, 0),
 				LargeIconSprite = Scenes.Sprite<tk2dSprite>(container, "LargeIcon", "Interface", 0, 0),
 				Button = button,
-				ButtonTextMesh = Scenes.Text(button.gameObject, "Text"),
+				ButtonTextMesh = button == null ? null : Scenes.Text(button.gameObject, "Text"),
 			};
 		}
+		return reward;
 	}
 
 	private static void BuildMessagePopup(GameObject pContainer)
