@@ -22,11 +22,6 @@ public class GamePseudoMenuState : MenuState
 		GameContext.PauseChanged += OnPauseChanged;
 		uFuga.onApplicationPause += OnApplicationPause;
 	}
-
-	protected void OnDestroy()
-	{
-		uFuga.onApplicationPause -= OnApplicationPause;
-	}
 	
 	protected void Start()
 	{
