@@ -13,6 +13,8 @@ public class JobsRoundTests
 {
 	private int _direction = 1;
 	private Floor _target;
+	private int _bestFloor;
+	private float _bestFloorTime;
 
 	private static string Text(string pPath)
 	{
@@ -37,7 +39,7 @@ public class JobsRoundTests
 
 	/// <summary>
 	/// Steers with the arrow keys until pCondition holds: heads for the next floor up, or runs from
-	/// wall to wall for a long jump over a gap.
+	/// wall to wall for a long jump over a gap or when no new floor was reached for two seconds.
 	/// </summary>
 	private bool Climb(Func<bool> pCondition, float pSeconds)
 	{
@@ -45,7 +47,12 @@ public class JobsRoundTests
 			var position = Play.Game.Player.Movement.Position;
 			if (_target == null || _target.Height < position.y - 6)
 				_target = Play.Game.LevelGenerator.Floors.FirstOrDefault(f => f.Width > 0 && f.Height > position.y + 0.5f);
-			if (_target == null || _target.Height > position.y + 5 || !_target.IsInPlay) {
+			if (Play.Game.HighestFloorLevelThisRound != _bestFloor) {
+				_bestFloor = Play.Game.HighestFloorLevelThisRound;
+				_bestFloorTime = Time.time;
+			}
+			bool stuck = Time.time > _bestFloorTime + 2;
+			if (stuck || _target == null || _target.Height > position.y + 5 || !_target.IsInPlay) {
 				if (position.x > 9 || _direction == 0) _direction = -1;
 				if (position.x < -9) _direction = 1;
 			} else {
