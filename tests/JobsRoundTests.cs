@@ -24,6 +24,8 @@ public class JobsRoundTests
 	/// <summary>From the Start screen (or the booster picker) into a round, until "Go!".</summary>
 	private void StartRound()
 	{
+		// The same tower each time, whatever ran before.
+		UnityEngine.Random.seed = 2;
 		Play.Wait(1);
 		if (Play.Screen == "Start")
 			Play.Press("Start/Panel/Play");
