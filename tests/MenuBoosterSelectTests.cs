@@ -16,39 +16,17 @@ public class MenuBoosterSelectTests
 		_picker = _menu.StateContainer.GetComponentsInChildren<BoosterSelectMenuState>(true)[0];
 		Transform parent = _picker.transform;
 		_picker.BoosterButtonContainer = new GameObject("Buttons");
-		_picker.TotalCostText = Add<tk2dTextMesh>(parent);
-		_picker.BoosterInfoText = Add<tk2dTextMesh>(parent);
-		_picker.EmptyInfoText = Add<tk2dTextMesh>(parent);
-		_picker.BoosterInfoIcon = Add<tk2dSprite>(parent);
+		_picker.TotalCostText = MenuTestScene.Add<tk2dTextMesh>(parent);
+		_picker.BoosterInfoText = MenuTestScene.Add<tk2dTextMesh>(parent);
+		_picker.EmptyInfoText = MenuTestScene.Add<tk2dTextMesh>(parent);
+		_picker.BoosterInfoIcon = MenuTestScene.Add<tk2dSprite>(parent);
 		_picker.BoosterInfoIcon.collection = Resources.Load<tk2dSpriteCollectionData>("SpriteCollections/Boosters");
-		_picker.HaroldBubble = Bistate(parent);
-		_picker.TotalCostBox = Bistate(parent);
+		_picker.HaroldBubble = MenuTestScene.Bistate(parent);
+		_picker.TotalCostBox = MenuTestScene.Bistate(parent);
 		_picker.CoinCounter = _menu.CoinCounter;
 		_picker.BoosterButtonPrefab = Resources.Load<BoosterSelectButton>("Prefabs/BoosterSelectButton");
-		_picker.GameContext = Add<GameContext>(parent);
+		_picker.GameContext = MenuTestScene.Add<GameContext>(parent);
 		_picker.BoosterButtonSpacing = new Vector2(3, 3);
-	}
-
-	private static T Add<T>(Transform pParent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = pParent;
-		T component = go.AddComponent<T>();
-		if (component is tk2dTextMesh)
-		{
-			((tk2dTextMesh)(object)component).font = Resources.Load<tk2dFontData>("Fonts/Default");
-		}
-		return component;
-	}
-
-	private static TransformBistate Bistate(Transform pParent)
-	{
-		var bistate = Add<TransformBistate>(pParent);
-		bistate.InState = new TransformBistate.State();
-		bistate.OutState = new TransformBistate.State();
-		bistate.ExtraStates = new TransformBistate.State[0];
-		bistate.ManualControl = true;
-		return bistate;
 	}
 
 	private BoosterSelectButton Button(string pId)

@@ -11,28 +11,6 @@ public class MenuKickbackTests
 		MenuTestScene.Reset();
 	}
 
-	private static T Add<T>(Transform pParent) where T : Component
-	{
-		var go = new GameObject(typeof(T).Name);
-		go.transform.parent = pParent;
-		T component = go.AddComponent<T>();
-		if (component is tk2dTextMesh)
-		{
-			((tk2dTextMesh)(object)component).font = Resources.Load<tk2dFontData>("Fonts/Default");
-		}
-		return component;
-	}
-
-	private static TransformBistate Bistate(Transform pParent)
-	{
-		var bistate = Add<TransformBistate>(pParent);
-		bistate.InState = new TransformBistate.State();
-		bistate.OutState = new TransformBistate.State();
-		bistate.ExtraStates = new TransformBistate.State[0];
-		bistate.ManualControl = true;
-		return bistate;
-	}
-
 	/// <summary>
 	/// The player falls: returns whether the kickback offer held the fall.
 	/// </summary>
@@ -52,12 +30,12 @@ public class MenuKickbackTests
 		var kickback = menu.StateContainer.GetComponentsInChildren<KickbackMenuState>(true)[0];
 		var context = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/Round"))).GetComponentInChildren<GameContext>();
 		game.GameContext = kickback.GameContext = context;
-		game.PauseButton = Bistate(game.transform);
-		game.OnScreenControls = Bistate(game.transform);
+		game.PauseButton = MenuTestScene.Bistate(game.transform);
+		game.OnScreenControls = MenuTestScene.Bistate(game.transform);
 		kickback.GameOverDetector = context.GameOverDetector;
-		kickback.PriceTag = Add<tk2dTextMesh>(kickback.transform);
-		kickback.StockTag = Add<tk2dTextMesh>(kickback.transform);
-		kickback.ProgressBar = Add<ProgressBar>(kickback.transform);
+		kickback.PriceTag = MenuTestScene.Add<tk2dTextMesh>(kickback.transform);
+		kickback.StockTag = MenuTestScene.Add<tk2dTextMesh>(kickback.transform);
+		kickback.ProgressBar = MenuTestScene.Add<ProgressBar>(kickback.transform);
 		MenuTestScene.Start(menu);
 		PlayerProfile profile = MenuTestScene.Profile;
 		BoosterMetadata booster = ScriptableDatabase<BoosterDatabase>.Instance.GetBooster("Kickback");

@@ -79,4 +79,26 @@ public static class MenuTestScene
 	{
 		get { return PlayerProfileRegistry.Instance.ActiveProfile; }
 	}
+
+	public static T Add<T>(Transform pParent) where T : Component
+	{
+		var go = new GameObject(typeof(T).Name);
+		go.transform.parent = pParent;
+		T component = go.AddComponent<T>();
+		if (component is tk2dTextMesh)
+		{
+			((tk2dTextMesh)(object)component).font = Resources.Load<tk2dFontData>("Fonts/Default");
+		}
+		return component;
+	}
+
+	public static TransformBistate Bistate(Transform pParent)
+	{
+		var bistate = Add<TransformBistate>(pParent);
+		bistate.InState = new TransformBistate.State();
+		bistate.OutState = new TransformBistate.State();
+		bistate.ExtraStates = new TransformBistate.State[0];
+		bistate.ManualControl = true;
+		return bistate;
+	}
 }
