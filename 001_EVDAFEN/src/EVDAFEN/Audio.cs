@@ -10,15 +10,7 @@ namespace EVDAFEN
 	/// </summary>
 	public static class Audio
 	{
-		private class Sound
-		{
-			public AudioClip Clip;
-			public Vector3 Position;
-			public bool Loop;
-			public float StopTime = float.MaxValue;
-		}
-
-		private static readonly Dictionary<string, Sound> _channels = new Dictionary<string, Sound>();
+		private static readonly Dictionary<string, AudioClip> _channels = new Dictionary<string, AudioClip>();
 		private static AudioClip _music;
 
 		static Audio()
@@ -67,14 +59,11 @@ namespace EVDAFEN
 		}
 
 		/// <summary>
-		/// The channel's sound fades out over pTime seconds of real time and then stops.
+		/// With no sound output there is nothing to fade: the channel stops at once.
 		/// </summary>
 		public static void FadeOutAndStop(string pChannel, float pTime)
 		{
-			Sound sound;
-			if (_channels.TryGetValue(pChannel, out sound)) {
-				sound.StopTime = Mathf.Min(sound.StopTime, Time.realtimeSinceStartup + pTime);
-			}
+			Stop(pChannel);
 		}
 
 		public static void PlayMusic(AudioClip pClip)
@@ -90,7 +79,7 @@ namespace EVDAFEN
 			if (pClip == null || pChannel == null) {
 				return;
 			}
-			_channels[pChannel] = new Sound { Clip = pClip, Position = pPosition, Loop = pLoop };
+			_channels[pChannel] = pClip;
 		}
 	}
 }
