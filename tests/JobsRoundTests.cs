@@ -74,6 +74,31 @@ public class JobsRoundTests
 	}
 
 	[Fact]
+	public void TiltAndThenTouchChosenInTheSettingsSteerThePlayer()
+	{
+		Play.Boot();
+		StartRound();
+		var movement = Play.Game.Player.Movement;
+		float x = movement.Position.x;
+		Input.SetTilt(0.8f);
+		Play.Wait(0.5f);
+		Input.SetTilt(0);
+		Assert.True(movement.Position.x > x + 1);
+
+		Play.Press("Game/Pause");
+		Play.Press("Pause/Panel/Quit");
+		Play.Press("Start/Panel/Settings");
+		Play.Press("Settings/Panel/Touch");
+		Play.Press("Settings/Panel/Back");
+		StartRound();
+		x = movement.Position.x;
+		Input.SetTouch(UnityEngine.Screen.width * 0.1f, UnityEngine.Screen.height * 0.5f);
+		Play.Wait(0.5f);
+		Input.ReleaseTouch();
+		Assert.True(movement.Position.x < x - 1);
+	}
+
+	[Fact]
 	public void ARoundIsClimbedWithTheKeysAndCounted()
 	{
 		Play.Boot();

@@ -171,6 +171,8 @@ public class GameContext : MonoBehaviour
 		Player.Movement.Reset();
 		Player.Movement.IsMovementFrozen = true;
 		Player.Controller.IsJumpingFrozen = true;
+		// The control chosen in the settings since the last round.
+		Player.Controller.UseTouchInput = profile.UseTouchControl;
 
 		// The stunt manager starts its stunts on GameStarting, as the layout allows.
 		if (StuntManager != null)
