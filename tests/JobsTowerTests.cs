@@ -119,4 +119,26 @@ public class JobsTowerTests
 		DropOnto(game, layout.GetFloorLevelAtHeight(breaking.OriginalHeight));
 		Assert.True(breaking.IsDisintegrated);
 	}
+
+	[Fact]
+	public void TheRocketPastFloor50MeetsACoinWallAndConfetti()
+	{
+		Play.Boot();
+		Play.Profile.BoosterInventory.GiveBoosters("Shortcut250", 1);
+		int milestone = 0;
+		float height = 0;
+		GameObject.Find("MilestoneDetector").GetComponent<MilestoneDetector>().MilestoneReached += (m, h) => { milestone = m; height = h; };
+		Play.Press("Start/Panel/Play");
+		Play.Press("BoosterSelect/Panel/Boosters/Shortcut250", Play.Frame);
+		Play.Press("BoosterSelect/Panel/StartGame", Play.Frame);
+
+		Assert.True(Play.Until(() => milestone > 0, 10));
+		Assert.Equal(1, milestone);
+		Assert.Equal(50, Play.Game.TowerLayout.GetFloorLevelAtHeight(height));
+		// The confetti starts above the top of the view, to fall through it.
+		var camera = Play.Game.TrackingCamera.GetComponentInChildren<Camera>();
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)).Cast<ParticleSystem>(), p => p.isPlaying && p.transform.position.y > camera.transform.position.y + camera.orthographicSize);
+		// With the rocket the wall of coins is put at once across the milestone height.
+		Assert.True(Play.Game.PickupGenerator.CoinPickups.Count(c => c.Position.y == height) >= 5);
+	}
 }
