@@ -54,7 +54,9 @@ public class JobsBoostersTests
 		StartRound("Shortcut250", "Coinucopia", "PowerShower", "QuickFix");
 		// Without more coins these floors hold about one coin each; with it, two.
 		Assert.True(Play.Game.PickupGenerator.CoinPickups.Count >= 1.5f * Play.Game.LevelGenerator.Floors.Count);
+		Assert.True(GameObject.Find("Game/BoosterTray/booster_shortcut250").activeInHierarchy);
 		Play.Wait(15);
+		Assert.Null(GameObject.Find("Game/BoosterTray/booster_shortcut250"));
 
 		Assert.True(Play.Game.HighestFloorLevelThisRound >= 200, "floor " + Play.Game.HighestFloorLevelThisRound);
 		Assert.Equal(interval * 1.5f, Play.Game.RisingDeathLine.DifficultyIncreaseIntervalFactor);

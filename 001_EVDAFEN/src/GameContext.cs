@@ -25,6 +25,7 @@ public class GameContext : MonoBehaviour
 	public GameOverDetector GameOverDetector;
 	public StuntManager StuntManager;
 	public MenuStateCollection MenuStateCollection;
+	public Transform BoosterTray;
 
 	/// <summary>
 	/// Floors and backgrounds are built up to this far above the camera.
@@ -192,6 +193,7 @@ public class GameContext : MonoBehaviour
 			var effect = (BoosterGameplayEffect)UnityEngine.Object.Instantiate(booster.IngameEffect);
 			effect.transform.parent = transform;
 			effect.GameContext = this;
+			effect.Booster = booster;
 			_boosterEffects.Add(effect);
 		}
 
@@ -249,6 +251,7 @@ public class GameContext : MonoBehaviour
 		var effect = (KickbackBooster)UnityEngine.Object.Instantiate(booster.IngameEffect);
 		effect.transform.parent = transform;
 		effect.GameContext = this;
+		effect.Booster = booster;
 		_boosterEffects.Add(effect);
 		effect.ActivateBoosterEffect(Player);
 	}
@@ -279,6 +282,8 @@ public class GameContext : MonoBehaviour
 				UnityEngine.Object.Destroy(effect.gameObject);
 		}
 		_boosterEffects.Clear();
+		foreach (Transform icon in BoosterTray)
+			UnityEngine.Object.Destroy(icon.gameObject);
 
 		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
 		if (pWithResults)

@@ -351,7 +351,7 @@ namespace UnityEngine
 				DestroyTree(go, wasActive);
 				var parent = go.transform._parent;
 				if (parent != null)
-					parent._children.Remove(go.transform);
+					parent._children.RemoveAll(c => ReferenceEquals(c, go.transform));
 			}
 			else if (component is Transform)
 				Debug.LogError("Can't destroy Transform component of '" + component.name + "'.");

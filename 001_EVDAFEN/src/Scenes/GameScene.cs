@@ -330,6 +330,8 @@ public static class GameScene
 		queue.TokenPrefab = Resources.Load<Transform>("Prefabs/RewardTokenIcon");
 		queue.TokenScale = Vector3.one;
 		queue.Spacing = 0.8f;
+		_context.BoosterTray.parent = hud.transform;
+		_context.BoosterTray.localPosition = new Vector3(-4, 7, 0);
 		var meter = Scenes.Sprite<tk2dSprite>(hud, "HeightMeter", "Interface", -5.5f, 0);
 		meter.gameObject.AddComponent<MeshFilter>().sharedMesh = Scenes.Quad(0.3f, 12);
 		meter.gameObject.AddComponent<VerticalPercentageMeter>();
