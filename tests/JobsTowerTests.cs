@@ -99,6 +99,8 @@ public class JobsTowerTests
 	public void HigherUpTheBrandedTowerFloorsMoveBounceAndBreak()
 	{
 		Play.Boot();
+		// The same tower each time, whatever ran before.
+		UnityEngine.Random.seed = 2;
 		var game = StartRound();
 		var layout = game.TowerLayout;
 
