@@ -65,20 +65,14 @@ public class BoostersTabPage : TabPage
     public override void OnSwitchedTo()
     {
         base.OnSwitchedTo();
-        foreach (FoldoutListPanel panel in InventoryList.Panels)
-        {
-            panel.OnShow();
-        }
+        SetPanelsShown(InventoryList, true);
         RefreshAllPanels();
     }
 
     public override void OnSwitchedFrom()
     {
         base.OnSwitchedFrom();
-        foreach (FoldoutListPanel panel in InventoryList.Panels)
-        {
-            panel.OnHide();
-        }
+        SetPanelsShown(InventoryList, false);
     }
 
     protected void RefreshAllPanels()

@@ -20,6 +20,24 @@ public class TabPage : MonoBehaviour
 	{
 	}
 
+	/// <summary>
+	/// Tells each panel of pList that it shows or hides with the page.
+	/// </summary>
+	protected static void SetPanelsShown(MyStuffFoldoutList pList, bool pShown)
+	{
+		foreach (FoldoutListPanel panel in pList.Panels)
+		{
+			if (pShown)
+			{
+				panel.OnShow();
+			}
+			else
+			{
+				panel.OnHide();
+			}
+		}
+	}
+
 	protected void ShowBuySuccessEffects(ShopItemPanel pPanel)
 	{
 		Audio.Play(BuySuccessSound);
