@@ -153,6 +153,58 @@ public class JobsRoundTests
 	}
 
 	[Fact]
+	public void FloorsUnderTheCollapseLineBreakAndARoundWhoseRescueOfferExpiresEndsWithTheResults()
+	{
+		Play.Boot();
+		StartRound();
+		Assert.True(Climb(() => Play.Game.RisingDeathLine.IsRising, 20));
+		Play.Wait(1);
+		float line = Play.Game.RisingDeathLine.FloorCollapseHeight;
+		Play.Wait(Play.Frame);
+		var under = Play.Game.LevelGenerator.Floors.Where(f => f.Height <= line).ToArray();
+		Assert.NotEmpty(under);
+		Assert.All(under, f => Assert.False(f.IsInPlay));
+
+		LetGo();
+		Assert.True(Play.Until(() => Play.Screen == "Kickback", 30));
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 10));
+		Assert.Equal(1, Play.Profile.Stats.GamesPlayed);
+	}
+
+	[Fact]
+	public void AQuitRoundStopsAndCreditsNoMoreCoins()
+	{
+		Play.Boot();
+		StartRound();
+		Assert.True(Climb(() => Play.Game.CoinsCollectedThisRound > 0, 30));
+		Play.Press("Game/Pause");
+		Play.Press("Pause/Panel/Quit");
+		int balance = Play.Profile.CoinBalance;
+		var player = Play.Game.Player;
+		var position = player.Movement.Position;
+		var coin = Play.Game.PickupGenerator.GenerateCoin(position);
+		player.PickupCollector.OnCoinCollected(5);
+		Climb(() => false, 3);
+		LetGo();
+		Assert.Equal(position, player.Movement.Position);
+		Assert.True(coin.CanBeTaken);
+		Assert.Equal(balance, Play.Profile.CoinBalance);
+	}
+
+	[Fact]
+	public void TheTouchControlsComeInWhenTheCountdownEndsInATouchRound()
+	{
+		Play.Boot();
+		Play.Press("Start/Panel/Settings");
+		Play.Press("Settings/Panel/Touch");
+		Play.Press("Settings/Panel/Back");
+		StartRound();
+		Play.Wait(1);
+		var controls = GameObject.Find("Game/OnScreenControls");
+		Assert.Equal(controls.GetComponent<TransformBistate>().InState.Position, controls.transform.localPosition);
+	}
+
+	[Fact]
 	public void ARoundPausesByButtonBackKeyOrTheApplicationAndResumesOrQuits()
 	{
 		Play.Boot();

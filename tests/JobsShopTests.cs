@@ -104,7 +104,7 @@ public class JobsShopTests
 		string balance = Play.Profile.CoinBalance.ToString();
 		Play.Game.Player.Movement.Position = new Vector2(0, -50);
 
-		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 10));
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 20));
 		Assert.True(Play.Until(() => Text("CoinCounter") == "600", 1));
 		Assert.True(Play.Until(() => Text("CoinCounter") == balance, 3));
 		Play.Press("PostGame/Panel/Continue");
@@ -179,7 +179,7 @@ public class JobsShopTests
 		Play.Game.Player.Movement.Position = new Vector2(0, 40);
 		Play.Wait(0.2f);
 		Play.Game.Player.Movement.Position = new Vector2(0, -50);
-		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 10));
+		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 20));
 		Play.Wait(1);
 		look();
 

@@ -181,6 +181,20 @@ public class Floor : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// A floor in play at or below the hazard's collapse line shakes and breaks.
+	/// </summary>
+	protected void Update()
+	{
+		if (_gameContext == null || _isDisintegrated || Height > _gameContext.RisingDeathLine.FloorCollapseHeight) {
+			return;
+		}
+		if (_skin != null && _skin.ShakeParticles != null) {
+			ParticleBurstManager.Instance.Burst( _skin.ShakeParticles, transform.position );
+		}
+		Break();
+	}
+
 	public void OnPlayerLandedOn(Player pPlayer)
 	{
 		if (PlayerLandedOn != null) {

@@ -172,6 +172,7 @@ public class GameContext : MonoBehaviour
 		Player.Movement.Reset();
 		Player.Movement.IsMovementFrozen = true;
 		Player.Controller.IsJumpingFrozen = true;
+		Player.PickupCollector.AllowTakingPickups = true;
 		// The control chosen in the settings since the last round.
 		Player.Controller.UseTouchInput = profile.UseTouchControl;
 
@@ -217,6 +218,9 @@ public class GameContext : MonoBehaviour
 			return;
 		IsGameRunning = true;
 		Player.Controller.IsJumpingFrozen = false;
+		// The game screen brings its pause button and touch controls in on an unpause of a running round.
+		if (PauseChanged != null)
+			PauseChanged(false);
 	}
 
 	public void ResumeGame()
@@ -269,6 +273,9 @@ public class GameContext : MonoBehaviour
 		IsGameRunning = false;
 		IsPaused = false;
 		float delay = pWithResults ? Player.Movement.FallToDeath() : 0;
+		// With or without results, the player stops and takes nothing more.
+		Player.Movement.IsMovementFrozen = true;
+		Player.PickupCollector.AllowTakingPickups = false;
 		// A distance no jump has ends the streak in progress, so it is recorded too.
 		_jumpStreakDetector.RegisterJump(0);
 		RisingDeathLine.StopRising();
@@ -345,6 +352,8 @@ public class GameContext : MonoBehaviour
 
 	protected void OnCoinCollected(int pValue)
 	{
+		if (!_isRoundActive)
+			return;
 		CoinsCollectedThisRound += pValue;
 		PlayerProfileRegistry.Instance.ActiveProfile.GiveCoins(pValue);
 	}
