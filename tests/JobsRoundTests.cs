@@ -172,6 +172,46 @@ public class JobsRoundTests
 	}
 
 	[Fact]
+	public void TokensTakenInARoundAreOpenedOneByOneAfterItAndAnEarnedTrophyShowsItsNameWhenPressed()
+	{
+		Play.Boot();
+		var rewards = ScriptableDatabase<RewardTokenDatabase>.Instance;
+		var available = rewards.AvailableRewards;
+		// Only the data's trophy reward: three tokens give the three trophies, the fourth its coins.
+		rewards.AvailableRewards = available.Where(r => r.IsTrophy).ToArray();
+		try
+		{
+			StartRound();
+			Assert.True(Climb(() => Play.Game.RisingDeathLine.IsRising, 20));
+			LetGo();
+			var queue = GameObject.Find("RewardTokens").transform;
+			Func<int> shown = () => queue.Cast<Transform>().Count(t => t.localScale != Vector3.zero);
+			for (int i = 1; i <= 4; i++)
+			{
+				var token = (RewardTokenPickup)UnityEngine.Object.Instantiate(Resources.Load<RewardTokenPickup>("Pickups/RewardToken"));
+				token.ResetAndPlace(Play.Game, Play.Game.Player.Movement.Position, null);
+				Play.Game.PickupGenerator.RegisterPickup(token);
+				Assert.True(Play.Until(() => shown() == i, 2));
+			}
+			int bonus = Play.Profile.CoinBalance - Play.Profile.LifetimeCoins;
+
+			FallAndSkipTheRescue();
+			Assert.Equal(0, shown());
+			Assert.Equal(3, Play.Profile.CollectibleInventory.GetCollectibleCount());
+			Assert.Equal(bonus + 100, Play.Profile.CoinBalance - Play.Profile.LifetimeCoins);
+
+			Play.Press(GameContext.PostGameStateName + "/Panel/Continue");
+			Play.Press("Start/Panel/Trophies/Trophy02", 3);
+			Assert.Equal("Message", Play.Menu.ActivePopup.Name);
+			Assert.Equal("Ice Cube\nA trophy: the ice cube.", Text("Message/TalkingHead/Text"));
+		}
+		finally
+		{
+			rewards.AvailableRewards = available;
+		}
+	}
+
+	[Fact]
 	public void AQuitRoundStopsAndCreditsNoMoreCoins()
 	{
 		Play.Boot();

@@ -58,8 +58,11 @@ public class JobsTowerTests
 
 		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 60));
 		int coins = game.CoinsCollectedThisRound;
+		// The balance also holds what reward tokens taken on the way gave.
+		int balance = Play.Profile.CoinBalance;
 		Play.Boot(Application.persistentDataPath);
-		Assert.Equal(coins, Play.Profile.CoinBalance);
+		Assert.Equal(coins, Play.Profile.LifetimeCoins);
+		Assert.Equal(balance, Play.Profile.CoinBalance);
 	}
 
 	[Fact]

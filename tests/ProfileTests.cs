@@ -51,4 +51,22 @@ public class ProfileTests
 		Assert.NotEqual(before, upgraded);
 		Assert.Equal(upgraded, profile.GameplaySettings.CollapseTime);
 	}
+
+	[Fact]
+	public void ARewardIsDrawnAsOftenAsItsShareOfTheWeightsAndAWeightOfZeroNever()
+	{
+		var rewards = ScriptableObject.CreateInstance<RewardTokenDatabase>();
+		rewards.AvailableRewards = new[] {
+			new RewardTokenDatabase.Reward { Id = "none", ProbabilityWeight = 0 },
+			new RewardTokenDatabase.Reward { Id = "one", ProbabilityWeight = 1 },
+			new RewardTokenDatabase.Reward { Id = "three", ProbabilityWeight = 3 },
+			new RewardTokenDatabase.Reward { Id = "last", ProbabilityWeight = 0 }
+		};
+		UnityEngine.Random.seed = 5;
+		var drawn = new System.Collections.Generic.Dictionary<string, int> { { "none", 0 }, { "one", 0 }, { "three", 0 }, { "last", 0 } };
+		for (int i = 0; i < 4000; i++)
+			drawn[rewards.DrawReward().Id]++;
+		Assert.Equal(0, drawn["none"] + drawn["last"]);
+		Assert.InRange(drawn["one"], 900, 1100);
+	}
 }

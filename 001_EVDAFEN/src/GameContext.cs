@@ -26,18 +26,24 @@ public class GameContext : MonoBehaviour
 	public StuntManager StuntManager;
 	public MenuStateCollection MenuStateCollection;
 	public Transform BoosterTray;
+	public RewardTokenQueue RewardTokenQueue;
 
 	/// <summary>
 	/// Floors and backgrounds are built up to this far above the camera.
 	/// </summary>
 	public float GenerationDistanceAboveCamera = 40;
 	public int ScorePerFloor = 10;
+	/// <summary>
+	/// After a round, each reward token taken is opened this long after the one before.
+	/// </summary>
+	public float RewardTokenOpeningTime = 0.5f;
 
 	protected bool _isPaused;
 	protected bool _isRoundActive;
 	protected bool _isPlacedOnFloor;
 	protected int _combosThisRound;
 	protected int _rewardTokensThisRound;
+	protected int _rewardTokensOpened;
 	protected GameResults _lastResults;
 	protected int _lastLandingLevel;
 	protected JumpStreakDetector _jumpStreakDetector = new JumpStreakDetector();
@@ -161,6 +167,8 @@ public class GameContext : MonoBehaviour
 		ScoreMultiplier = 1;
 		_combosThisRound = 0;
 		_rewardTokensThisRound = 0;
+		_rewardTokensOpened = 0;
+		ShowRewardTokens();
 		TreasureCounter = 0;
 		HighestFloorLevelThisRound = TowerLayout.GetFloorLevelAtHeight(0);
 		_lastLandingLevel = HighestFloorLevelThisRound;
@@ -315,12 +323,56 @@ public class GameContext : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The post-game screen gets the results once the fall has played.
+	/// Once the fall has played, the reward tokens taken are opened one by one, then the post-game
+	/// screen gets the results.
 	/// </summary>
 	protected void ShowResults()
 	{
+		if (_rewardTokensOpened < _rewardTokensThisRound)
+		{
+			OpenRewardToken();
+			Invoke("ShowResults", RewardTokenOpeningTime);
+			return;
+		}
 		if (MenuStateCollection != null && _lastResults != null)
-			MenuStateCollection.SwitchToState(PostGameStateName, new PostGameParameters { Results = _lastResults });
+			MenuStateCollection.SwitchToState(PostGameStateName, new PostGameParameters { Results = _lastResults, RewardTokensOpened = _rewardTokensOpened });
+	}
+
+	/// <summary>
+	/// Gives one reward drawn by weight: a trophy the player doesn't own yet, or its coins when
+	/// every trophy is owned or the reward is coins.
+	/// </summary>
+	protected void OpenRewardToken()
+	{
+		_rewardTokensOpened++;
+		ShowRewardTokens();
+		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
+		RewardTokenDatabase.Reward reward = ScriptableDatabase<RewardTokenDatabase>.Instance.DrawReward();
+		var trophies = new List<string>();
+		if (reward.IsTrophy)
+		{
+			foreach (CollectibleDatabase.CollectibleData collectible in ScriptableDatabase<CollectibleDatabase>.Instance.Collectibles)
+			{
+				if (!profile.CollectibleInventory.HasCollectible(collectible.Id))
+					trophies.Add(collectible.Id);
+			}
+		}
+		if (trophies.Count > 0)
+			profile.CollectibleInventory.GiveCollectible(trophies[UnityEngine.Random.Range(0, trophies.Count)]);
+		else
+			profile.GiveBonusCoins(reward.Coins);
+		if (StuntManager != null)
+			StuntManager.CashedRewardToken();
+		PlayerProfileRegistry.Instance.SaveProfiles();
+	}
+
+	/// <summary>
+	/// The HUD's row shows the tokens taken this round and not opened yet.
+	/// </summary>
+	protected void ShowRewardTokens()
+	{
+		if (RewardTokenQueue != null)
+			RewardTokenQueue.ShowTokens(_rewardTokensThisRound - _rewardTokensOpened);
 	}
 
 	protected void OnLandedOnFloor(Floor pFloor)
@@ -361,6 +413,7 @@ public class GameContext : MonoBehaviour
 	protected void OnRewardTokenCollected()
 	{
 		_rewardTokensThisRound++;
+		ShowRewardTokens();
 	}
 
 	protected void OnStuntCompleted(Stunt pStunt)

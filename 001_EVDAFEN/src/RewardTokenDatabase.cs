@@ -11,6 +11,10 @@ public class RewardTokenDatabase : ScriptableDatabase<RewardTokenDatabase>
 	{
 		public string Id;
 		public int Coins;
+		/// <summary>
+		/// A trophy reward gives a trophy the player doesn't own yet, and its Coins once all are owned.
+		/// </summary>
+		public bool IsTrophy;
 		public float ProbabilityWeight = 1.0f;
 	}
 
@@ -24,5 +28,24 @@ public class RewardTokenDatabase : ScriptableDatabase<RewardTokenDatabase>
 			list.AddRange( set.Rewards );
 		}
 		AvailableRewards = list.ToArray();
+	}
+
+	/// <summary>
+	/// Each reward is drawn as often as its share of the summed ProbabilityWeight; a weight of 0 is
+	/// never drawn.
+	/// </summary>
+	public Reward DrawReward()
+	{
+		float total = 0;
+		foreach (Reward reward in AvailableRewards)
+			total += reward.ProbabilityWeight;
+		float pick = UnityEngine.Random.Range(0, total);
+		foreach (Reward reward in AvailableRewards)
+		{
+			pick -= reward.ProbabilityWeight;
+			if (pick <= 0 && reward.ProbabilityWeight > 0)
+				return reward;
+		}
+		return null;
 	}
 }

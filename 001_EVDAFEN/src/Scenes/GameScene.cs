@@ -80,9 +80,9 @@ public static class GameScene
 		var tokens = Scenes.Add<RewardTokenGenerator>(pRound, "RewardTokenGenerator");
 		tokens.GameContext = _context;
 		tokens.PickupPrefab = Resources.Load<RewardTokenPickup>("Pickups/RewardToken");
-		tokens.MinimumFloor = 20;
-		tokens.MinimumTimeInterval = 20;
-		tokens.MaximumTimeInterval = 40;
+		tokens.MinimumFloor = 10;
+		tokens.MinimumTimeInterval = 5;
+		tokens.MaximumTimeInterval = 15;
 		tokens.ChanceToDoubleSpawn = 0.2f;
 		tokens.MinimumDoubleSpawnTimeInterval = 1;
 		tokens.MaximumDoubleSpawnTimeInterval = 3;
@@ -154,6 +154,7 @@ public static class GameScene
 		trophies.TrophyCamera = _uiCamera;
 		trophies.TrophySpacing = new Vector2(1.5f, 1.5f);
 		trophies.MaxTrophiesPerRow = 5;
+		start.TrophyCase = trophies;
 		Scenes.Text(panel, "Version", 4, -9.5f).gameObject.AddComponent<DebugVersionOnly>();
 
 		BuildBoosterSelect(pContainer);
@@ -330,6 +331,7 @@ public static class GameScene
 		queue.TokenPrefab = Resources.Load<Transform>("Prefabs/RewardTokenIcon");
 		queue.TokenScale = Vector3.one;
 		queue.Spacing = 0.8f;
+		_context.RewardTokenQueue = queue;
 		_context.BoosterTray.parent = hud.transform;
 		_context.BoosterTray.localPosition = new Vector3(-4, 7, 0);
 		var meter = Scenes.Sprite<tk2dSprite>(hud, "HeightMeter", "Interface", -5.5f, 0);
