@@ -83,7 +83,8 @@ public static class Program
 		}
 	}
 
-	/// <summary>What a screen would show: the active menu state, the round's counters and the coin balance.</summary>
+	/// <summary>What a screen would show: the active menu state, the round's counters and the coin balance, then
+	/// the texts of the active screen and popup, one line each.</summary>
 	public static string Describe()
 	{
 		var menus = UnityEngine.Object.FindObjectOfType(typeof(MenuStateCollection)) as MenuStateCollection;
@@ -92,6 +93,17 @@ public static class Program
 		if (menus != null && menus.ActivePopup != null)
 			screen += " + " + menus.ActivePopup.Name;
 		string round = game == null ? "" : string.Format(" score {0} floor {1} coins {2}", game.ScoreThisRound, game.HighestFloorLevelThisRound, game.CoinsCollectedThisRound);
-		return "screen " + screen + round + " balance " + PlayerProfileRegistry.Instance.ActiveProfile.CoinBalance;
+		string texts = "";
+		foreach (var state in menus == null ? new MenuState[0] : new[] { menus.ActiveState, menus.ActivePopup })
+		{
+			foreach (var text in state == null ? new tk2dTextMesh[0] : state.GetComponentsInChildren<tk2dTextMesh>())
+			{
+				// Only a text within the interface camera's view is on screen.
+				var at = GameObject.Find("_Interface Camera").GetComponent<Camera>().WorldToViewportPoint(text.transform.position);
+				if (!string.IsNullOrEmpty(text.text) && at.x >= 0 && at.x <= 1 && at.y >= 0 && at.y <= 1)
+					texts += "\n  " + text.transform.parent.name + "/" + text.name + ": " + text.text.Replace("\n", " ");
+			}
+		}
+		return "screen " + screen + round + " balance " + PlayerProfileRegistry.Instance.ActiveProfile.CoinBalance + texts;
 	}
 }
