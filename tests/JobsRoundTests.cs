@@ -255,5 +255,7 @@ public class JobsRoundTests
 		Assert.True(popup.localPosition.y > 20);
 		Assert.True(Climb(() => popup.localPosition.y < 4.5f, 30));
 		Assert.True(Play.Game.HighestFloorLevelThisRound > best);
+		Play.Wait(1);
+		Assert.True(popup.localPosition.y < 4.5f);
 	}
 }

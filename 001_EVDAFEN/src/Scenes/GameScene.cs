@@ -239,10 +239,10 @@ public static class GameScene
 		picker.BoosterButtonSpacing = new Vector2(3, -2.5f);
 		var bubble = Scenes.Child(panel, "HaroldBubble", 0, -3);
 		picker.HaroldBubble = Scenes.Bistate(bubble, 0, -10, true);
-		picker.HaroldBubbleText = Scenes.Text(bubble, "Text");
-		picker.BoosterInfoText = Scenes.Text(bubble, "Info", 0.5f, 0);
-		picker.BoosterInfoIcon = Scenes.Sprite<tk2dSprite>(bubble, "Icon", "Boosters", -2, 0);
-		picker.EmptyInfoText = Scenes.Text(bubble, "Empty");
+		picker.HaroldBubbleText = Scenes.Text(bubble, "Text", 0, 0, "bs_notenoughcoins");
+		picker.BoosterInfoText = Scenes.Text(panel, "Info", 0.5f, 0);
+		picker.BoosterInfoIcon = Scenes.Sprite<tk2dSprite>(panel, "Icon", "Boosters", -2, 0);
+		picker.EmptyInfoText = Scenes.Text(panel, "Empty", 0, 0, "bs_nothingpicked");
 		var cost = Scenes.Child(panel, "TotalCost", 0, -5.5f);
 		picker.TotalCostBox = Scenes.Bistate(cost, 0, -10, true);
 		picker.TotalCostText = Scenes.Text(cost, "Text");
@@ -300,8 +300,10 @@ public static class GameScene
 		var highscore = Scenes.Add<HighscoreDetector>(round, "HighscoreDetector");
 		highscore.GameContext = _context;
 		highscore.GameCamera = _context.TrackingCamera.GetComponentInChildren<Camera>();
-		var popup = Scenes.Text(hud, "HighscorePopup", 0, 4).gameObject;
+		var popup = Scenes.Text(hud, "HighscorePopup", 0, 4, "ig_highscore").gameObject;
 		highscore.Popup = Scenes.Bistate(popup, 0, 20, true);
+		// The detector tweens the popup out as soon as it is in; it stays up for the out state's delay.
+		highscore.Popup.OutState.TransitionDelay = 2;
 		popup.AddComponent<TransformBistateParticleEffect>().ParticleSystem = Scenes.Add<ParticleSystem>(popup, "Particles");
 		highscore.HighscoreParticles = Resources.Load<Transform>("Particles/PowerupPickup");
 
@@ -435,7 +437,7 @@ public static class GameScene
 		tray.PlacementPrefab = Resources.Load<LeaderboardFriendPlacement>("Prefabs/LeaderboardFriendPlacement");
 		tray.Container = Draggable(tray.gameObject, "Scroll");
 		tray.LoadingSpinner = Scenes.Sprite<tk2dSprite>(tray.gameObject, "Spinner", "Interface").gameObject.AddComponent<LoadingSpinner>();
-		tray.CantConnectText = Scenes.Text(tray.gameObject, "CantConnect");
+		tray.CantConnectText = Scenes.Text(tray.gameObject, "CantConnect", 0, 0, "mn_leaderboard_cantconnect");
 		tray.ApertureSize = 10;
 		tray.Spacing = 3;
 		social.LeaderboardTray = tray;
@@ -448,7 +450,7 @@ public static class GameScene
 	private static void BuildCrossPromotion(GameObject pPanel)
 	{
 		var promo = Scenes.Add<CrossPromotionButton>(pPanel, "CrossPromotion", 0, -9);
-		promo.Button = Scenes.Button(promo.gameObject, "Button", promo.gameObject, "", 0, 0);
+		promo.Button = Scenes.Button(promo.gameObject, "Button", null, null, 0, 0);
 		promo.Sprite = promo.Button.GetComponent<tk2dSlicedSprite>();
 		promo.ButtonText = Scenes.Text(promo.Button.gameObject, "Text");
 		promo.Icon = Scenes.Add<MeshRenderer>(promo.gameObject, "Icon", -2, 0);
