@@ -56,6 +56,10 @@ public class BoostersTabPage : TabPage
     private void AddPanel(Offer pOffer, string pCaption, string pDescription)
     {
         ShopItemPanel panel = InventoryList.AddItem(pOffer.Booster.InventoryIconName, pCaption, string.Empty, pDescription);
+        if (pOffer.IsPackageDeal)
+        {
+            panel.name += "_pack";
+        }
         panel.Extra = pOffer;
         panel.ActionButtonText = LanguageManager.Instance.GetText("ms_button_buy");
         panel.ActionButtonClicked += OnBuyButtonClicked;

@@ -42,6 +42,8 @@ public class MyStuffFoldoutList : MonoBehaviour
 	public ShopItemPanel AddLevelItem(string pIconId, string pCaption, string pDescription)
 	{
 		ShopItemPanel panel = AddPanel(ItemPanelPrefab);
+		// Named by its item's icon, so that each row can be found by name.
+		panel.name = pIconId;
 		panel.IconId = pIconId;
 		panel.Caption = pCaption;
 		panel.Description = pDescription;
