@@ -88,6 +88,16 @@ public class JobsServicesTests : IDisposable
 	}
 
 	[Fact]
+	public void TheCoinTabShowsTheGameServersCoinPackValue()
+	{
+		BootWithSettings("{\"CoinIAPValueOverrides\": {\"coins4\": 123}}", () => ScriptableDatabase<IAPDatabase>.Instance.CoinPacks[3].ActualCoinsCount == 123);
+		Play.Press("Start/Panel/Shop");
+		Play.Press("MyStuff/Panel/Tabs/TabStrip/CoinsTab");
+
+		Assert.Equal("123", GameObject.Find("MyStuff/Panel/Tabs/Coins/List/coins_4").GetComponent<ShopItemPanel>().SubCaption);
+	}
+
+	[Fact]
 	public void WithBannersAndFeaturedOffersSwitchedOnNoneIsShownAndTheScreensCarryOn()
 	{
 		BootWithSettings("{\"ShowBannersInBoosterScreen\": true, \"ShowFeaturedOfferInShop\": true}",

@@ -14,6 +14,8 @@ public class CoinsTabPage : TabPage
 
     protected void Start()
     {
+        // The coin packs' values come with the live settings, which may arrive after this.
+        LiveSettingsManager.Instance.SettingsUpdated += Rebuild;
         Rebuild();
     }
 
