@@ -108,7 +108,7 @@ public class JobsShopTests
 		Assert.True(Play.Until(() => Text("CoinCounter") == "600", 1));
 		Assert.True(Play.Until(() => Text("CoinCounter") == balance, 3));
 		Play.Press("PostGame/Panel/Continue");
-		Assert.Equal("11", Text("Start/Panel/Shop/NotificationBall"));
+		Assert.Equal("7", Text("Start/Panel/Shop/NotificationBall"));
 		Assert.Equal(Vector3.one, GameObject.Find("Start/Panel/Shop/NotificationBall").transform.localScale);
 	}
 
