@@ -79,7 +79,7 @@ public class JobsShopTests
 		BootWithCoins(0);
 		Play.Press("Start/Panel/Shop");
 		Play.Press("MyStuff/Panel/Tabs/TabStrip/CoinsTab");
-		Buy("10,000 COINS");
+		Buy("BAG OF COINS");
 		Assert.Equal(0, Play.Profile.CoinBalance);
 		Assert.Equal("0", Text("CoinCounter"));
 
