@@ -107,6 +107,20 @@ public class FrameworkDataTests
 	}
 
 	[Fact]
+	public void AFullFillThenFreeOldPoolHandsOutItsOldestTakenCopyAgain()
+	{
+		var pool = new PrefabPool(new GameObject("coin").AddComponent<Renderer>(), 2, PrefabPool.RecyclingStrategy.FillThenFreeOld);
+		var oldest = pool.Take();
+		var second = pool.Take();
+
+		Assert.Same(oldest, pool.Take());
+		Assert.True(oldest.gameObject.activeSelf);
+		Assert.Equal(2, pool.Balance);
+		Assert.Same(second, pool.Take());
+		Assert.Same(oldest, pool.Take());
+	}
+
+	[Fact]
 	public void PooledCopiesGoUnderALiveContainerAfterTheSceneIsGone()
 	{
 		var prefab = new GameObject("coin").AddComponent<Renderer>();

@@ -35,8 +35,9 @@ public class PostgameCoinsAnimation : MonoBehaviour
 
     protected void Start()
     {
-        // 10 coins are made up front; the pool grows when more are taken at once.
-        _animatedCoinPool = new PrefabPool(AnimatedCoinPrefab, 10, PrefabPool.RecyclingStrategy.Deactivate);
+        // At most 10 coins are live at once; with FillThenFreeOld a further Take reuses the oldest
+        // coin rather than failing.
+        _animatedCoinPool = new PrefabPool(AnimatedCoinPrefab, 10, PrefabPool.RecyclingStrategy.FillThenFreeOld);
     }
 
     protected void Update()

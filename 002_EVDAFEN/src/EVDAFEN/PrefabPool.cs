@@ -1,6 +1,7 @@
 namespace EVDAFEN
 {
 	using System;
+	using System.Collections.Generic;
 	using UnityEngine;
 
 	/// <summary>
@@ -24,7 +25,12 @@ namespace EVDAFEN
 			/// <summary>
 			/// The prefab will not be changed in any way during recycling.
 			/// </summary>
-			DoNothing
+			DoNothing,
+			/// <summary>
+			/// The prefab's gameObject will be set inactive during recycling; once every prefab is
+			/// taken, a further Take recycles the oldest taken one and hands it out again.
+			/// </summary>
+			FillThenFreeOld
 		};
 		
 		// The PrefabPool's underlying Pool.
@@ -33,6 +39,8 @@ namespace EVDAFEN
 		private Component _prefab;
 		// The strategy to use when recycling a prefab.
 		private RecyclingStrategy _recyclingStrategy;
+		// The prefabs taken and not yet recycled, oldest first (kept under FillThenFreeOld only).
+		private List<Component> _taken = new List<Component>();
 		
 		/// <summary>
 		/// Initializes a new instance of the <see cref="EVDAFEN.PrefabPool"/> class.
@@ -93,12 +101,20 @@ namespace EVDAFEN
 		/// </returns>
 		public Component Take()
 		{
+			// Under FillThenFreeOld a full pool frees its oldest taken prefab to hand it out again.
+			if (_recyclingStrategy == RecyclingStrategy.FillThenFreeOld && _underlyingPool.IsEmpty && _taken.Count > 0) {
+				Recycle(_taken[0]);
+			}
 			// The underlying pool may return null, so the clean-up is only undone for a real
 			// object.
 			var go = _underlyingPool.Take();
 			if (go != null) {
 				if (_recyclingStrategy == RecyclingStrategy.Deactivate) {
 					go.gameObject.SetActive(true);
+				}
+				if (_recyclingStrategy == RecyclingStrategy.FillThenFreeOld) {
+					go.gameObject.SetActive(true);
+					_taken.Add(go);
 				}
 				// The renderer is re-enabled under every strategy, which undoes the hiding done by
 				// SetAside.
@@ -121,6 +137,7 @@ namespace EVDAFEN
 			// Clean-up runs before the object goes back, so pooled objects wait hidden or
 			// inactive.
 			CleanUpPrefab(pObject);
+			_taken.Remove(pObject);
 			_underlyingPool.Recycle(pObject);
 		}
 
@@ -148,6 +165,7 @@ namespace EVDAFEN
 					}
 					break;
 				case RecyclingStrategy.Deactivate :
+				case RecyclingStrategy.FillThenFreeOld :
 					// Undone by SetActive(true) in Take.
 					pObject.gameObject.SetActive(false);
 					break;
