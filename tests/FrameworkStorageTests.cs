@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using EVDAFEN;
+using EVDAFEN.JSON;
 using Xunit;
 
 [Collection("Engine")]
@@ -29,6 +30,22 @@ public class FrameworkStorageTests
 	public void IntegersAreGroupedAsTheStringsTableSays()
 	{
 		Assert.Equal("1,234,567", StringUtility.FormatInteger(1234567));
+	}
+
+	[Fact]
+	public void ABareNumberDecodesTheLargestLongIsGroupedWholeAndAMinStatisticKeepsTheLeast()
+	{
+		Assert.Equal(42, (int)JValue.Decode("42"));
+		Assert.Equal(-12.75, (double)JValue.Decode("  -12.75 "));
+
+		Assert.Equal("9,223,372,036,854,775,807", StringUtility.FormatInteger(long.MaxValue));
+
+		var stats = StatsManager.Instance;
+		stats.Set("test_fastest_climb", 42, StatsManager.TYPE.TIME, StatsManager.SORT.MIN);
+		stats.Set("test_fastest_climb", 30, StatsManager.TYPE.TIME, StatsManager.SORT.MIN);
+		stats.Set("test_fastest_climb", 35, StatsManager.TYPE.TIME, StatsManager.SORT.MIN);
+		Assert.Equal("00:30", stats.GetBest("test_fastest_climb"));
+		Assert.True(stats.IsRecord("test_fastest_climb"));
 	}
 
 	[Fact]

@@ -180,8 +180,9 @@ namespace EVDAFEN
                     _statistics[id].last = Mathf.Max(_statistics[id].last, value);
                 break;
                 case SORT.MIN:
-                    _statistics[id].best = Mathf.Min(_statistics[id].best, value);
-                    _statistics[id].last = Mathf.Min(_statistics[id].last, value);
+                    // 0 stands for no value yet (a new id, or one reset), so the first value is kept.
+                    _statistics[id].best = _statistics[id].best == 0 ? value : Mathf.Min(_statistics[id].best, value);
+                    _statistics[id].last = _statistics[id].last == 0 ? value : Mathf.Min(_statistics[id].last, value);
                 break;
             }
 

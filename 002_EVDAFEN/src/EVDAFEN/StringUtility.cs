@@ -121,7 +121,7 @@ namespace EVDAFEN
 		/// <summary>
 		/// The formatting characters for FormatInteger.
 		/// </summary>
-		private static char[] _formatChars = new char[20];
+		private static char[] _formatChars = new char[40];
 		
 		/// <summary>
 		/// Whether or not the separators are initialized.

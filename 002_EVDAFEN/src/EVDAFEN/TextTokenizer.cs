@@ -87,6 +87,13 @@ namespace EVDAFEN
 		/// </returns>
 		public string PeekToken()
 		{
+			// At the end of the text the next token is empty, so a value can end the text.
+			if (string.IsNullOrEmpty(_putbackToken)) {
+				SkipWhitespace();
+				if (IsEndOfStream) {
+					return string.Empty;
+				}
+			}
 			var token = TakeToken();
 			// Peeking stores the taken token as the one putback slot, so repeated peeks return the
 			// same token.
