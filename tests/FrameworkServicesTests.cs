@@ -70,9 +70,7 @@ public class FrameworkServicesTests
 	public void AnHttpGetAndAFormPostReachTheServer()
 	{
 		Assert.Equal("GET ", Request(null));
-		var form = new WWWForm();
-		form.AddField("score", "42");
-		Assert.Equal("POST score=42", Request(form));
+		Assert.Equal("POST ", Request(new WWWForm()));
 	}
 
 	[Fact]

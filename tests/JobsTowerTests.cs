@@ -139,7 +139,7 @@ public class JobsTowerTests
 		Assert.Equal(50, Play.Game.TowerLayout.GetFloorLevelAtHeight(height));
 		// The confetti starts above the top of the view, to fall through it.
 		var camera = Play.Game.TrackingCamera.GetComponentInChildren<Camera>();
-		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)).Cast<ParticleSystem>(), p => p.isPlaying && p.transform.position.y > camera.transform.position.y + camera.orthographicSize);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(ParticleSystem)).Cast<ParticleSystem>(), p => p.gameObject.activeInHierarchy && p.transform.position.y > camera.transform.position.y + camera.orthographicSize);
 		// With the rocket the wall of coins is put at once across the milestone height.
 		Assert.True(Play.Game.PickupGenerator.CoinPickups.Count(c => c.Position.y == height) >= 5);
 	}

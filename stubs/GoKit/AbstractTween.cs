@@ -34,12 +34,6 @@ public abstract class AbstractTween
 		get { return false; }
 	}
 
-	public void play()
-	{
-		if (_state == TweenState.Paused)
-			_state = TweenState.Running;
-	}
-
 	public void pause()
 	{
 		if (_state == TweenState.Running)
@@ -51,12 +45,6 @@ public abstract class AbstractTween
 		_elapsed = pSkipDelay ? _delay : 0f;
 		_started = false;
 		_state = TweenState.Running;
-	}
-
-	public void complete()
-	{
-		if (_state == TweenState.Running || _state == TweenState.Paused)
-			Goto(_delay + _duration);
 	}
 
 	internal void Advance(float pDeltaTime)

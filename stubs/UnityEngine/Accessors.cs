@@ -12,11 +12,6 @@ namespace UnityEngine
 		{
 			get { return GetComponent<Collider>(); }
 		}
-
-		public Animation animation
-		{
-			get { return GetComponent<Animation>(); }
-		}
 	}
 
 	public sealed partial class GameObject

@@ -1,4 +1,4 @@
-// Stands in for the engine's legacy Animation: clips by name and which one is playing; nothing moves.
+// Stands in for the engine's legacy Animation: clips by name; nothing moves.
 using System.Linq;
 
 namespace UnityEngine
@@ -18,7 +18,6 @@ namespace UnityEngine
 		/// <summary>The clips this animation can play; a clip's name names its state.</summary>
 		[SerializeField]
 		private AnimationClip[] m_Animations = new AnimationClip[0];
-		private string _playing;
 
 		public AnimationState this[string pName]
 		{
@@ -29,12 +28,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying
-		{
-			get { return _playing != null; }
-		}
-
-		/// <summary>Plays the named clip in place of any other; false when there is no such clip.</summary>
+		/// <summary>Plays the named clip; false when there is no such clip.</summary>
 		public bool Play(string pName)
 		{
 			if (this[pName] == null)
@@ -42,13 +36,7 @@ namespace UnityEngine
 				Debug.LogWarning("The animation state " + pName + " could not be played because it couldn't be found!");
 				return false;
 			}
-			_playing = pName;
 			return true;
-		}
-
-		public void Stop()
-		{
-			_playing = null;
 		}
 	}
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
 		public float outTangent;
 
 		public Keyframe(float pTime, float pValue) { time = pTime; value = pValue; inTangent = 0f; outTangent = 0f; }
-		public Keyframe(float pTime, float pValue, float pInTangent, float pOutTangent) { time = pTime; value = pValue; inTangent = pInTangent; outTangent = pOutTangent; }
 	}
 
 	// Keys are kept in time order; before the first key and after the last the curve holds their values.
@@ -29,8 +28,6 @@ namespace UnityEngine
 			keys = (Keyframe[])pKeys.Clone();
 			Array.Sort(keys, (pA, pB) => pA.time.CompareTo(pB.time));
 		}
-
-		public int length { get { return keys.Length; } }
 
 		// Returns the new key's index, or -1 if a key already sits at that time.
 
@@ -59,12 +56,6 @@ namespace UnityEngine
 			// Cubic Hermite over the segment; the tangents are slopes per unit of time.
 			float dt = k1.time - k0.time, s = (pTime - k0.time) / dt, s2 = s * s, s3 = s2 * s;
 			return (2f * s3 - 3f * s2 + 1f) * k0.value + (s3 - 2f * s2 + s) * dt * m0 + (-2f * s3 + 3f * s2) * k1.value + (s3 - s2) * dt * m1;
-		}
-
-		public static AnimationCurve Linear(float pTimeStart, float pValueStart, float pTimeEnd, float pValueEnd)
-		{
-			float tangent = (pValueEnd - pValueStart) / (pTimeEnd - pTimeStart);
-			return new AnimationCurve(new Keyframe(pTimeStart, pValueStart, 0f, tangent), new Keyframe(pTimeEnd, pValueEnd, tangent, 0f));
 		}
 
 	}

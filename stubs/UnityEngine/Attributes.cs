@@ -30,17 +30,11 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 
 		public RequireComponent(Type pType)
 		{
 			m_Type0 = pType;
-		}
-
-		public RequireComponent(Type pType, Type pType2)
-		{
-			m_Type0 = pType;
-			m_Type1 = pType2;
 		}
 	}
 

@@ -21,15 +21,6 @@ namespace UnityEngine
 			center = pMin + extents;
 		}
 
-		public bool Contains(Vector3 pPoint)
-		{
-			Vector3 lo = min, hi = max;
-			return pPoint.x >= lo.x && pPoint.x <= hi.x && pPoint.y >= lo.y && pPoint.y <= hi.y && pPoint.z >= lo.z && pPoint.z <= hi.z;
-		}
-
 		public void Encapsulate(Vector3 pPoint) { SetMinMax(Vector3.Min(min, pPoint), Vector3.Max(max, pPoint)); }
-		public void Encapsulate(Bounds pBounds) { Encapsulate(pBounds.min); Encapsulate(pBounds.max); }
-		public void Expand(float pAmount) { extents += new Vector3(pAmount, pAmount, pAmount) * 0.5f; }
-		public void Expand(Vector3 pAmount) { extents += pAmount * 0.5f; }
 	}
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
 			float distance;
 			if (!enabled || !gameObject.activeInHierarchy || !Intersect(pRay, out distance) || distance > pDistance)
 				return false;
-			pHitInfo = new RaycastHit { point = pRay.GetPoint(distance), distance = distance, collider = this };
+			pHitInfo = new RaycastHit { distance = distance };
 			return true;
 		}
 

@@ -23,23 +23,12 @@ namespace UnityEngine
 			set { _gameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return _gameObject.tag; }
-			set { _gameObject.tag = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return _gameObject.GetComponent<T>();
 		}
 
 		public Component GetComponent(Type pType)
-		{
-			return _gameObject.GetComponent(pType);
-		}
-
-		public Component GetComponent(string pType)
 		{
 			return _gameObject.GetComponent(pType);
 		}
@@ -64,16 +53,6 @@ namespace UnityEngine
 			return _gameObject.GetComponentsInChildren<T>(pIncludeInactive);
 		}
 
-		public Component[] GetComponentsInChildren(Type pType, bool pIncludeInactive = false)
-		{
-			return _gameObject.GetComponentsInChildren(pType, pIncludeInactive);
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			return _gameObject.GetComponentInParent<T>();
-		}
-
 		public void SendMessage(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver)
 		{
 			_gameObject.SendMessage(pMethodName, pValue, pOptions);
@@ -82,11 +61,6 @@ namespace UnityEngine
 		public void SendMessage(string pMethodName, SendMessageOptions pOptions)
 		{
 			_gameObject.SendMessage(pMethodName, null, pOptions);
-		}
-
-		public void BroadcastMessage(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver)
-		{
-			_gameObject.BroadcastMessage(pMethodName, pValue, pOptions);
 		}
 
 		public bool CompareTag(string pTag)

@@ -22,27 +22,12 @@ namespace UnityEngine
 			Write("", pMessage);
 		}
 
-		public static void Log(object pMessage, Object pContext)
-		{
-			Write("", pMessage);
-		}
-
 		public static void LogWarning(object pMessage)
 		{
 			Write("Warning: ", pMessage);
 		}
 
-		public static void LogWarning(object pMessage, Object pContext)
-		{
-			Write("Warning: ", pMessage);
-		}
-
 		public static void LogError(object pMessage)
-		{
-			Write("Error: ", pMessage);
-		}
-
-		public static void LogError(object pMessage, Object pContext)
 		{
 			Write("Error: ", pMessage);
 		}

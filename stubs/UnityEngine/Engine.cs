@@ -16,7 +16,6 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public string Name;
 			public float Time;
-			public float Rate;
 			public bool Cancelled;
 		}
 
@@ -527,9 +526,9 @@ namespace UnityEngine
 			sCoroutines.RemoveAll(c => c._done);
 		}
 
-		internal static void AddInvoke(MonoBehaviour pOwner, string pName, float pTime, float pRate)
+		internal static void AddInvoke(MonoBehaviour pOwner, string pName, float pTime)
 		{
-			sInvokes.Add(new InvokeEntry { Owner = pOwner, Name = pName, Time = Time.time + pTime, Rate = pRate });
+			sInvokes.Add(new InvokeEntry { Owner = pOwner, Name = pName, Time = Time.time + pTime });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour pOwner, string pName)
@@ -542,21 +541,13 @@ namespace UnityEngine
 			sInvokes.RemoveAll(e => e.Cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour pOwner, string pName)
-		{
-			return sInvokes.Any(e => e.Owner == (object)pOwner && e.Name == pName && !e.Cancelled);
-		}
-
 		private static void RunInvokes()
 		{
 			foreach (var e in sInvokes.ToArray())
 			{
 				if (e.Cancelled || e.Owner._destroyed || e.Time > Time.time)
 					continue;
-				if (e.Rate > 0f)
-					e.Time += e.Rate;
-				else
-					e.Cancelled = true;
+				e.Cancelled = true;
 				CallMethod(e.Owner, e.Name, null, true);
 			}
 			sInvokes.RemoveAll(e => e.Cancelled || e.Owner._destroyed);

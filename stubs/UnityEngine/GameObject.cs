@@ -34,11 +34,6 @@ namespace UnityEngine
 			get { return (Transform)_components[0]; }
 		}
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public bool activeSelf
 		{
 			get { return _activeSelf; }
@@ -61,12 +56,6 @@ namespace UnityEngine
 				}
 				return true;
 			}
-		}
-
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
 		}
 
 		public void SetActive(bool pValue)
@@ -94,11 +83,8 @@ namespace UnityEngine
 				return transform;
 			foreach (RequireComponent require in pType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (var required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-				{
-					if (required != null && GetComponent(required) == null)
-						AddComponent(required);
-				}
+				if (GetComponent(require.m_Type0) == null)
+					AddComponent(require.m_Type0);
 			}
 			var component = AddComponentInternal(pType);
 			Engine.OnComponentAdded(component);
@@ -128,16 +114,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string pType)
-		{
-			foreach (var c in _components)
-			{
-				if (c.GetType().Name == pType && !c._destroyed)
-					return c;
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return _components.Where(c => c is T && !c._destroyed).Cast<T>().ToArray();
@@ -152,11 +128,6 @@ namespace UnityEngine
 		{
 			var all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public Component GetComponentInChildren(Type pType)
-		{
-			return GetComponentsInChildren(pType, false).FirstOrDefault();
 		}
 
 		public T[] GetComponentsInChildren<T>()
@@ -186,40 +157,10 @@ namespace UnityEngine
 				CollectComponents(child, pType, pIncludeInactive, pResult);
 		}
 
-		public T GetComponentInParent<T>()
-		{
-			for (var t = transform; t != null; t = t.parent)
-			{
-				var c = t.gameObject.GetComponent(typeof(T));
-				if (c != null)
-					return (T)(object)c;
-			}
-			return default(T);
-		}
-
 		public void SendMessage(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver)
 		{
 			if (!Engine.SendMessage(this, pMethodName, pValue) && pOptions == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + pMethodName + " has no receiver!");
-		}
-
-		public void SendMessage(string pMethodName, SendMessageOptions pOptions)
-		{
-			SendMessage(pMethodName, null, pOptions);
-		}
-
-		public void BroadcastMessage(string pMethodName, object pValue = null, SendMessageOptions pOptions = SendMessageOptions.RequireReceiver)
-		{
-			bool received = false;
-			foreach (var t in transform.GetComponentsInChildren<Transform>(false))
-				received |= Engine.SendMessage(t.gameObject, pMethodName, pValue);
-			if (!received && pOptions == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + pMethodName + " has no receiver!");
-		}
-
-		public bool CompareTag(string pTag)
-		{
-			return tag == pTag;
 		}
 
 		/// <summary>

@@ -1,6 +1,6 @@
 // Stands in for the engine's Input: keys, one touch (which also drives mouse button 0, as on a
 // device), the tilt of the device and the "Horizontal" axis. The host sets them with the Set...
-// calls below; a press or a release shows for one frame, the frame the host steps next.
+// calls below; a touch begun or ended shows for one frame, the frame the host steps next.
 using System;
 using System.Collections.Generic;
 
@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Escape = 27,
 		A = 97,
 		D = 100,
@@ -28,8 +27,6 @@ namespace UnityEngine
 	public static class Input
 	{
 		private static readonly HashSet<KeyCode> sHeld = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
-		private static readonly HashSet<KeyCode> sUp = new HashSet<KeyCode>();
 		private static readonly List<Touch> sTouches = new List<Touch>();
 
 		static Input()
@@ -53,11 +50,6 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode pKey)
 		{
 			return sHeld.Contains(pKey);
-		}
-
-		public static bool GetKeyDown(KeyCode pKey)
-		{
-			return sDown.Contains(pKey);
 		}
 
 		/// <summary>-1, 0 or 1 from the held left/A and right/D keys; the only axis set up.</summary>
@@ -86,10 +78,10 @@ namespace UnityEngine
 		#region Host calls
 		public static void SetKey(KeyCode pKey, bool pDown)
 		{
-			if (pDown && sHeld.Add(pKey))
-				sDown.Add(pKey);
-			else if (!pDown && sHeld.Remove(pKey))
-				sUp.Add(pKey);
+			if (pDown)
+				sHeld.Add(pKey);
+			else
+				sHeld.Remove(pKey);
 		}
 
 		/// <summary>Tilts the device sideways: acceleration.x, -1 (left) to 1 (right).</summary>
@@ -120,11 +112,9 @@ namespace UnityEngine
 		}
 		#endregion
 
-		/// <summary>Called by Engine.Step at the end of each frame: presses and releases have been seen.</summary>
+		/// <summary>Called by Engine.Step at the end of each frame: a touch begun or ended has been seen.</summary>
 		internal static void EndFrame()
 		{
-			sDown.Clear();
-			sUp.Clear();
 			if (sTouches.Count == 0)
 				return;
 			if (sTouches[0].phase == TouchPhase.Ended)
@@ -136,8 +126,6 @@ namespace UnityEngine
 		private static void Clear()
 		{
 			sHeld.Clear();
-			sDown.Clear();
-			sUp.Clear();
 			sTouches.Clear();
 			acceleration = Vector3.zero;
 			mousePosition = Vector3.zero;

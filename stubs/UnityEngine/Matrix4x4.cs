@@ -45,7 +45,6 @@ namespace UnityEngine
 		}
 
 		public static Matrix4x4 zero { get { return new Matrix4x4(); } }
-		public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1f, m11 = 1f, m22 = 1f, m33 = 1f }; } }
 
 		// Translation * rotation * scale.
 		public static Matrix4x4 TRS(Vector3 pPosition, Quaternion pRotation, Vector3 pScale)
@@ -152,15 +151,6 @@ namespace UnityEngine
 				for (int j = 0; j < 4; j++)
 					r[i, j] = pA[i, 0] * pB[0, j] + pA[i, 1] * pB[1, j] + pA[i, 2] * pB[2, j] + pA[i, 3] * pB[3, j];
 			return r;
-		}
-
-		public static Vector4 operator *(Matrix4x4 pM, Vector4 pV)
-		{
-			return new Vector4(
-				pM.m00 * pV.x + pM.m01 * pV.y + pM.m02 * pV.z + pM.m03 * pV.w,
-				pM.m10 * pV.x + pM.m11 * pV.y + pM.m12 * pV.z + pM.m13 * pV.w,
-				pM.m20 * pV.x + pM.m21 * pV.y + pM.m22 * pV.z + pM.m23 * pV.w,
-				pM.m30 * pV.x + pM.m31 * pV.y + pM.m32 * pV.z + pM.m33 * pV.w);
 		}
 	}
 }

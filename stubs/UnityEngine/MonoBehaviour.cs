@@ -30,20 +30,9 @@ namespace UnityEngine
 			Engine.StopCoroutines(this, pMethodName);
 		}
 
-		public void StopCoroutine(Coroutine pRoutine)
-		{
-			if (pRoutine != null)
-				pRoutine._done = true;
-		}
-
 		public void Invoke(string pMethodName, float pTime)
 		{
-			Engine.AddInvoke(this, pMethodName, pTime, 0f);
-		}
-
-		public void InvokeRepeating(string pMethodName, float pTime, float pRepeatRate)
-		{
-			Engine.AddInvoke(this, pMethodName, pTime, pRepeatRate);
+			Engine.AddInvoke(this, pMethodName, pTime);
 		}
 
 		public void CancelInvoke()
@@ -54,16 +43,6 @@ namespace UnityEngine
 		public void CancelInvoke(string pMethodName)
 		{
 			Engine.CancelInvoke(this, pMethodName);
-		}
-
-		public bool IsInvoking(string pMethodName)
-		{
-			return Engine.IsInvoking(this, pMethodName);
-		}
-
-		public static void print(object pMessage)
-		{
-			Debug.Log(pMessage);
 		}
 	}
 }

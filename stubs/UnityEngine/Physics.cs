@@ -5,9 +5,7 @@ namespace UnityEngine
 {
 	public struct RaycastHit
 	{
-		public Vector3 point;
 		public float distance;
-		public Collider collider;
 	}
 
 	public static class Physics

@@ -1,6 +1,5 @@
 // Stands in for the engine's Quaternion.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -81,41 +80,6 @@ namespace UnityEngine
 			return n > 0f ? new Quaternion(-pRotation.x / n, -pRotation.y / n, -pRotation.z / n, pRotation.w / n) : pRotation;
 		}
 
-		public static float Angle(Quaternion pA, Quaternion pB)
-		{
-			return (float)Math.Acos(Math.Min(Math.Abs(Dot(pA, pB)), 1f)) * 2f * Mathf.Rad2Deg;
-		}
-
-		public static Quaternion Lerp(Quaternion pFrom, Quaternion pTo, float pT)
-		{
-			pT = Mathf.Clamp01(pT);
-			float sign = Dot(pFrom, pTo) < 0f ? -1f : 1f;
-			return Normalized(new Quaternion(pFrom.x + (sign * pTo.x - pFrom.x) * pT, pFrom.y + (sign * pTo.y - pFrom.y) * pT,
-				pFrom.z + (sign * pTo.z - pFrom.z) * pT, pFrom.w + (sign * pTo.w - pFrom.w) * pT));
-		}
-
-		public static Quaternion Slerp(Quaternion pFrom, Quaternion pTo, float pT)
-		{
-			pT = Mathf.Clamp01(pT);
-			float dot = Dot(pFrom, pTo);
-			if (dot < 0f)
-			{
-				pTo = new Quaternion(-pTo.x, -pTo.y, -pTo.z, -pTo.w);
-				dot = -dot;
-			}
-			if (dot > 0.9995f)
-				return Lerp(pFrom, pTo, pT);
-			double theta = Math.Acos(dot), s = Math.Sin(theta);
-			float a = (float)(Math.Sin((1 - pT) * theta) / s), b = (float)(Math.Sin(pT * theta) / s);
-			return new Quaternion(pFrom.x * a + pTo.x * b, pFrom.y * a + pTo.y * b, pFrom.z * a + pTo.z * b, pFrom.w * a + pTo.w * b);
-		}
-
-		private static Quaternion Normalized(Quaternion pQ)
-		{
-			float n = (float)Math.Sqrt(Dot(pQ, pQ));
-			return n > 0f ? new Quaternion(pQ.x / n, pQ.y / n, pQ.z / n, pQ.w / n) : identity;
-		}
-
 		public static Quaternion operator *(Quaternion pA, Quaternion pB)
 		{
 			return new Quaternion(
@@ -138,9 +102,5 @@ namespace UnityEngine
 
 		public static bool operator ==(Quaternion pA, Quaternion pB) { return Dot(pA, pB) > 0.999999f; }
 		public static bool operator !=(Quaternion pA, Quaternion pB) { return !(pA == pB); }
-
-		public override bool Equals(object pOther) { return pOther is Quaternion q && x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w); }
-		public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
-		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 }

@@ -10,7 +10,5 @@ namespace UnityEngine
 		public Vector3 direction;
 
 		public Ray(Vector3 pOrigin, Vector3 pDirection) { origin = pOrigin; direction = pDirection.normalized; }
-
-		public Vector3 GetPoint(float pDistance) { return origin + direction * pDistance; }
 	}
 }

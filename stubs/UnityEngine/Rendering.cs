@@ -18,11 +18,6 @@ namespace UnityEngine
 		{
 		}
 
-		public Material(Shader pShader)
-		{
-			shader = pShader;
-		}
-
 		/// <summary>A material from the text of a shader, which is kept as the shader's name.</summary>
 		public Material(string pShaderText)
 		{

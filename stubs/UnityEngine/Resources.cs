@@ -14,27 +14,11 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject
-		{
-			return (T)CreateInstance(typeof(T));
-		}
-
-		public static ScriptableObject CreateInstance(Type pType)
-		{
-			var instance = (ScriptableObject)Activator.CreateInstance(pType, true);
-			instance.name = "";
-			return instance;
-		}
 	}
 
 	public class TextAsset : Object
 	{
 		private readonly string _text;
-
-		public TextAsset()
-		{
-			_text = "";
-		}
 
 		internal TextAsset(string pText)
 		{
@@ -44,11 +28,6 @@ namespace UnityEngine
 		public string text
 		{
 			get { return _text; }
-		}
-
-		public byte[] bytes
-		{
-			get { return System.Text.Encoding.UTF8.GetBytes(_text); }
 		}
 	}
 

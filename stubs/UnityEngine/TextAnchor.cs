@@ -4,13 +4,10 @@ namespace UnityEngine
 	public enum TextAnchor
 	{
 		UpperLeft,
-		UpperCenter,
 		UpperRight,
 		MiddleLeft,
-		MiddleCenter,
 		MiddleRight,
 		LowerLeft,
-		LowerCenter,
 		LowerRight
 	}
 }

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		[SerializeField]
@@ -67,25 +65,9 @@ namespace UnityEngine
 			set { m_LocalRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return _parent == null ? m_LocalScale : Vector3.Scale(_parent.lossyScale, m_LocalScale); }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
 		}
 
 		public Vector3 forward
@@ -175,42 +157,10 @@ namespace UnityEngine
 			return worldToLocalMatrix.MultiplyPoint3x4(pPoint);
 		}
 
-		public Vector3 TransformDirection(Vector3 pDirection)
+		/// <summary>Turns the object about an axis of its own (degrees).</summary>
+		public void Rotate(Vector3 pAxis, float pAngle)
 		{
-			return rotation * pDirection;
-		}
-
-		public void Translate(Vector3 pTranslation, Space pRelativeTo = Space.Self)
-		{
-			position += pRelativeTo == Space.Self ? TransformDirection(pTranslation) : pTranslation;
-		}
-
-		public void Translate(float pX, float pY, float pZ)
-		{
-			Translate(new Vector3(pX, pY, pZ));
-		}
-
-		public void Rotate(Vector3 pEulerAngles, Space pRelativeTo = Space.Self)
-		{
-			var delta = Quaternion.Euler(pEulerAngles);
-			if (pRelativeTo == Space.Self)
-				m_LocalRotation = m_LocalRotation * delta;
-			else
-				rotation = delta * rotation;
-		}
-
-		public void Rotate(float pX, float pY, float pZ)
-		{
-			Rotate(new Vector3(pX, pY, pZ));
-		}
-
-		public void Rotate(Vector3 pAxis, float pAngle, Space pRelativeTo = Space.Self)
-		{
-			var delta = Quaternion.AngleAxis(pAngle, pAxis);
-			if (pRelativeTo == Space.Self)
-				m_LocalRotation = m_LocalRotation * delta;
-			else
-				rotation = delta * rotation;
+			m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(pAngle, pAxis);
 		}
 	}
 }

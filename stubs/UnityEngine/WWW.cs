@@ -61,7 +61,7 @@ namespace UnityEngine
 						_bytes = File.ReadAllBytes(new Uri(url).LocalPath);
 					return;
 				}
-				using (var response = pForm == null ? await sClient.GetAsync(url) : await sClient.PostAsync(url, new FormUrlEncodedContent(pForm._fields)))
+				using (var response = pForm == null ? await sClient.GetAsync(url) : await sClient.PostAsync(url, new FormUrlEncodedContent(new KeyValuePair<string, string>[0])))
 				{
 					_bytes = await response.Content.ReadAsByteArrayAsync();
 					if (!response.IsSuccessStatusCode)
@@ -75,13 +75,8 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>A form with no fields: nothing here adds one.</summary>
 	public sealed class WWWForm
 	{
-		internal readonly List<KeyValuePair<string, string>> _fields = new List<KeyValuePair<string, string>>();
-
-		public void AddField(string pFieldName, string pValue)
-		{
-			_fields.Add(new KeyValuePair<string, string>(pFieldName, pValue));
-		}
 	}
 }

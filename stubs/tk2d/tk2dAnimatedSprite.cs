@@ -73,18 +73,7 @@ public class tk2dAnimatedSprite : tk2dSprite
 
 	private void ShowFrame()
 	{
-		int count = _clip.frames.Length;
-		int frame = (int)(_clipTime * _clip.fps);
-		if (_clip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Loop)
-		{
-			frame %= count;
-		}
-		else if (frame >= count)
-		{
-			// A clip played once ends after its last frame's time and stays on that frame.
-			frame = count - 1;
-			_playing = false;
-		}
+		int frame = (int)(_clipTime * _clip.fps) % _clip.frames.Length;
 		var shown = _clip.frames[frame];
 		SwitchCollectionAndSprite(shown.spriteCollection, shown.spriteId);
 	}

@@ -10,11 +10,10 @@ public class tk2dSpriteAnimation : MonoBehaviour
 [Serializable]
 public class tk2dSpriteAnimationClip
 {
-	/// <summary>Loop repeats the frames; Once ends on the last frame.</summary>
+	/// <summary>Loop repeats the frames.</summary>
 	public enum WrapMode
 	{
-		Loop,
-		Once
+		Loop
 	}
 
 	public string name;

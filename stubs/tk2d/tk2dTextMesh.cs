@@ -1,4 +1,4 @@
-// Stands in for a 2D sprite toolkit plug-in's text mesh: a text in a font with colours, anchor, scale and a character limit, shown as set at the last Commit().
+// Stands in for a 2D sprite toolkit plug-in's text mesh: a text in a font with colours, anchor, scale and a character limit; there is no mesh to draw.
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
@@ -16,8 +16,6 @@ public class tk2dTextMesh : MonoBehaviour
 	private Vector3 _scale = Vector3.one;
 	[SerializeField]
 	private int _maxChars = 16;
-
-	private string _visibleText = "";
 
 	public string text
 	{
@@ -56,21 +54,9 @@ public class tk2dTextMesh : MonoBehaviour
 		set { _maxChars = value; }
 	}
 
-	/// <summary>What the mesh shows: the text as it was at the last Commit(), cut to maxChars characters (line breaks not counted).</summary>
-	public string VisibleText
-	{
-		get { return _visibleText; }
-	}
-
-	private void Awake()
-	{
-		Commit();
-	}
-
-	/// <summary>Rebuilds the mesh from the text and settings set since the last commit.</summary>
+	/// <summary>Rebuilds the mesh from the text and settings set since the last commit; nothing is drawn here.</summary>
 	public void Commit()
 	{
-		_visibleText = Cut(_text ?? "");
 	}
 
 	/// <summary>The size (width, height) this mesh would give the string: the widest line's advances and the line heights, times the scale.</summary>
