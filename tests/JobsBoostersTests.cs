@@ -33,7 +33,8 @@ public class JobsBoostersTests
 		Play.Profile.BoosterInventory.GiveForcedUseBoosters("PowerShower", 1);
 		int coins = Play.Profile.CoinBalance;
 
-		StartRound("Coinucopia", "QuickFix");
+		// The forced-use booster is picked already: pressing it leaves it picked.
+		StartRound("Coinucopia", "QuickFix", "PowerShower");
 
 		Assert.Equal("Game", Play.Screen);
 		Assert.Equal(coins - 500 + Play.Game.CoinsCollectedThisRound, Play.Profile.CoinBalance);

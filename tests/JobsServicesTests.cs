@@ -120,7 +120,10 @@ public class JobsServicesTests : IDisposable
 		Assert.Equal(500, Play.Profile.CoinBalance);
 		Assert.Null(GameObject.Find("PostGame/Panel/Social/PlzConnect"));
 		Assert.Equal(new[] { "ANN", "ME" }, GameObject.Find("PostGame/Panel/Social/Leaderboard").GetComponentsInChildren<LeaderboardFriendIcon>().Select(row => row.NameText.text));
-		Assert.Single(LeaderboardService.GetScores(uFuga.BuildVariables.LeaderboardPrefix + "topfloor"));
+		string prefix = uFuga.BuildVariables.LeaderboardPrefix;
+		Assert.Equal(Play.Game.HighestFloorLevelThisRound, LeaderboardService.GetScores(prefix + "topfloor").Single().Value);
+		Assert.Equal(Play.Game.CoinsCollectedThisRound, LeaderboardService.GetScores(prefix + "topcoins").Single().Value);
+		Assert.Single(LeaderboardService.GetScores(prefix + "alltimecoins"));
 
 		Play.Press("PostGame/Panel/PlayAgain");
 		Play.Press("BoosterSelect/Panel/StartGame");

@@ -80,6 +80,7 @@ public class JobsShopTests
 		Play.Press("Start/Panel/Shop");
 		Play.Press("MyStuff/Panel/Tabs/TabStrip/CoinsTab");
 		Buy("10,000 COINS");
+		Assert.True(Play.Until(() => Engine.Log.Any(l => l.Contains("PopupManager: Error")), 5));
 		Assert.Equal(0, Play.Profile.CoinBalance);
 		Assert.Equal("0", Text("CoinCounter"));
 

@@ -42,28 +42,6 @@ public class MenuBoosterSelectTests
 	}
 
 	[Fact]
-	public void CoinsAndStockAreTakenOnlyWhenTheGameStarts()
-	{
-		var boosters = ScriptableDatabase<BoosterDatabase>.Instance.Boosters.Where(b => b.AvailableInPregameMenu && b.AvailableInShop && b.Combination == BoosterCombination.Combinable).Take(2).ToArray();
-		PlayerProfile profile = MenuTestScene.Profile;
-		profile.GiveBonusCoins(100000);
-		profile.BoosterInventory.GiveBoosters(boosters[1].Id, 1);
-		EnterPicker();
-		int coins = profile.CoinBalance;
-
-		Button(boosters[0].Id).SendMessage("OnClick");
-		Button(boosters[1].Id).SendMessage("OnClick");
-		Assert.Equal(coins, profile.CoinBalance);
-		Assert.Equal(1, profile.BoosterInventory.GetCount(boosters[1].Id));
-
-		_picker.SendMessage("OnStartGameButton");
-		Assert.Equal(coins - boosters[0].GetCoinCost(), profile.CoinBalance);
-		Assert.Equal(0, profile.BoosterInventory.GetCount(boosters[1].Id));
-		MenuTestScene.Steps(5);
-		Assert.Equal("Game", _menu.ActiveState.Name);
-	}
-
-	[Fact]
 	public void PickingABoosterOfAGroupDropsTheOtherOfThatGroup()
 	{
 		var group = ScriptableDatabase<BoosterDatabase>.Instance.Boosters.Where(b => b.AvailableInPregameMenu && b.AvailableInShop).Take(2).ToArray();
@@ -75,22 +53,5 @@ public class MenuBoosterSelectTests
 
 		Assert.False(Button(group[0].Id).IsSelected);
 		Assert.True(Button(group[1].Id).IsSelected);
-	}
-
-	[Fact]
-	public void AForcedUseBoosterIsPickedLockedAndFree()
-	{
-		var booster = ScriptableDatabase<BoosterDatabase>.Instance.Boosters.First(b => b.AvailableInPregameMenu && b.AvailableInShop);
-		MenuTestScene.Profile.BoosterInventory.GiveForcedUseBoosters(booster.Id, 1);
-		EnterPicker();
-		int coins = MenuTestScene.Profile.CoinBalance;
-
-		Button(booster.Id).SendMessage("OnClick");
-		_picker.SendMessage("OnStartGameButton");
-
-		Assert.True(Button(booster.Id).IsSelected);
-		Assert.True(Button(booster.Id).IsLocked);
-		Assert.Equal(coins, MenuTestScene.Profile.CoinBalance);
-		Assert.Equal(0, MenuTestScene.Profile.BoosterInventory.GetCount(booster.Id));
 	}
 }

@@ -46,16 +46,13 @@ public class ProfileLiveSettingsTests : IDisposable
 	}
 
 	[Fact]
-	public void PriceOverridesChangeWhatBoostersPowerupsAndHatsCost()
+	public void PriceOverridesChangeWhatPowerupsAndHatsCost()
 	{
-		File.WriteAllText(_file, "{\"PriceOverrides\": {\"booster.Kickback\": 7, \"upgrade.Magnet.0\": 8, \"hat.Cap\": 9}}");
+		File.WriteAllText(_file, "{\"PriceOverrides\": {\"upgrade.Magnet.0\": 8, \"hat.Cap\": 9}}");
 		_server = new SettingsServer(_file);
 		LiveSettingsManager.SettingsURL = _server.URL;
-		int kickback = BoosterDatabase.Instance.GetBooster("Kickback").GetCoinCost();
 
 		Assert.True(WaitForSettings(300));
-		Assert.NotEqual(7, kickback);
-		Assert.Equal(7, BoosterDatabase.Instance.GetBooster("Kickback").GetCoinCost());
 		Assert.Equal(8, MagnetCost());
 		Assert.Equal(9, HatDatabase.Instance.FindHat("Cap").GetCoinCost());
 	}

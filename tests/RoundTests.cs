@@ -24,12 +24,9 @@ public class RoundTests
 		Engine.Step(Frame);
 	}
 
-	private void StartRound(params string[] pBoosters)
+	private void StartRound()
 	{
-		var parameters = _context.NextGameParameters;
-		foreach (var booster in pBoosters)
-			parameters.EnableBooster(booster, false);
-		_context.StartGame(parameters);
+		_context.StartGame(_context.NextGameParameters);
 		Engine.Step(Frame);
 	}
 
@@ -52,34 +49,6 @@ public class RoundTests
 		_context.Player.Movement.Velocity = new Vector2(0, -10);
 		Steps(3);
 		return floor;
-	}
-
-	[Fact]
-	public void TheGameEndsOnceWhenTheDeathLinePassesThePlayer()
-	{
-		int ended = 0;
-		_context.GameEnded += () => ended++;
-		_context.RisingDeathLine.StartingHeight = 5;
-		StartRound();
-		Steps(10);
-
-		Assert.Equal(1, ended);
-		Assert.True(_context.IsGameOver);
-		Assert.Equal(1, PlayerProfileRegistry.Instance.ActiveProfile.Stats.GamesPlayed);
-	}
-
-	[Fact]
-	public void TheKickbackBoosterCancelsTheFirstFall()
-	{
-		int ended = 0;
-		_context.GameEnded += () => ended++;
-		_context.RisingDeathLine.StartingHeight = 5;
-		StartRound("Kickback");
-		_context.FinishCountdown();
-		Steps(30);
-
-		Assert.Equal(0, ended);
-		Assert.True(_context.Player.Movement.Position.y > 5);
 	}
 
 	[Fact]

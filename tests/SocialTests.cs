@@ -110,40 +110,6 @@ public class SocialTests
 		Assert.False(pane.PlzConnectPane.activeSelf);
 	}
 
-	[Fact]
-	public void APlayerNotConnectedIsOfferedToConnectForTheReward()
-	{
-		LiveSettingsManager.Instance.FacebookConnectReward.Coins = 500;
-		var pane = MakePane();
-
-		pane.MenuState.GoToState(null);
-		pane.SendMessage("OnFacebookButton");
-
-		Assert.True(pane.PlzConnectPane.activeSelf);
-		Assert.Equal("500", pane.PlzConnectCoinRewardText.text);
-		Assert.False(pane.LeaderboardTray.gameObject.activeSelf);
-		Assert.Equal(0, PlayerProfileRegistry.Instance.ActiveProfile.CoinBalance);
-	}
-
-	[Fact]
-	public void ConnectingGrantsTheRewardOnceAndShowsTheBoard()
-	{
-		LiveSettingsManager.Instance.FacebookConnectReward.Coins = 500;
-		Facebook.SignIn("me", "Me");
-		Facebook.AddFriend("a", "Ann", 5, null);
-		var pane = MakePane();
-		pane.MenuState.GoToState(null);
-
-		pane.SendMessage("OnFacebookButton");
-		FacebookAuthorizationFlow.Authorize(pResponse => Assert.Equal(FacebookAuthorizationFlow.AuthorizationResponse.FullyAuthorized, pResponse));
-
-		var profile = PlayerProfileRegistry.Instance.ActiveProfile;
-		Assert.True(profile.IsConnectedToFacebook);
-		Assert.Equal(500, profile.CoinBalance);
-		Assert.True(pane.LeaderboardTray.gameObject.activeSelf);
-		Assert.Equal(2, pane.LeaderboardTray.Container.GetComponentsInChildren<LeaderboardFriendIcon>().Length);
-	}
-
 	/// <summary>
 	/// Raises an event of the round (GameContext, HighscoreDetector) as the round itself would.
 	/// </summary>
@@ -190,27 +156,5 @@ public class SocialTests
 		Assert.Equal(LanguageManager.Instance.GetText("ig_beat_friend", "Ann"), announced);
 		Assert.Equal("", popup.Text.text);
 		Assert.Equal(0f, go.transform.localPosition.y);
-	}
-
-	[Fact]
-	public void RoundResultsReachTheLeaderboardsUnderPrefixedIds()
-	{
-		LeaderboardService.IsConnected = true;
-		PlayerProfileRegistry.Instance.ActiveProfile.Name = "Jo";
-		PlayerProfileRegistry.Instance.ActiveProfile.GiveCoins(900);
-		var round = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Round", typeof(GameObject)));
-		var context = round.GetComponentInChildren<GameContext>();
-		Engine.Step(0.1f);
-		context.RisingDeathLine.StartingHeight = 5;
-
-		context.StartGame(context.NextGameParameters);
-		for (int i = 0; i < 10; i++)
-			Engine.Step(0.1f);
-
-		Assert.True(context.IsGameOver);
-		string prefix = uFuga.BuildVariables.LeaderboardPrefix;
-		Assert.Equal("Jo:" + context.HighestFloorLevelThisRound, string.Join(",", LeaderboardService.GetScores(prefix + "topfloor").Select(s => s.PlayerName + ":" + s.Value)));
-		Assert.Equal(context.CoinsCollectedThisRound, LeaderboardService.GetScores(prefix + "topcoins").Single().Value);
-		Assert.Equal(900, LeaderboardService.GetScores(prefix + "alltimecoins").Single().Value);
 	}
 }

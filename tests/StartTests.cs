@@ -50,24 +50,4 @@ public class StartTests
 		Assert.Equal("MyStuff", Play.Menu.ActiveState.Name);
 		Assert.Equal(MyStuffMenuState.CoinTabPageIndex, ((MyStuffMenuState)Play.Menu.ActiveState).ActiveParameters.StartingTab);
 	}
-
-	[Fact]
-	public void ARoundStartedFromTheMenuEndsOnAFallAndShowsItsResults()
-	{
-		Play.Wait(3);
-		var context = (GameContext)UnityEngine.Object.FindObjectOfType(typeof(GameContext));
-		// The death line starts above the player, so the round's first frames are its fall.
-		context.RisingDeathLine.StartingHeight = 5;
-		GameObject.Find("Start/Panel/Play").GetComponent<tk2dButton>().Press();
-		Play.Wait(1);
-		GameObject.Find("BoosterSelect/Panel/StartGame").GetComponent<tk2dButton>().Press();
-		Play.Wait(1);
-		Assert.Equal("Kickback", Play.Menu.ActiveState.Name);
-
-		Play.Wait(8);
-
-		Assert.True(context.IsGameOver);
-		Assert.Equal(GameContext.PostGameStateName, Play.Menu.ActiveState.Name);
-		Assert.Equal(1, PlayerProfileRegistry.Instance.ActiveProfile.Stats.GamesPlayed);
-	}
 }

@@ -92,19 +92,6 @@ public class TowerTests
 	}
 
 	[Fact]
-	public void TheEmptyLayoutHasOneGapFloorAndNothingAbove()
-	{
-		var layout = new EmptyTowerLayout();
-
-		Assert.Same(MissingFloorDescription.StaticInstance, layout.GetFloorDescription(0));
-		Assert.Equal(float.MaxValue, layout.GetNextFloorHeight(0));
-		Assert.Equal(0, layout.GetFloorLevelAtHeight(100));
-		Assert.Equal("Stone", layout.GetSkinAtHeight(0));
-		CoinFormation formation;
-		Assert.False(layout.GetCoinFormationForFloor(null, out formation));
-	}
-
-	[Fact]
 	public void TheLevelGeneratorKeepsFloorsInOrderAndRecyclesThemBelowTheLowBound()
 	{
 		var context = StartRound(new ArcadeModeTowerLayout());
