@@ -55,7 +55,7 @@ public class ProfileTests
 	[Fact]
 	public void ARewardIsDrawnAsOftenAsItsShareOfTheWeightsAndAWeightOfZeroNever()
 	{
-		var rewards = ScriptableObject.CreateInstance<RewardTokenDatabase>();
+		var rewards = new RewardTokenDatabase();
 		rewards.AvailableRewards = new[] {
 			new RewardTokenDatabase.Reward { Id = "none", ProbabilityWeight = 0 },
 			new RewardTokenDatabase.Reward { Id = "one", ProbabilityWeight = 1 },
