@@ -84,7 +84,7 @@ public static class Program
 	}
 
 	/// <summary>What a screen would show: the active menu state, the round's counters and the coin balance, then
-	/// the texts of the active screen and popup, one line each.</summary>
+	/// the shown texts of the active screen and popup, one line each.</summary>
 	public static string Describe()
 	{
 		var menus = UnityEngine.Object.FindObjectOfType(typeof(MenuStateCollection)) as MenuStateCollection;
@@ -98,9 +98,10 @@ public static class Program
 		{
 			foreach (var text in state == null ? new tk2dTextMesh[0] : state.GetComponentsInChildren<tk2dTextMesh>())
 			{
-				// Only a text within the interface camera's view is on screen.
+				// Only a text within the interface camera's view, with its renderer on and not scaled to nothing, is on screen.
 				var at = GameObject.Find("_Interface Camera").GetComponent<Camera>().WorldToViewportPoint(text.transform.position);
-				if (!string.IsNullOrEmpty(text.text) && at.x >= 0 && at.x <= 1 && at.y >= 0 && at.y <= 1)
+				var scale = text.transform.lossyScale;
+				if (!string.IsNullOrEmpty(text.text) && at.x >= 0 && at.x <= 1 && at.y >= 0 && at.y <= 1 && text.renderer.enabled && scale.x != 0 && scale.y != 0)
 					texts += "\n  " + text.transform.parent.name + "/" + text.name + ": " + text.text.Replace("\n", " ");
 			}
 		}

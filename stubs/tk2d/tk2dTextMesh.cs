@@ -1,6 +1,8 @@
-// Stands in for a 2D sprite toolkit plug-in's text mesh: a text in a font with colours, anchor, scale and a character limit; there is no mesh to draw.
+// Stands in for a 2D sprite toolkit plug-in's text mesh: a text in a font with colours, anchor, scale and a character limit; there is no mesh to draw, but
+// its renderer is there to be turned off.
 using UnityEngine;
 
+[RequireComponent(typeof(MeshRenderer))]
 public class tk2dTextMesh : MonoBehaviour
 {
 	public tk2dFontData font;
