@@ -26,6 +26,8 @@ public class FrameworkDataTests
 		Assert.True((bool)again["ok"]);
 		Assert.True(again["none"].IsNull);
 		Assert.Equal(new[] { 1, 2, 3 }, again["ids"].AsList.Select(v => (int)v));
+		// An escaped surrogate pair, as encoders write a character past the 16-bit range.
+		Assert.Equal("smile \U0001F600", (string)JValue.Decode("\"smile \\ud83d\\ude00\""));
 	}
 
 	[Fact]
@@ -52,6 +54,8 @@ public class FrameworkDataTests
 	public void MalformedJsonIsRefused()
 	{
 		Assert.Throws<FormatException>(() => JValue.Decode("{\"coins\": [1, 2}"));
+		Assert.Throws<FormatException>(() => JValue.Decode("{coins: 1}"));
+		Assert.Throws<FormatException>(() => JValue.Decode("{\"coins\" 1}"));
 	}
 
 	[Fact]

@@ -41,6 +41,8 @@ public class JobsBoostersTests
 		Assert.Equal(0, Play.Profile.BoosterInventory.GetCount("QuickFix"));
 		Assert.Equal(0, Play.Profile.BoosterInventory.GetCount("PowerShower"));
 		Assert.Equal(new[] { "Coinucopia", "PowerShower", "QuickFix" }, Play.Game.CurrentGameParameters.EnabledBoosters.OrderBy(b => b));
+		// Equal parameters, such as a copy, hash alike.
+		Assert.Equal(Play.Game.CurrentGameParameters.GetHashCode(), Play.Game.CurrentGameParameters.Clone().GetHashCode());
 	}
 
 	[Fact]
@@ -114,6 +116,10 @@ public class JobsBoostersTests
 		Play.Boot(folder);
 		Assert.Equal(1, Play.Profile.StuntsProgress.GetCompleteCount("ReachFloor25"));
 		Assert.Equal(stunts, Play.Game.StuntManager.ActiveStunts.Select(s => s.Id));
+		// Reloaded from the profile, the stunts are made anew and the old ones go.
+		Play.Game.StuntManager.Reload();
+		Play.Wait(Play.Frame);
+		Assert.Equal(stunts.Length, Play.Game.StuntManager.GetComponentsInChildren<Stunt>().Length);
 		StartRound();
 		Play.Wait(1);
 		Assert.StartsWith(Enumerable.First(Play.Game.StuntManager.ActiveStunts).GetFormattedName(), GameObject.Find("PregameStuntInfo/Text").GetComponent<tk2dTextMesh>().text);

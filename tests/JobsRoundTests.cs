@@ -107,6 +107,8 @@ public class JobsRoundTests
 
 		var multiplier = GameObject.Find("ScoreMultiplier").GetComponent<tk2dTextMesh>();
 		bool sawMultiplier = false;
+		int deleted = 0;
+		Play.Game.LevelGenerator.FloorDeleted += f => deleted++;
 		Assert.True(Climb(() => {
 			sawMultiplier |= multiplier.text != "1X";
 			return Play.Game.HighestFloorLevelThisRound >= 20 && Play.Game.CoinsCollectedThisRound > 0;
@@ -119,16 +121,23 @@ public class JobsRoundTests
 		Assert.Equal(TextUtility.FormatInteger(Play.Game.CoinsCollectedThisRound), Text("Coins"));
 		Assert.True(Play.Game.TrackingCamera.transform.position.y > 80);
 		Assert.True(Play.Game.LevelGenerator.Floors.First.Value.Height > 0);
+		Assert.True(deleted > 0);
 	}
 
-	/// <summary>Stands still until the hazard catches the player, skips the rescue offer and waits for the results.</summary>
+	/// <summary>
+	/// Stands still until the hazard catches the player, skips the rescue offer just before its timer
+	/// would end it, and waits for the results: the skip ends the offer once.
+	/// </summary>
 	private void FallAndSkipTheRescue()
 	{
 		LetGo();
 		Assert.True(Play.Until(() => Play.Screen == "Kickback", 30));
+		Play.Wait(4.8f);
+		int logged = Engine.Log.Count;
 		Play.Press("Kickback/Panel/Skip");
 		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 10));
 		Play.Wait(2);
+		Assert.Single(Engine.Log.Skip(logged), l => l.StartsWith("Analytics: Wings"));
 	}
 
 	[Fact]
@@ -193,6 +202,9 @@ public class JobsRoundTests
 				Play.Game.PickupGenerator.RegisterPickup(token);
 				Assert.True(Play.Until(() => shown() == i, 2));
 			}
+			// Each token grows to full size, though the next came while it grew.
+			Play.Wait(0.5f);
+			Assert.All(queue.Cast<Transform>(), t => Assert.Equal(queue.GetComponent<RewardTokenQueue>().TokenScale, t.localScale));
 			int bonus = Play.Profile.CoinBalance - Play.Profile.LifetimeCoins;
 
 			FallAndSkipTheRescue();
@@ -261,9 +273,12 @@ public class JobsRoundTests
 		Assert.Equal("Game", Play.Screen);
 		Assert.NotEqual(position, Play.Game.Player.Movement.Position);
 
-		Play.Key(KeyCode.Escape);
+		// A back key held for a second pauses once.
+		int logged = Engine.Log.Count;
+		Play.Key(KeyCode.Escape, 1);
 		Play.Wait(1);
 		Assert.Equal("Pause", Play.Screen);
+		Assert.Single(Engine.Log.Skip(logged), l => l.StartsWith("Analytics: Screen_Pause"));
 		Play.Key(KeyCode.Escape);
 		Play.Wait(1);
 		Assert.Equal("Game", Play.Screen);

@@ -53,6 +53,21 @@ public class JobsShopTests
 		Assert.Equal(LevelGaugeSegment.State.Active, panel.LevelGauge.Segments[0].CurrentState);
 		Assert.Equal(LevelGaugeSegment.State.Inactive, panel.LevelGauge.Segments[1].CurrentState);
 		Assert.Equal("Message", Play.Menu.ActivePopup.Name);
+
+		// The tab's upgrade button: pressed, dragged off, back on and released.
+		var upgrade = GameObject.Find("DebugUpgrade").GetComponent<UpgradePickupButton>();
+		var events = new System.Collections.Generic.List<string>();
+		upgrade.ButtonDownEvent += b => events.Add("down");
+		upgrade.ButtonUpEvent += b => events.Add("up");
+		var point = upgrade.viewCamera.WorldToScreenPoint(upgrade.transform.position);
+		foreach (var touch in new[] { point, Vector3.zero, point })
+		{
+			Input.SetTouch(touch.x, touch.y);
+			Play.Wait(0.2f);
+		}
+		Input.ReleaseTouch();
+		Play.Wait(0.2f);
+		Assert.Equal(new[] { "down", "up", "down", "up" }, events);
 	}
 
 	[Fact]
@@ -71,6 +86,12 @@ public class JobsShopTests
 		Assert.Equal(1500, Play.Profile.CoinBalance);
 		Assert.True(cap.IsEquipIconVisible);
 		Assert.Equal("Cap", Play.Profile.GetCustomizationSettings().HatId);
+
+		// A body mirrored before it is first built is built facing that way, its hat too.
+		var body = new GameObject("Body").AddComponent<PlayerBodySprite>();
+		body.IsMirrored = true;
+		Play.Wait(Play.Frame);
+		Assert.Equal(4, body.GetComponentsInChildren<tk2dAnimatedSprite>().Count(s => s.scale.x < 0));
 	}
 
 	[Fact]
@@ -108,6 +129,13 @@ public class JobsShopTests
 		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName, 20));
 		Assert.True(Play.Until(() => Text("CoinCounter") == "600", 1));
 		Assert.True(Play.Until(() => Text("CoinCounter") == balance, 3));
+		// Stopped before its first coin lands, the animation counts no more.
+		var animation = (PostgameCoinsAnimation)UnityEngine.Object.FindObjectOfType(typeof(PostgameCoinsAnimation));
+		bool completed = false;
+		animation.Completed += () => completed = true;
+		animation.AnimateTo(Play.Profile.CoinBalance + 100);
+		animation.Stop();
+		Assert.False(Play.Until(() => completed || Text("CoinCounter") != balance, 3));
 		Play.Press("PostGame/Panel/Continue");
 		Assert.Equal("7", Text("Start/Panel/Shop/NotificationBall"));
 		Assert.Equal(Vector3.one, GameObject.Find("Start/Panel/Shop/NotificationBall").transform.localScale);

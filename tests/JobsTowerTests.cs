@@ -69,10 +69,17 @@ public class JobsTowerTests
 	public void TheFirstGameClimbsTheTutorialFloorsAndTheNextTheBrandedTower()
 	{
 		Play.Boot();
+		float started = 0;
+		Play.Game.GameStarted += () => started = Time.time;
 		var game = StartRound();
 		Assert.IsType<TutorialTowerLayout>(game.TowerLayout);
 		Assert.Equal(new[] { 20f, 0, 0 }, game.LevelGenerator.Floors.Take(3).Select(f => f.Width));
 		Assert.Equal(-10, game.LevelGenerator.Floors.ElementAt(4).Left);
+		// Climbing on just after the jump hint's delay ends the hint unshown.
+		Play.Until(() => Time.time > started + 4.9f, 5);
+		game.Player.Movement.Position = new Vector2(0, game.LevelGenerator.Floors.ElementAt(4).Height + 3);
+		Play.Wait(1);
+		Assert.False(game.HasSeenJumpTutorial);
 		DropOnto(game, 4);
 		Assert.True(Play.Until(() => Play.Screen == GameContext.PostGameStateName && !Play.Menu.IsSwitchingStates, 60));
 		Play.Press("PostGame/Panel/PlayAgain");

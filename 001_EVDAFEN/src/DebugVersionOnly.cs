@@ -2,7 +2,8 @@ using UnityEngine;
 
 public class DebugVersionOnly : MonoBehaviour {
 	void Awake() {
-		// Always hides its object as soon as it wakes.
-		gameObject.SetActive(false);
+		// Hides its object as soon as it wakes, unless this is a debug build.
+		if (!Debug.isDebugBuild)
+			gameObject.SetActive(false);
 	}
 }

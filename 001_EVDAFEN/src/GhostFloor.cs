@@ -11,6 +11,7 @@ public class GhostFloor : SpecialFloorBehavior
 	private const float MaxAlpha = 0.8f;
 
 	private Material _myMaterial;
+	private Material _sharedMaterial;
 	private float _fadingTimer;
 
 	protected void Start()
@@ -22,10 +23,24 @@ public class GhostFloor : SpecialFloorBehavior
 		
 		// Copies the material so fading this floor leaves other users of the shared material
 		// unchanged.
-		_myMaterial = (Material) Instantiate(_myFloor.SegmentMetadata[0].Segment.renderer.sharedMaterial);
+		_sharedMaterial = _myFloor.SegmentMetadata[0].Segment.renderer.sharedMaterial;
+		_myMaterial = (Material) Instantiate(_sharedMaterial);
 		
 		for(var i = 0; i < _myFloor.SegmentMetadata.Count; ++i)
 			_myFloor.SegmentMetadata[i].Segment.renderer.sharedMaterial = _myMaterial;
+	}
+
+	/// <summary>
+	/// A floor that stops being a ghost gets the shared material back, and the copy goes.
+	/// </summary>
+	protected void OnDestroy()
+	{
+		if(_myMaterial == null)
+			return;
+		foreach(Floor.SegmentMetadatum md in _myFloor.SegmentMetadata)
+			if(md.Segment != null)
+				md.Segment.renderer.sharedMaterial = _sharedMaterial;
+		Destroy(_myMaterial);
 	}
 
 	protected void Update()

@@ -19,9 +19,9 @@ public class HorizontalMovingFloor : SpecialFloorBehavior
 		
 		if(_movementCycleAmplitude > 0f)
 		{
-			// The start phase comes from the initial left edge. With zero amplitude the phase
+			// The start phase puts the sine at the initial left edge. With zero amplitude the phase
 			// stays 0 and the floor stays at the centre point.
-			_movementCycleTime = _movementCyclePeriod * (_myFloor.Left - centerPoint) / _movementCycleAmplitude;
+			_movementCycleTime = _movementCyclePeriod * Mathf.Asin(Mathf.Clamp((_myFloor.Left - _movementCenterPoint) / _movementCycleAmplitude, -1f, 1f)) / Mathf.PI;
 		}
 	}
 

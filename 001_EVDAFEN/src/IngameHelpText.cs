@@ -45,6 +45,7 @@ public class IngameHelpText : MonoBehaviour
         if(startHeight < obj.OriginalHeight) 
         {
             Stop();
+            return;
         }
 
         // The hint appears only on a landing that happens after SecondsUntilShow has passed, and

@@ -189,8 +189,10 @@ public class KickbackMenuState : MenuState
 	
 	private void OnSkip()
 	{
-		// Skipping takes the expiry path but is logged as "skipped".
+		// Skipping takes the expiry path at once, so the pending expiry is dropped, and is logged as
+		// "skipped".
 		_pressedSkipButton = true;
+		this.CancelInvokeRealtime("OnExpire");
 		OnExpire();
 	}
 	

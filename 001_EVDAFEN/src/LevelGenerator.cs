@@ -134,6 +134,8 @@ public class LevelGenerator : MonoBehaviour, EVDAFEN.IFloorProvider {
 		// Stops at the first floor at or above pHeight, relying on ascending order.
 		while(_floors.Count > 0 && _floors.First.Value.Height < pHeight) {
 			var floor = _floors.First.Value;
+			if(FloorDeleted != null)
+				FloorDeleted(floor);
 			floor.Generator.RecycleFloor(floor);
 			_floors.RemoveFirst();
 		}

@@ -57,8 +57,8 @@ public abstract class MenuState : MonoBehaviour
     protected void LateUpdate()
     {
         // Escape is ignored during a state switch, and only the active popup, or any state when no
-        // popup is open, handles it.
-        if (!_menuStateCollection.IsSwitchingStates && Input.GetKey(KeyCode.Escape))
+        // popup is open, handles it, once a press.
+        if (!_menuStateCollection.IsSwitchingStates && Input.GetKeyDown(KeyCode.Escape))
         {
             if (this.MenuStateCollection.ActivePopup == null || this.MenuStateCollection.ActivePopup == this)
             {

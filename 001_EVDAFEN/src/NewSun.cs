@@ -373,6 +373,7 @@ public class NewSun : MonoBehaviour {
 		} else {
 			//The bounds must be adjusted according to center position 
 			_boundsExtents = new Vector2((Size.x / 2), Angle == 0 ? (Size.y / 2) : (Size.y / 2));
+			_bounds.center = Vector3.zero;
 		}
 
 		//Lets process the rays
@@ -407,9 +408,9 @@ public class NewSun : MonoBehaviour {
 				_vertices[vertexPos + 1] = GetPoint(b, TotalSize, out distance);
 
 				_colors[vertexPos] = RayStartColor;
-				// The color fades by the distance after clipping, so rays cut short by the bounds
-				// keep a stronger end color.
-				_colors[vertexPos + 1] = Color.Lerp(RayStartColor, RayEndColor, distance / (TotalSize - CenterSize));
+				// The color fades over the ray's length after clipping, from CenterSize out, so rays
+				// cut short by the bounds keep more of the start color.
+				_colors[vertexPos + 1] = Color.Lerp(RayStartColor, RayEndColor, TotalSize > CenterSize ? (distance - CenterSize) / (TotalSize - CenterSize) : 1f);
 
 				//Advance position
 				vertexPos += 2;
@@ -517,13 +518,13 @@ public class NewSun : MonoBehaviour {
 		//one of the positions may be negative
 		if (_boundsExtents.x != 0f && _boundsExtents.y != 0f){
 			if (cosa != 0f){
-				// Shortens d so the point stays inside the box around the center with half size
+				// Shortens d so the point stays inside the box around _bounds.center with half size
 				// _boundsExtents; both extents must be non-zero for this clipping to apply.
-				d = Mathf.Min(d, Mathf.Abs((_boundsExtents.x - (Mathf.Sign(cosa) * CenterPosition.x))/ cosa));
+				d = Mathf.Min(d, Mathf.Abs((_boundsExtents.x - (Mathf.Sign(cosa) * (CenterPosition.x - _bounds.center.x)))/ cosa));
 			}
 			
 			if (sina != 0f) {
-				d = Mathf.Min(d, Mathf.Abs((_boundsExtents.y - (Mathf.Sign(sina) * CenterPosition.y)) / sina));
+				d = Mathf.Min(d, Mathf.Abs((_boundsExtents.y - (Mathf.Sign(sina) * (CenterPosition.y - _bounds.center.y))) / sina));
 			}
 		}
 
@@ -588,6 +589,10 @@ return @"Shader ""Sun shader"" {
 	void SetupFullscreen(){
 		//Get the camera that will display
 		_myCamera = GetRenderingCamera();
+		// Without a camera that shows this layer the bounds stay as they were.
+		if (_myCamera == null){
+			return;
+		}
 
 		//Calculate distance from the camera
 		_distanceToMyCamera = Vector3.Distance(transform.position, _myCamera.transform.position);
@@ -605,9 +610,10 @@ return @"Shader ""Sun shader"" {
 
 		//Adjust bounds to meet width
 		_bounds.size = new Vector3(width, height, 999);
+		_boundsExtents = new Vector2(width / 2, height / 2);
 		
 		//And we use the middle of the screen for center
-		_bounds.center = transform.TransformPoint(middleScreen);
+		_bounds.center = transform.InverseTransformPoint(middleScreen);
 	}
 	
 	/// <summary>

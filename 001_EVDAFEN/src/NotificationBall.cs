@@ -4,7 +4,7 @@ using UnityEngine;
 public class NotificationBall : MonoBehaviour
 {
     private static TweenConfig _tweenInConfig = new TweenConfig().scale(Vector3.one, false).setEaseType(EaseType.BackOut);
-    private static TweenConfig _tweenOutConfig = new TweenConfig().scale(Vector3.zero, false).setEaseType(EaseType.BackOut);
+    private static TweenConfig _tweenOutConfig = new TweenConfig().scale(Vector3.zero, false).setEaseType(EaseType.BackIn);
 
 	public tk2dTextMesh NumberTextMesh;
 

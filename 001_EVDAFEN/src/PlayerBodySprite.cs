@@ -172,7 +172,8 @@ public class PlayerBodySprite : MonoBehaviour
 			{
 				_isMirrored = value;
 
-				var scale = _bodySprite.scale;
+				// Before the first build, or with no base layer, the scale CreateSpriteLayer gives.
+				var scale = _bodySprite != null ? _bodySprite.scale : (Scale > 0 ? new Vector3(Scale, Scale, 1f) : Vector3.one);
 
 				var neo = new Vector3(Mathf.Abs(scale.x) * (_isMirrored ? -1.0f : 1.0f), scale.y, scale.z);
 
@@ -277,8 +278,11 @@ public class PlayerBodySprite : MonoBehaviour
         }
         else
         {
-            _bodySprite.GetComponent<MaterialOverride>().Material = materialSet.BaseMaterial;
-            _overlaySprite.GetComponent<MaterialOverride>().Material = materialSet.OverlayMaterial;
+            // A layer made without a material, or a skin without an overlay, has no override to swap.
+            if (_bodySprite.GetComponent<MaterialOverride>() != null)
+                _bodySprite.GetComponent<MaterialOverride>().Material = materialSet.BaseMaterial;
+            if (_overlaySprite != null && _overlaySprite.GetComponent<MaterialOverride>() != null)
+                _overlaySprite.GetComponent<MaterialOverride>().Material = materialSet.OverlayMaterial;
         }
 
         // The hat layer is always recreated because the hat id may have changed.
@@ -345,16 +349,18 @@ public class PlayerBodySprite : MonoBehaviour
 	    {
 	        foreach (var frame in clip.frames)
 	        {
-	            // Any broken frame makes this method return null for the layer.
+	            // Any broken frame drops the layer's object and makes this method return null.
 	            if (frame == null)
 	            {
                     UnityEngine.Debug.LogError("Frame is missing somehow");
+	                Destroy(go);
 	                return null;
 	            }
 	            
 	            if (frame.spriteCollection == null)
 	            {
 	                UnityEngine.Debug.LogError("Frame is missing its sprite collection");
+	                Destroy(go);
 	                return null;
 	            }
 	            
@@ -363,6 +369,7 @@ public class PlayerBodySprite : MonoBehaviour
 	            if (spriteDefinition == null)
 	            {
 	                UnityEngine.Debug.LogError("Frame is missing its sprite");
+	                Destroy(go);
 	                return null;
 	            }
 	            
@@ -378,6 +385,9 @@ public class PlayerBodySprite : MonoBehaviour
 		// A Scale of zero or less leaves the sprite's default scale.
 		if (Scale > 0)
 			sprite.scale = new Vector3(Scale,Scale,1f);
+		// A layer made while mirrored, such as a new hat, faces the same way as the body.
+		if (_isMirrored)
+			sprite.scale = new Vector3(-sprite.scale.x, sprite.scale.y, sprite.scale.z);
 		sprite.anim = clonedAnimation;
 
         if (pOverrideMaterial != null)

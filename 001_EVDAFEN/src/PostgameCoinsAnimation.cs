@@ -58,6 +58,8 @@ public class PostgameCoinsAnimation : MonoBehaviour
 
     public void Stop()
     {
+        // A count-up still waiting for the first coin is dropped too.
+        CancelInvoke("StartCountup");
         _countupTimer = 0;
         foreach (var c in _activeCoins)
         {

@@ -47,7 +47,7 @@ public class RewardTokenQueue : MonoBehaviour
 			Go.killAllTweensWithTarget(_liveTokens[i]);
 
 			// A token at zero scale is new or hidden: it is placed at once and grown after 0.2 s;
-			// visible tokens slide to their slot.
+			// visible tokens slide to their slot and finish growing.
 			if (_liveTokens[i].localScale == Vector3.zero)
 			{
 				_liveTokens[i].localPosition = new Vector3(startPos+i*Spacing, 0);
@@ -55,7 +55,7 @@ public class RewardTokenQueue : MonoBehaviour
 			}
 			else
 			{
-				Go.to (_liveTokens[i], .2f, new TweenConfig().localPosition(new Vector3(startPos+i*Spacing, 0)));
+				Go.to (_liveTokens[i], .2f, new TweenConfig().localPosition(new Vector3(startPos+i*Spacing, 0)).scale(TokenScale));
 			}
 		}
 		
@@ -74,6 +74,14 @@ public class RewardTokenQueue : MonoBehaviour
 	
 	private Transform GenerateNewToken()
 	{
+		// A hidden token is shown again before a new one is made.
+		if (_hiddenTokens.Count > 0)
+		{
+			Transform hiddenToken = _hiddenTokens[_hiddenTokens.Count-1];
+			_hiddenTokens.RemoveAt(_hiddenTokens.Count-1);
+			return hiddenToken;
+		}
+		
 		Transform newToken = (Transform)Instantiate(TokenPrefab);
 		newToken.parent = transform;
 		newToken.localPosition = Vector3.zero;

@@ -149,7 +149,7 @@ public class StartGameCountdown : MonoBehaviour
     {
         _text.text = LanguageManager.Instance.GetText(pLanguageID).ToUpper();
         _text.color = pColor1;
-        _text.color2 = pColor1;
+        _text.color2 = pColor2;
         _text.Commit();
     }
     

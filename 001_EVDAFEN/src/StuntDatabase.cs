@@ -52,7 +52,7 @@ public class StuntDatabase : ScriptableDatabase<StuntDatabase>
 	{
 		foreach (Stunt stunt in AllStunts)
 		{
-			if (stunt.Id == pId) return stunt;
+			if (stunt != null && stunt.Id == pId) return stunt;
 		}
 		return null;
 	}

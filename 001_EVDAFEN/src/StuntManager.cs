@@ -151,6 +151,11 @@ public class StuntManager : MonoBehaviour
     public void Reload()
     {
         // Clear ourselves out and load the active stunts from the profile again
+        foreach (Stunt stunt in _activeStunts)
+        {
+            stunt.Completed -= OnStuntCompleted;
+            Destroy(stunt.gameObject);
+        }
         _activeStunts.Clear();
         LoadActiveStuntsFromProfile();
     }

@@ -245,19 +245,19 @@ public class TransformBistate : MonoBehaviour
         {
             this.SetupTweenConfig(pState);
         }
-        pState.SignalEntering();
+        // The delay is set first, so that Entering handlers can read it.
         pState.GoKitTweenConfig.delay = pDelay * SpeedMultiplier;
+        pState.SignalEntering();
         // Kills earlier tweens first so that two tweens never fight over the same transform.
         Go.killAllTweensWithTarget(this._myTransform);
         AbstractTween component = Go.to(this._myTransform, pState.TransitionTime * SpeedMultiplier, pState.GoKitTweenConfig);
         component.timeScale = 1f;
         if (pState.SoundEffect != null)
         {
-            // The sound waits for TransitionDelay, not pDelay, so with TweenInWithDelay the sound
-            // and the motion can drift apart.
-            if (pState.TransitionDelay > 0f)
+            // The sound waits for pDelay, as the motion does.
+            if (pDelay > 0f)
             {
-                base.StartCoroutine(this.DelayedSoundEffect(pState.TransitionDelay, pState.SoundEffect));
+                base.StartCoroutine(this.DelayedSoundEffect(pDelay, pState.SoundEffect));
             }
             else
             {

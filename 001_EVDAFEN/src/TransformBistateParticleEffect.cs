@@ -34,8 +34,8 @@ public class TransformBistateParticleEffect : MonoBehaviour
 
     private void OnEntered()
     {
-        // Waits for the InState's TransitionDelay before playing.
-        uFuga.Instance.Delay(_tfb.GetInState().TransitionDelay,
+        // Waits for the delay of the InState's tween before playing.
+        uFuga.Instance.Delay(_tfb.GetInState().GoKitTweenConfig.delay,
             delegate
             {
                 _psystem.Play();

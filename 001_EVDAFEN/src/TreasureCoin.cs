@@ -58,11 +58,12 @@ public class TreasureCoin : MonoBehaviour
         _myTransform.localPosition += (Vector3.down * _velocity + Vector3.right * _horizontalBias * HorizontalVelocity) * Time.deltaTime; 
 
         // The coin hides itself once gravity has pushed its downward speed past DisappearVelocity,
-        // so Show can reuse the same object.
+        // and goes, as each payout makes new coins.
         if (_velocity > DisappearVelocity)
         {
             ParticleBurstManager.Instance.Burst(ParticlePrefab, _myTransform.position);
             gameObject.SetActive(false);
+            Destroy(gameObject);
         }
     }
 

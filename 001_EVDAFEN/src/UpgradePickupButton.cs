@@ -107,22 +107,23 @@ public class UpgradePickupButton : MonoBehaviour
     {
         buttonDown = true;
         bool buttonPressed = true;
+        if (ButtonDownEvent != null) ButtonDownEvent(this);
         while (Input.GetMouseButton(0))
         {
             Ray ray = viewCamera.ScreenPointToRay(Input.mousePosition);
             RaycastHit hitInfo;
             bool colliderHit = collider.Raycast(ray, out hitInfo, 1e8f);
 
-            // Dragging off the collider raises ButtonDownEvent and dragging back on raises
-            // ButtonUpEvent.
+            // Dragging off the collider raises ButtonUpEvent and dragging back on raises
+            // ButtonDownEvent.
             if (buttonPressed && !colliderHit)
             {
-                if (ButtonDownEvent != null) ButtonDownEvent(this);
+                if (ButtonUpEvent != null) ButtonUpEvent(this);
                 buttonPressed = false;
             }
             else if (!buttonPressed && colliderHit)
             {
-                if (ButtonUpEvent != null) ButtonUpEvent(this);
+                if (ButtonDownEvent != null) ButtonDownEvent(this);
                 buttonPressed = true;
             }
 

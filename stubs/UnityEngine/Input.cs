@@ -1,6 +1,6 @@
 // Stands in for the engine's Input: keys, one touch (which also drives mouse button 0, as on a
 // device), the tilt of the device and the "Horizontal" axis. The host sets them with the Set...
-// calls below; a touch begun or ended shows for one frame, the frame the host steps next.
+// calls below; a key pressed, or a touch begun or ended, shows for one frame, the frame the host steps next.
 using System;
 using System.Collections.Generic;
 
@@ -27,6 +27,7 @@ namespace UnityEngine
 	public static class Input
 	{
 		private static readonly HashSet<KeyCode> sHeld = new HashSet<KeyCode>();
+		private static readonly HashSet<KeyCode> sDown = new HashSet<KeyCode>();
 		private static readonly List<Touch> sTouches = new List<Touch>();
 
 		static Input()
@@ -50,6 +51,11 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode pKey)
 		{
 			return sHeld.Contains(pKey);
+		}
+
+		public static bool GetKeyDown(KeyCode pKey)
+		{
+			return sDown.Contains(pKey);
 		}
 
 		/// <summary>-1, 0 or 1 from the held left/A and right/D keys; the only axis set up.</summary>
@@ -78,9 +84,9 @@ namespace UnityEngine
 		#region Host calls
 		public static void SetKey(KeyCode pKey, bool pDown)
 		{
-			if (pDown)
-				sHeld.Add(pKey);
-			else
+			if (pDown && sHeld.Add(pKey))
+				sDown.Add(pKey);
+			else if (!pDown)
 				sHeld.Remove(pKey);
 		}
 
@@ -112,9 +118,10 @@ namespace UnityEngine
 		}
 		#endregion
 
-		/// <summary>Called by Engine.Step at the end of each frame: a touch begun or ended has been seen.</summary>
+		/// <summary>Called by Engine.Step at the end of each frame: a key pressed, or a touch begun or ended, has been seen.</summary>
 		internal static void EndFrame()
 		{
+			sDown.Clear();
 			if (sTouches.Count == 0)
 				return;
 			if (sTouches[0].phase == TouchPhase.Ended)
@@ -126,6 +133,7 @@ namespace UnityEngine
 		private static void Clear()
 		{
 			sHeld.Clear();
+			sDown.Clear();
 			sTouches.Clear();
 			acceleration = Vector3.zero;
 			mousePosition = Vector3.zero;

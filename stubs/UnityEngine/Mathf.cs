@@ -11,6 +11,7 @@ namespace UnityEngine
 
 		public static float Sin(float pF) { return (float)Math.Sin(pF); }
 		public static float Cos(float pF) { return (float)Math.Cos(pF); }
+		public static float Asin(float pF) { return (float)Math.Asin(pF); }
 		public static float Pow(float pF, float pP) { return (float)Math.Pow(pF, pP); }
 
 		public static float Abs(float pF) { return Math.Abs(pF); }

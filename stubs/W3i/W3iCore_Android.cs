@@ -1,6 +1,6 @@
 // Stands in for the W3i offers SDK's Android calls. There are no offers here: the featured offer never
-// loads (W3iHandler_Android.e_didFeaturedOfferLoad answers false), the offer wall and interstitials show
-// nothing, and there is no balance to redeem.
+// loads (W3iHandler_Android.e_didFeaturedOfferLoad answers false), the offer wall shows nothing, an
+// interstitial shows nothing and is dismissed at once, and there is no balance to redeem.
 using UnityEngine;
 
 public static class W3iCore_Android
@@ -18,6 +18,7 @@ public static class W3iCore_Android
 	public static void showInterstitial()
 	{
 		Debug.Log("W3i: no interstitial");
+		W3iHandler_Android.RaiseDismissInterstitial(false);
 	}
 
 	public static void getFeaturedOffer()

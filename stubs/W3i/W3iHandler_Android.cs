@@ -10,10 +10,17 @@ public class W3iHandler_Android : MonoBehaviour
 	public static event Action<List<Balance_Android>> e_didTransferBalance;
 #pragma warning restore 67
 	public static event Action<bool> e_didFeaturedOfferLoad;
+	public static event Action<bool> e_didDismissInterstitial;
 
 	internal static void RaiseFeaturedOfferLoad(bool pLoaded)
 	{
 		if (e_didFeaturedOfferLoad != null)
 			e_didFeaturedOfferLoad(pLoaded);
+	}
+
+	internal static void RaiseDismissInterstitial(bool pOk)
+	{
+		if (e_didDismissInterstitial != null)
+			e_didDismissInterstitial(pOk);
 	}
 }

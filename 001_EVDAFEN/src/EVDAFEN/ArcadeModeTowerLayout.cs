@@ -307,7 +307,7 @@ namespace EVDAFEN
             // This runs only for floors that exist, so missing floors never advance or reset the
             // section.
             UpdateCurrentFloorSection(floorLevelAtHeight);
-            return _currentFloorSection.SpawnData.Factory(floorWidthAtLevel);
+            return _currentFloorSection.SpawnData.Factory(Mathf.Max(floorWidthAtLevel, _currentFloorSection.SpawnData.MinWidth));
         }
 
         /// <summary>
@@ -333,10 +333,10 @@ namespace EVDAFEN
                 int num;
                 if (gimmickSpawnData != this.NormalSpawnDefinition)
                 {
-                    // Progress from BeginAtFloor toward MaxSectionLengthAtFloor is not clamped, so
-                    // past that floor the maximum keeps growing. For example, bumpers at level 350
-                    // give 0.5, so the maximum is 5 + 0.5 * 25 = 17.
-                    float num2 = (float)(pLevel - gimmickSpawnData.BeginAtFloor) / (float)(gimmickSpawnData.MaxSectionLengthAtFloor - gimmickSpawnData.BeginAtFloor);
+                    // Progress from BeginAtFloor toward MaxSectionLengthAtFloor is clamped, so past
+                    // that floor the maximum stays MaxSectionLength. For example, bumpers at level
+                    // 350 give 0.5, so the maximum is 5 + 0.5 * 25 = 17.
+                    float num2 = Mathf.Clamp01((float)(pLevel - gimmickSpawnData.BeginAtFloor) / (float)(gimmickSpawnData.MaxSectionLengthAtFloor - gimmickSpawnData.BeginAtFloor));
                     int num3 = (int)((float)gimmickSpawnData.MinSectionLength + num2 * (float)(gimmickSpawnData.MaxSectionLength - gimmickSpawnData.MinSectionLength));
                     // Range excludes num3. If num3 is not above MinSectionLength, Range returns
                     // MinSectionLength.

@@ -116,7 +116,11 @@ namespace EVDAFEN
 
         public override int GetHashCode()
         {
-            return _enabledBoosters.GetHashCode() ^ TowerLayout.GetHashCode();
+            // As Equals: the layout's type, and the boosters in any order.
+            int hash = TowerLayout.GetType().GetHashCode();
+            foreach (var s in _enabledBoosters)
+                hash ^= s.GetHashCode();
+            return hash;
         }
 
         #endregion

@@ -96,9 +96,9 @@ public class PowerupDatabase : EVDAFEN.ScriptableDatabase<PowerupDatabase>
             if (powerup.isTowerUpgrade == false && lowestLevel == 0 && level == 1)
                 continue;
 
-            // Only levels below UpgradeLevels.Length - 1 count. With 5 entries, levels 0 to 3 are
-            // considered and level 4 is treated as maxed.
-            if (level < powerup.UpgradeLevels.Length - 1 && pProfile.CoinBalance >= powerup.GetCoinCostForLevel(level))
+            // Only levels below UpgradeLevels.Length count, as the shop sells them. With 5 entries,
+            // levels 0 to 4 are considered and level 5 is maxed.
+            if (level < powerup.UpgradeLevels.Length && pProfile.CoinBalance >= powerup.GetCoinCostForLevel(level))
             {
                 ++result;
             }

@@ -186,8 +186,8 @@ namespace EVDAFEN
                 var progress = JValue.EmptyObject;
                 progress["progress"] = (JValue)kp.Value.ProgressValue;
                 progress["gamesPlayed"] = (JValue)kp.Value.GamesPlayed;
-                // The start time is stored as whole Unix seconds.
-                progress["started"] = (JValue)(int)(kp.Value.Started.ToUnixTime());
+                // The start time is stored as whole Unix seconds; an unknown one (an old entry's) as 0.
+                progress["started"] = (JValue)(kp.Value.Started == default(DateTime) ? 0 : (int)(kp.Value.Started.ToUnixTime()));
                 activeStunts[kp.Key] = progress;
             }
             result["progress"] = activeStunts;

@@ -182,9 +182,9 @@ namespace EVDAFEN
 		public static bool IsValidCSharpIdentifier(this string pString)
 		{
 			// see http://en.csharp-online.net/CSharp_Language_Fundamentals%E2%80%94Identifiers#Identifiers:_What.27s_Legal_and_What.27s_Not
-			if (string.IsNullOrEmpty(pString) || char.IsDigit(pString[0]) || !pString.IsAlphanumeric()) {
-				// Fails for empty input, a leading digit, or any character that is not a letter or
-				// digit, '_' included.
+			if (string.IsNullOrEmpty(pString) || char.IsDigit(pString[0]) || !pString.Replace("_", string.Empty).IsAlphanumeric()) {
+				// Fails for empty input, a leading digit, or any character that is not a letter,
+				// digit or '_'.
 				return false;	
 			}
 			

@@ -102,7 +102,8 @@ namespace EVDAFEN
 		/// </returns>
 		public override int GetHashCode()
 		{
-			return Major ^ Minor ^ Revision ^ Build;
+			// The build is left out, as Equals ignores it when one side has none.
+			return Major ^ Minor ^ Revision;
 		}
 		
 		public override string ToString()

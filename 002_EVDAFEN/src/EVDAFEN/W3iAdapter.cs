@@ -213,6 +213,7 @@ namespace EVDAFEN
 				// Create the object that will listen for W3i callbacks
 				UnityEngine.Object.DontDestroyOnLoad(new GameObject("W3iHandler_Android").AddComponent<W3iHandler_Android>().gameObject);
 				W3iHandler_Android.e_didTransferBalance += OnRedeemedGameBalances;
+				W3iHandler_Android.e_didDismissInterstitial += OnInterstitialDismissed;
 				uFuga.onApplicationPause += OnPause;
 				
 				Debug.Log("Initializing W3i");

@@ -147,11 +147,11 @@ namespace EVDAFEN.JSON
 				{
 					while (true)
 					{
-						// When ExpectToken reports false, this object decodes to null and its
-						// remaining text is not read here.
-						if (!pTokenizer.ExpectToken("\"")) return null;
+						// A key that is not quoted, or not followed by a colon, fails like any other
+						// malformed text.
+						if (!pTokenizer.ExpectToken("\"")) ThrowError(pTokenizer, "Expected a quoted key");
 						string key = DecodeString(pTokenizer);
-						if (!pTokenizer.ExpectToken(":")) return null;
+						if (!pTokenizer.ExpectToken(":")) ThrowError(pTokenizer, "Expected :");
 						JValue value = DecodeValue(pTokenizer);
 						// Dictionary.Add throws ArgumentException on a repeated key. JSON with a
 						// duplicate key therefore fails with that exception, not FormatException.
@@ -226,7 +226,7 @@ namespace EVDAFEN.JSON
 							case 't': outputString.Append('\t'); break;
 							case 'u': 													// decode the 4 hex characters that follow.
 								var hex = pTokenizer.TakeCharacters(4);
-								outputString.Append(Char.ConvertFromUtf32(Int32.Parse(hex, System.Globalization.NumberStyles.HexNumber)));	// supercool way to convert from the given hex to a character output
+								outputString.Append((char)Int32.Parse(hex, System.Globalization.NumberStyles.HexNumber));	// one UTF-16 code unit, so an escaped surrogate pair joins up again
 							break;
 							default:
 								ThrowError(pTokenizer, "Bad escape character");
