@@ -292,7 +292,7 @@ namespace EVDAFEN.JSON
 								
 					// Verbose mode adds line breaks and indentation only around object members.
 					// Arrays are always written on one line.
-					EncodeInto(pStringBuilder, item as JValue, pMode);
+					EncodeInto(pStringBuilder, item, pMode);
 				}
 				pStringBuilder.Append("]");
 				
@@ -322,7 +322,7 @@ namespace EVDAFEN.JSON
 					EncodeString(pair.Key, pStringBuilder);
 					pStringBuilder.Append(":");
 					
-					EncodeInto(pStringBuilder, pair.Value as JValue, pMode);
+					EncodeInto(pStringBuilder, pair.Value, pMode);
 				}
 				
 				if (pMode == EncodeMode.Verbose)
@@ -577,7 +577,7 @@ namespace EVDAFEN.JSON
 		/// Throws InvalidOperationException on anything but an object, because it goes through
 		/// AsDictionary.
 		/// </summary>
-		public IEnumerable<KeyValuePair<string, JValue>> KeyValuePairs { get { return (IEnumerable<KeyValuePair<string, JValue>>)this.AsDictionary; } }
+		public IEnumerable<KeyValuePair<string, JValue>> KeyValuePairs { get { return this.AsDictionary; } }
 		
 		public bool IsEnumerable { get { return IsObject || IsArray; } }
 
