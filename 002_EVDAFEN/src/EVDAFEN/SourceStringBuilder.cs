@@ -130,17 +130,17 @@ namespace EVDAFEN
 			return this;
 		}
 		
-		public SourceStringBuilder Append(int txt)
+		public SourceStringBuilder Append(int number)
 		{
 			AppendPendingIndents();
-			_builder.Append(txt);
+			_builder.Append(number);
 			return this;
 		}
 		
-		public SourceStringBuilder Append(double txt)
+		public SourceStringBuilder Append(double number)
 		{
 			AppendPendingIndents();
-			_builder.Append(txt.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			_builder.Append(number.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			return this;
 		}
 		

@@ -245,15 +245,15 @@ namespace EVDAFEN
 
         public string GetBest(string id)
         {
-            Statistic val = Get(id);
+            Statistic statistic = Get(id);
             // The "0" fallback ignores TYPE, so a missing TIME statistic shows "0", not "00:00".
-            return val != null ? val.BestToString() : "0";
+            return statistic != null ? statistic.BestToString() : "0";
         }
 
         public string GetLast(string id)
         {
-            Statistic val = Get(id);
-            return val != null ? val.LastToString() : "0";
+            Statistic statistic = Get(id);
+            return statistic != null ? statistic.LastToString() : "0";
         }
 
         /// <summary>
@@ -261,11 +261,11 @@ namespace EVDAFEN
         /// </summary>
         public bool IsRecord(string id)
         {
-            Statistic val = Get(id);
-            if (val != null)
+            Statistic statistic = Get(id);
+            if (statistic != null)
             {
-                bool record = val.isRecord;
-                val.isRecord = false;
+                bool record = statistic.isRecord;
+                statistic.isRecord = false;
                 return record;
             }
             

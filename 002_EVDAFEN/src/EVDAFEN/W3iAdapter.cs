@@ -258,17 +258,17 @@ namespace EVDAFEN
 		/// </param>
 		private void OnRedeemedGameBalances(List<Balance_Android> pBalances)
 		{
-			var val = new List<KeyValuePair<string, int>>();
+			var redeemed = new List<KeyValuePair<string, int>>();
 			foreach (var balance in pBalances) {
 				int amount;
 				// Balances whose amount is not an integer are dropped from the list.
 				if (int.TryParse(balance.amount, out amount)) {
-					val.Add(new KeyValuePair<string, int>(balance.currencyId, amount));
+					redeemed.Add(new KeyValuePair<string, int>(balance.currencyId, amount));
 				}
 			}
 			
 			if (RedeemedCurrency != null) {
-				RedeemedCurrency(val);
+				RedeemedCurrency(redeemed);
 			}
 		}
 		
@@ -287,10 +287,10 @@ namespace EVDAFEN
 		/// <summary>
 		/// Called when a W3i ad is dismissed.
 		/// </summary>
-		/// <param name='obj'>
+		/// <param name='pOk'>
 		/// Whether or not the content is OK.
 		/// </param>
-		private void OnInterstitialDismissed(bool obj)
+		private void OnInterstitialDismissed(bool pOk)
 		{
             Debug.Log("W3i ad was dismissed");
 			// We don't care if the ad request was okay; just call the handler.
