@@ -255,8 +255,7 @@ namespace EVDAFEN
 
         public void SetLevel<T>(int pLevel) where T : class
         {
-            Upgrades up = GetUpgradeFromClass<T>();
-            SetLevel_Internal(up, pLevel);
+            SetLevel_Internal(GetUpgradeFromClass<T>(), pLevel);
         }
 
         public void SetLevel(Upgrades pUpgrade, int pLevel)
@@ -337,7 +336,7 @@ namespace EVDAFEN
                 {
                     foreach (KeyValuePair<string, JSON.JValue> pair in upgradesObj.KeyValuePairs)
                     {
-                        _upgrades[pair.Key] = (int)pair.Value;
+                        _upgrades[pair.Key] = pair.Value;
                     }
                 }
 

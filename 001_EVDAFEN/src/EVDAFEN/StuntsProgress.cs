@@ -184,10 +184,10 @@ namespace EVDAFEN
             foreach (var kp in _stuntProgress)
             {
                 var progress = JValue.EmptyObject;
-                progress["progress"] = (JValue)kp.Value.ProgressValue;
-                progress["gamesPlayed"] = (JValue)kp.Value.GamesPlayed;
+                progress["progress"] = kp.Value.ProgressValue;
+                progress["gamesPlayed"] = kp.Value.GamesPlayed;
                 // The start time is stored as whole Unix seconds; an unknown one (an old entry's) as 0.
-                progress["started"] = (JValue)(kp.Value.Started == default(DateTime) ? 0 : (int)(kp.Value.Started.ToUnixTime()));
+                progress["started"] = kp.Value.Started == default(DateTime) ? 0 : (int)(kp.Value.Started.ToUnixTime());
                 activeStunts[kp.Key] = progress;
             }
             result["progress"] = activeStunts;
@@ -195,7 +195,7 @@ namespace EVDAFEN
             var completedStunts = JValue.EmptyObject;
             foreach (var kp in _stuntsCompleted)
             {
-                completedStunts[kp.Key] = (JValue)kp.Value;
+                completedStunts[kp.Key] = kp.Value;
             }
             result["completed"] = completedStunts;
 
@@ -218,7 +218,7 @@ namespace EVDAFEN
                         // default DateTime.
                         _stuntProgress[kp.Key] = new Progress
                         {
-                            ProgressValue = (int)kp.Value,
+                            ProgressValue = kp.Value,
                         };
                     }
                     else
@@ -227,8 +227,8 @@ namespace EVDAFEN
                         var ts = (int)kp.Value["started"];
                         _stuntProgress[kp.Key] = new Progress
                         {
-                            ProgressValue = (int)kp.Value["progress"],
-                            GamesPlayed = (int)kp.Value["gamesPlayed"],
+                            ProgressValue = kp.Value["progress"],
+                            GamesPlayed = kp.Value["gamesPlayed"],
                             Started = ts == 0 ? DateTime.Now : ts.FromUnixTime()
                         };
                     }
@@ -242,11 +242,11 @@ namespace EVDAFEN
                     if (kp.Value.IsBoolean)
                     {
                         // Conversion from old format where we just saved booleans to signal whether the player completed it or not
-                        _stuntsCompleted[kp.Key] = ((bool)kp.Value) ? 1 : 0;
+                        _stuntsCompleted[kp.Key] = kp.Value ? 1 : 0;
                     }
                     else
                     {
-                        _stuntsCompleted[kp.Key] = (int)kp.Value;
+                        _stuntsCompleted[kp.Key] = kp.Value;
                     }
                 }
             }
