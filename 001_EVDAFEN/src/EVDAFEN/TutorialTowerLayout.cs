@@ -92,20 +92,20 @@ namespace EVDAFEN
         {
             // Level 0 is the start floor. Subtracting 1 sends it, and anything past the script, to
             // the base layout.
-            int floorLevelAtHeight = this.GetFloorLevelAtHeight(pHeight) - 1;
-            if (floorLevelAtHeight >= 0 && floorLevelAtHeight < this._scriptedFloors.Length)
+            int scriptIndex = this.GetFloorLevelAtHeight(pHeight) - 1;
+            if (scriptIndex >= 0 && scriptIndex < this._scriptedFloors.Length)
             {
-                if (this._scriptedFloors[floorLevelAtHeight].Width == 0)
+                if (this._scriptedFloors[scriptIndex].Width == 0)
                 {
                     return MissingFloorDescription.StaticInstance;
                 }
-                if (this._scriptedFloors[floorLevelAtHeight].Width < 0)
+                if (this._scriptedFloors[scriptIndex].Width < 0)
                 {
                     return this._baseLayout.GetFloorDescription(pHeight);
                 }
                 // Converts the left-edge position to an x offset from centre. For example,
                 // position 6 with a full width of 20 gives (-10 + 6) * 1 = -4.
-                return new NormalFloorDescription(this._scriptedFloors[floorLevelAtHeight].Width, (float)(-this.FullWidthInSegments / 2 + this._scriptedFloors[floorLevelAtHeight].Position) * this.SegmentBaseWidth);
+                return new NormalFloorDescription(this._scriptedFloors[scriptIndex].Width, (-this.FullWidthInSegments / 2 + this._scriptedFloors[scriptIndex].Position) * this.SegmentBaseWidth);
             }
             else
             {
@@ -117,12 +117,12 @@ namespace EVDAFEN
         {
             // Uses OriginalLevel, not height, so this indexes the script the same way as
             // GetFloorDescription only while those two agree.
-            int num = pFloor.OriginalLevel - 1;
-            if (num >= 0 && num < this._scriptedFloors.Length)
+            int scriptIndex = pFloor.OriginalLevel - 1;
+            if (scriptIndex >= 0 && scriptIndex < this._scriptedFloors.Length)
             {
                 // Scripted floors, including Random and Missing entries, get coins only where
                 // CoinPile is set. Base-layout coin rules never apply within the script.
-                if (this._scriptedFloors[num].CoinPile)
+                if (this._scriptedFloors[scriptIndex].CoinPile)
                 {
                     pFormation = new CoinFormation(0.9f, new float[]
                     {
