@@ -54,14 +54,13 @@ public class HatDatabase : ScriptableDatabase<HatDatabase>
     /// </summary>
     protected override void PostLoad()
     {
-        List<HatDatabase.HatData> list = new List<HatDatabase.HatData>();
+        List<HatDatabase.HatData> hats = new List<HatDatabase.HatData>();
         HatDataSet[] hatSets = BrandingManifest<IcyTowerBranding>.Instance.HatSets;
         for (int i = 0; i < hatSets.Length; i++)
         {
-            HatDataSet hatDataSet = hatSets[i];
-            list.AddRange(hatDataSet.Hats);
+            hats.AddRange(hatSets[i].Hats);
         }
-        this.AvailableHats = list.ToArray();
+        this.AvailableHats = hats.ToArray();
     }
 
     public HatDatabase.HatData FindHat(string pId)
@@ -84,7 +83,7 @@ public class HatDatabase : ScriptableDatabase<HatDatabase>
     /// </summary>
     public int GetAffordableItemsCount(PlayerProfile pProfile)
     {
-        int num = 0;
+        int count = 0;
         HatDatabase.HatData[] availableHats = this.AvailableHats;
         for (int i = 0; i < availableHats.Length; i++)
         {
@@ -95,12 +94,12 @@ public class HatDatabase : ScriptableDatabase<HatDatabase>
                 {
                     if (pProfile.CoinBalance >= hatData.GetCoinCost())
                     {
-                        num++;
+                        count++;
                     }
                 }
             }
         }
-        return num;
+        return count;
     }
 
     /// <summary>
@@ -108,14 +107,14 @@ public class HatDatabase : ScriptableDatabase<HatDatabase>
     /// </summary>
     public int GetTotalPurchasableCount()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < this.AvailableHats.Length; i++)
         {
             if (this.AvailableHats[i].AvailableInShop && !this.AvailableHats[i].Locked)
             {
-                num++;
+                count++;
             }
         }
-        return num;
+        return count;
     }
 }
