@@ -38,21 +38,16 @@ public class HighscoreDetector : MonoBehaviour
         {
             // Setting the record to 0 makes the celebration fire only once per game.
             this._previousRecord = 0;
-            Camera gameCamera = this.GameCamera;
             float x = 0f;
-            float y = (float)Screen.height;
-            float num;
-            Vector3 position = this.GameCamera.transform.position;
+            float y = Screen.height;
             // Takes the world y of the top screen edge. The particles are placed 4 units above it,
             // at x 0.
-            Vector3 vector = gameCamera.ScreenToWorldPoint(new Vector3(x, y, position.z));
-            num = vector.y;
-            this._highscoreParticles.transform.position = Vector3.up * (num + 4f);
-            ParticleSystem[] componentsInChildren = this._highscoreParticles.GetComponentsInChildren<ParticleSystem>();
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            float topEdgeY = this.GameCamera.ScreenToWorldPoint(new Vector3(x, y, this.GameCamera.transform.position.z)).y;
+            this._highscoreParticles.transform.position = Vector3.up * (topEdgeY + 4f);
+            ParticleSystem[] particleSystems = this._highscoreParticles.GetComponentsInChildren<ParticleSystem>();
+            for (int i = 0; i < particleSystems.Length; i++)
             {
-                ParticleSystem particleSystem = componentsInChildren[i];
-                particleSystem.Play(true);
+                particleSystems[i].Play(true);
             }
             Audio.Play(this.SoundEffect);
             this.Popup.TweenIn();
