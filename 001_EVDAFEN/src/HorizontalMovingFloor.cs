@@ -10,12 +10,12 @@ public class HorizontalMovingFloor : SpecialFloorBehavior
 	protected void Start()
 	{
 		float fullWidth = _myFloor.GameContext.TowerLayout.FullWidthInSegments * _myFloor.GameContext.TowerLayout.SegmentBaseWidth;
-		float centerPoint = -fullWidth / 2f;
+		float towerLeft = -fullWidth / 2f;
 		
 		// Example: tower 20 wide and floor 4 wide give amplitude 8 and centre -2, so x swings from
 		// -10 to 6.
 		_movementCycleAmplitude = (fullWidth - _myFloor.Width) / 2f;
-		_movementCenterPoint = centerPoint + _movementCycleAmplitude;
+		_movementCenterPoint = towerLeft + _movementCycleAmplitude;
 		
 		if(_movementCycleAmplitude > 0f)
 		{

@@ -23,10 +23,10 @@ public class IngameHelpText : MonoBehaviour
         GameContext.Player.Movement.PlacedOnFloor += OnPlacedOnFloor;
     }
 
-    void OnPlacedOnFloor(Floor obj)
+    void OnPlacedOnFloor(Floor pFloor)
     {
         //First floor
-        startHeight = obj.OriginalHeight;
+        startHeight = pFloor.OriginalHeight;
         GameContext.Player.Movement.LandedOnFloor += OnLandedOnFloor;
     }
 
@@ -39,10 +39,10 @@ public class IngameHelpText : MonoBehaviour
         GameContext.Player.Movement.LandedOnFloor += OnLandedOnFloor;
     }
 
-    void OnLandedOnFloor(Floor obj) 
+    void OnLandedOnFloor(Floor pFloor) 
     {
         //Update the floor height so we know the player scored a new floor
-        if(startHeight < obj.OriginalHeight) 
+        if(startHeight < pFloor.OriginalHeight) 
         {
             Stop();
             return;
