@@ -25,25 +25,25 @@ protected void Start()
 	switch(TargetQueue)
 	{
 		case SpecialRenderQueue.PlayerBody:
-			_targetNumber = 3031;
+			_targetNumber = SpecialRenderQueues.PlayerBody;
 		break;
 		case SpecialRenderQueue.PlayerBodyStatic:
-			_targetNumber = 3032;
+			_targetNumber = SpecialRenderQueues.PlayerBodyStatic;
 		break;
 		case SpecialRenderQueue.PlayerHat:
-			_targetNumber = 3033;
+			_targetNumber = SpecialRenderQueues.PlayerHat;
 		break;
 		case SpecialRenderQueue.PlayerOverlay:
-			_targetNumber = 3034;
+			_targetNumber = SpecialRenderQueues.PlayerOverlay;
 		break;
 		case SpecialRenderQueue.InFrontOfPlayer:
-			_targetNumber = 3044;
+			_targetNumber = SpecialRenderQueues.InFrontOfPlayer;
 		break;
 		case SpecialRenderQueue.BehindPlayer:
-			_targetNumber = 3021;
+			_targetNumber = SpecialRenderQueues.BehindPlayer;
 		break;
 		case SpecialRenderQueue.BehindFloors:
-			_targetNumber = 2490;
+			_targetNumber = SpecialRenderQueues.BehindFloors;
 		break;
 	}
 }
