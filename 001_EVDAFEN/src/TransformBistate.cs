@@ -191,26 +191,25 @@ public class TransformBistate : MonoBehaviour
 
     public float TweenInWithDelay(float pDelay)
     {
-        float result = this.TweenTo(this.GetInState(), pDelay);
-        return result;
+        return this.TweenTo(this.GetInState(), pDelay);
     }
 
     public float TweenOut()
     {
         TransformBistate.State state = this.GetOutState();
-        float num = this.TweenTo(state, state.TransitionDelay);
+        float duration = this.TweenTo(state, state.TransitionDelay);
         if (this.HideOnOut)
         {
-            if (num > 0f)
+            if (duration > 0f)
             {
-                base.Invoke("HideThis", num);
+                base.Invoke("HideThis", duration);
             }
             else
             {
                 this.HideThis();
             }
         }
-        return num;
+        return duration;
     }
 
     public void SnapIn()
@@ -250,8 +249,8 @@ public class TransformBistate : MonoBehaviour
         pState.SignalEntering();
         // Kills earlier tweens first so that two tweens never fight over the same transform.
         Go.killAllTweensWithTarget(this._myTransform);
-        AbstractTween component = Go.to(this._myTransform, pState.TransitionTime * SpeedMultiplier, pState.GoKitTweenConfig);
-        component.timeScale = 1f;
+        AbstractTween tween = Go.to(this._myTransform, pState.TransitionTime * SpeedMultiplier, pState.GoKitTweenConfig);
+        tween.timeScale = 1f;
         if (pState.SoundEffect != null)
         {
             // The sound waits for pDelay, as the motion does.
@@ -268,19 +267,19 @@ public class TransformBistate : MonoBehaviour
         // out.
         if (this.RetriggerChildren)
         {
-            TransformBistate[] componentsInChildren = base.GetComponentsInChildren<TransformBistate>();
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            TransformBistate[] bistates = base.GetComponentsInChildren<TransformBistate>();
+            for (int i = 0; i < bistates.Length; i++)
             {
-                TransformBistate transformBistate = componentsInChildren[i];
-                if (!(transformBistate == this))
+                TransformBistate bistate = bistates[i];
+                if (!(bistate == this))
                 {
                     if (pState == this.InState)
                     {
-                        transformBistate.TweenIn();
+                        bistate.TweenIn();
                     }
                     else
                     {
-                        transformBistate.TweenOut();
+                        bistate.TweenOut();
                     }
                 }
             }
@@ -307,19 +306,19 @@ public class TransformBistate : MonoBehaviour
         this._myTransform.localRotation = pState.Rotation;
         if (this.RetriggerChildren)
         {
-            TransformBistate[] componentsInChildren = base.GetComponentsInChildren<TransformBistate>();
-            for (int i = 0; i < componentsInChildren.Length; i++)
+            TransformBistate[] bistates = base.GetComponentsInChildren<TransformBistate>();
+            for (int i = 0; i < bistates.Length; i++)
             {
-                TransformBistate transformBistate = componentsInChildren[i];
-                if (!(transformBistate == this))
+                TransformBistate bistate = bistates[i];
+                if (!(bistate == this))
                 {
                     if (pState == this.InState)
                     {
-                        transformBistate.SnapIn();
+                        bistate.SnapIn();
                     }
                     else
                     {
-                        transformBistate.SnapOut();
+                        bistate.SnapOut();
                     }
                 }
             }
@@ -346,23 +345,23 @@ public class TransformBistate : MonoBehaviour
     protected Vector3 GetOffset(TransformBistate.State pState)
     {
         Vector3 cornerOffset = TransformBistateOffsetManager.CornerOffset;
-        Vector3 zero = Vector3.zero;
+        Vector3 offset = Vector3.zero;
         if (pState.Anchor == TransformBistate.PositionAnchor.TopLeft || pState.Anchor == TransformBistate.PositionAnchor.TopCenter || pState.Anchor == TransformBistate.PositionAnchor.TopRight)
         {
-            zero.y += cornerOffset.y;
+            offset.y += cornerOffset.y;
         }
         else if (pState.Anchor == TransformBistate.PositionAnchor.BottomLeft || pState.Anchor == TransformBistate.PositionAnchor.BottomCenter || pState.Anchor == TransformBistate.PositionAnchor.BottomRight)
         {
-            zero.y -= cornerOffset.y;
+            offset.y -= cornerOffset.y;
         }
         if (pState.Anchor == TransformBistate.PositionAnchor.BottomRight || pState.Anchor == TransformBistate.PositionAnchor.CenterRight || pState.Anchor == TransformBistate.PositionAnchor.TopRight)
         {
-            zero.x += cornerOffset.x;
+            offset.x += cornerOffset.x;
         }
         else if (pState.Anchor == TransformBistate.PositionAnchor.BottomLeft || pState.Anchor == TransformBistate.PositionAnchor.CenterLeft || pState.Anchor == TransformBistate.PositionAnchor.TopLeft)
         {
-            zero.x -= cornerOffset.x;
+            offset.x -= cornerOffset.x;
         }
-        return zero;
+        return offset;
     }
 }

@@ -19,7 +19,7 @@ public class TransformBistateOffsetManager : MonoBehaviour
         if (UICamera != null)
         {
             _cornerOffset = GetCornerOffsetForCamera(UICamera);
-            _lastSeenAspectRatio = (float)Screen.width / (float)Screen.height;
+            _lastSeenAspectRatio = (float)Screen.width / Screen.height;
         }
     }
 
@@ -32,7 +32,7 @@ public class TransformBistateOffsetManager : MonoBehaviour
     {
         Vector3 cornerOffset = Vector3.zero;
 
-        float aspectRatio = (float)Screen.width / (float)Screen.height;
+        float aspectRatio = (float)Screen.width / Screen.height;
 
         cornerOffset = pCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0f)) - pCamera.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 0f));
 
@@ -75,7 +75,7 @@ public class TransformBistateOffsetManager : MonoBehaviour
             {
                 // Exact float comparison, so any change to the screen size that changes the ratio
                 // triggers a recompute.
-                if (_instance._lastSeenAspectRatio != (float)Screen.width / (float)Screen.height)
+                if (_instance._lastSeenAspectRatio != (float)Screen.width / Screen.height)
                 {
                     _instance.UpdateOffsets();
                 }
