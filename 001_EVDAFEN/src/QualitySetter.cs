@@ -13,9 +13,9 @@ void Awake()
 	DontDestroyOnLoad(this.gameObject);
 	CheckQuality();
 
-	foreach (var item in FontMaterials)
+	foreach (var material in FontMaterials)
 	{
-		var mainTexture = item.mainTexture as Texture2D;
+		var mainTexture = material.mainTexture as Texture2D;
 		// Negative bias samples sharper mip levels for text. Each material needs a Texture2D main
 		// texture.
 		mainTexture.mipMapBias = -1f;

@@ -23,11 +23,11 @@ public class RewardTokenDatabase : ScriptableDatabase<RewardTokenDatabase>
 
 	protected override void PostLoad()
 	{
-		var list = new System.Collections.Generic.List<Reward>();
+		var rewards = new System.Collections.Generic.List<Reward>();
 		foreach (RewardTokenDataSet set in BrandingManifest<IcyTowerBranding>.Instance.RewardTokenRewardSets) {
-			list.AddRange( set.Rewards );
+			rewards.AddRange( set.Rewards );
 		}
-		AvailableRewards = list.ToArray();
+		AvailableRewards = rewards.ToArray();
 	}
 
 	/// <summary>

@@ -75,10 +75,10 @@ public class RewardTokenGenerator : MonoBehaviour
 
                     // The horizontal spread is narrowed by the sway amplitude. With Amplitude 3
                     // the spawn x lies in [-5, 5] and the sway reaches at most ±8.
-                    float riseAmount = 8.0f - newPickup.GetComponent<RewardTokenMovement>().Amplitude;
+                    float horizontalRange = 8.0f - newPickup.GetComponent<RewardTokenMovement>().Amplitude;
 
                     // Spawned 20 units below the camera and unparented, so it starts off screen.
-                    newPickup.ResetAndPlace(this.GameContext, new Vector2((Random.value * 2.0f - 1.0f) * riseAmount, GameContext.TrackingCamera.transform.position.y - 20.0f), null);
+                    newPickup.ResetAndPlace(this.GameContext, new Vector2((Random.value * 2.0f - 1.0f) * horizontalRange, GameContext.TrackingCamera.transform.position.y - 20.0f), null);
 					
                     this.GameContext.PickupGenerator.RegisterPickup(newPickup);
 

@@ -59,17 +59,17 @@ public class TreasureFloor : SpecialFloorBehavior
 			// The shared counter rises once per opened chest, so later chests pay more coins.
 			_myFloor.GameContext.TreasureCounter = Mathf.Min(MaxTreasureCounter, _myFloor.GameContext.TreasureCounter + 1);
 			_coinsAwardedLastJump = 0;
-			List<int> list = new List<int>();
+			List<int> coinValues = new List<int>();
 			for(var i = 0; i < GetCoinRewardForCounter(_myFloor.GameContext.TreasureCounter); ++i)
 			{
 				// Each coin's value is rolled at this floor's height, and the total is kept for
 				// CoinsAwardedLastJump.
 				int value = _myFloor.GameContext.PickupGenerator.GetRandomCoinValue(_myFloor.Height);
 				_coinsAwardedLastJump += value;
-				list.Add(value);
+				coinValues.Add(value);
 			}
 
-			StartCoroutine(DelaySpawnCoins(0.12f, 0.16f, list.ToArray()));
+			StartCoroutine(DelaySpawnCoins(0.12f, 0.16f, coinValues.ToArray()));
 			Debug.Log("Awarded coin value: " + _coinsAwardedLastJump);
 		}
 		else

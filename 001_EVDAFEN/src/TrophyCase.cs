@@ -113,14 +113,14 @@ public class TrophyCase : MonoBehaviour
         // and count.
         foreach (CollectibleDatabase.CollectibleData collectible in ScriptableDatabase<CollectibleDatabase>.Instance.SortedCollectibles)
         {
-            int pos = i % trophiesPerRow;
+            int column = i % trophiesPerRow;
             int row = i / trophiesPerRow;
             int trophiesInRow = Mathf.Min(trophiesPerRow, _trophies.Count - row * trophiesPerRow);
             // Each further row spreads 10% wider, so row 2 uses 1.2 times the spacing.
             float spacing = TrophySpacing.x * (1f + row * 0.1f);
             // Centres each row: 3 trophies sit at -1, 0 and +1 spacings from the base x. z is
             // -row, so each row has its own depth.
-            _trophies[i].transform.localPosition = new Vector3(TrophyBasePosition.x + (pos - (trophiesInRow - 1) * 0.5f) * spacing,
+            _trophies[i].transform.localPosition = new Vector3(TrophyBasePosition.x + (column - (trophiesInRow - 1) * 0.5f) * spacing,
                                                                TrophyBasePosition.y + row * TrophySpacing.y,
                                                                -row);
             

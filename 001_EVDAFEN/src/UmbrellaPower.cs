@@ -36,9 +36,9 @@ public class UmbrellaPower : ShortcutPower
 			if (!_player.GameContext.IsPaused)
 			{
 				float angle = -_player.Controller.HorizontalAxis * 0.15f;
-				float width = _player.Sprite.HalfHeight;
+				float halfHeight = _player.Sprite.HalfHeight;
 				_player.Sprite.transform.localEulerAngles = new Vector3(0, 0, angle * Mathf.Rad2Deg);
-				_player.Sprite.transform.localPosition = new Vector3(Mathf.Sin(angle)*width, (1-Mathf.Cos(angle))*width, 0);
+				_player.Sprite.transform.localPosition = new Vector3(Mathf.Sin(angle)*halfHeight, (1-Mathf.Cos(angle))*halfHeight, 0);
 				_myTransform.localEulerAngles = _player.Sprite.transform.localEulerAngles;
 			}
 		}
