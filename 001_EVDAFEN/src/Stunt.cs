@@ -118,12 +118,12 @@ public abstract class Stunt : MonoBehaviour
 	/// </summary>
 	public string GetRealIconId() 
 	{
-		var rep = EVDAFEN.BrandingManifest<IcyTowerBranding>.Instance.StuntIconReplacements;	 
-		for (int i = 0; i < rep.Length;i++)
+		var replacements = EVDAFEN.BrandingManifest<IcyTowerBranding>.Instance.StuntIconReplacements;	 
+		for (int i = 0; i < replacements.Length;i++)
 		{
-			if (rep[i].From != IconId)
+			if (replacements[i].From != IconId)
 				continue;
-			return rep[i].To;
+			return replacements[i].To;
 		}
 		return IconId;
 	}

@@ -15,10 +15,10 @@ public class StuntDatabase : ScriptableDatabase<StuntDatabase>
 	
 	protected override void PostLoad ()
 	{
-		StuntDatabaseExtras branding = BrandingManifest<IcyTowerBranding>.Instance.ExtraStunts;
+		StuntDatabaseExtras extras = BrandingManifest<IcyTowerBranding>.Instance.ExtraStunts;
 		
-		// Without branding, AllStunts is the same array as Stunts, null entries included.
-		if (branding == null)
+		// Without extras, AllStunts is the same array as Stunts, null entries included.
+		if (extras == null)
 		{
 			AllStunts = Stunts;
 		}
@@ -36,7 +36,7 @@ public class StuntDatabase : ScriptableDatabase<StuntDatabase>
 			
 			// Extras are inserted in list order, so each Position counts the extras inserted
 			// before it. Base stunts that are null have already been dropped.
-			foreach(StuntDatabaseExtras.Entry entry in branding.Entries)
+			foreach(StuntDatabaseExtras.Entry entry in extras.Entries)
 			{
 				if (entry.Stunt != null)
 				{
