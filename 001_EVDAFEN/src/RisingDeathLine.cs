@@ -37,7 +37,7 @@ public class RisingDeathLine : MonoBehaviour {
 			}
 			// The speed is the minimum plus the curve's share of the range. For example, with
 			// speeds 5 to 21.5 and a curve value of 0.5, the result is 13.25.
-			return MinimumSpeed + SpeedCurve.Evaluate(Mathf.Clamp01((float) _difficultyIncreases/MaxDifficultyIncreases)) * (MaximumSpeed - MinimumSpeed);
+			return MinimumSpeed + SpeedCurve.Evaluate(Mathf.Clamp01(_difficultyIncreases/MaxDifficultyIncreases)) * (MaximumSpeed - MinimumSpeed);
 		}
 	}
 	

@@ -23,11 +23,10 @@ public class ShortcutBooster : BoosterGameplayEffect
 
         EVDAFEN.PlayerProfileRegistry.Instance.ActiveProfile.Stats.BoosterUsesRocket++;
 
-        int floorCount = this.ShortcutFloorCount;
         this._targetHeight = 0;
         // Walks up from height 0, one floor at a time, to reach the Nth floor's height. The +3
         // adds a margin above it.
-        for (int i = 0; i < floorCount; i++)
+        for (int i = 0; i < this.ShortcutFloorCount; i++)
         {
             this._targetHeight = GameContext.TowerLayout.GetNextFloorHeight(this._targetHeight);
         }

@@ -24,8 +24,7 @@ public class SpeedupRecordDetector : MonoBehaviour
     protected void OnSpeedIncreased()
     {
         _speedIncreaseNumber++;
-        var floorNumber = this.GameContext.HighestFloorLevelThisRound;
 
-        EVDAFEN.PlayerProfileRegistry.Instance.ActiveProfile.Stats.RegisterHighestFloorOnSpeedupRecord(_speedIncreaseNumber, floorNumber);
+        EVDAFEN.PlayerProfileRegistry.Instance.ActiveProfile.Stats.RegisterHighestFloorOnSpeedupRecord(_speedIncreaseNumber, this.GameContext.HighestFloorLevelThisRound);
     }
 }

@@ -90,8 +90,7 @@ public class UpgradePickupButton : MonoBehaviour
         // buttonDown stops a second press coroutine from starting while one runs.
         if (!buttonDown && Input.GetMouseButtonDown(0))
         {
-            var vMyCamera = viewCamera;
-            Ray ray = vMyCamera.ScreenPointToRay(Input.mousePosition);
+            Ray ray = viewCamera.ScreenPointToRay(Input.mousePosition);
             RaycastHit hitInfo;
             bool colliderHit = collider.Raycast(ray, out hitInfo, 1e8f);
             // The second ray stops 0.01 short of this collider's hit, so only a collider in front
