@@ -46,7 +46,7 @@ namespace EVDAFEN
         /// </summary>
         private static readonly CoinFormation[] CoinFormations = new CoinFormation[]
         {
-            new CoinFormation(0.9f, new float[]
+            new CoinFormation(CoinFormationSpacing, new float[]
             {
                 -1f,
                 0f,
@@ -57,7 +57,7 @@ namespace EVDAFEN
                 1f,
                 2f
             }),
-            new CoinFormation(0.9f, new float[]
+            new CoinFormation(CoinFormationSpacing, new float[]
             {
                 -2f,
                 0f,
@@ -66,7 +66,7 @@ namespace EVDAFEN
                 2f,
                 0f
             }),
-            new CoinFormation(0.9f, new float[]
+            new CoinFormation(CoinFormationSpacing, new float[]
             {
                 -2f,
                 0f,
@@ -81,7 +81,7 @@ namespace EVDAFEN
                 2f,
                 2f
             }),
-            new CoinFormation(0.9f, new float[]
+            new CoinFormation(CoinFormationSpacing, new float[]
             {
                 -2f,
                 0f,
@@ -94,7 +94,7 @@ namespace EVDAFEN
                 1f,
                 2f
             }),
-            new CoinFormation(0.9f, new float[]
+            new CoinFormation(CoinFormationSpacing, new float[]
             {
                 -1f,
                 0f,
@@ -111,10 +111,10 @@ namespace EVDAFEN
         /// </summary>
         private static readonly ArcadeModeTowerLayout.GimmickSpawnData _normalSpawnDefinition = new ArcadeModeTowerLayout.GimmickSpawnData
         {
-            EndAtFloor = 2147483647,
+            EndAtFloor = int.MaxValue,
             MinSectionLength = 5,
             MaxSectionLength = 25,
-            MaxSectionLengthAtFloor = 2147483647,
+            MaxSectionLengthAtFloor = int.MaxValue,
             Weight = 1f,
             Factory = ((int w) => new NormalFloorDescription(w))
         };
@@ -191,28 +191,28 @@ namespace EVDAFEN
         public virtual string GetSkinAtHeight(float pHeight)
         {
             // A negative level would give a negative remainder here, and that falls into Stone.
-            int num = this.GetFloorLevelAtHeight(pHeight) % 700;
-            if (num < 100)
+            int cycleLevel = this.GetFloorLevelAtHeight(pHeight) % 700;
+            if (cycleLevel < 100)
             {
                 return "Stone";
             }
-            if (num < 200)
+            if (cycleLevel < 200)
             {
                 return "Snow";
             }
-            if (num < 300)
+            if (cycleLevel < 300)
             {
                 return "Metal";
             }
-            if (num < 400)
+            if (cycleLevel < 400)
             {
                 return "Awning";
             }
-            if (num < 500)
+            if (cycleLevel < 500)
             {
                 return "Laser";
             }
-            if (num < 600)
+            if (cycleLevel < 600)
             {
                 return "Mushroom";
             }
@@ -229,57 +229,57 @@ namespace EVDAFEN
             // level 1000 to certain at level 1500.
             if (floorLevel > 1000 && floorLevel % 2 == 1)
             {
-                float num = Mathf.Clamp((float)(floorLevel - 1000) / 500f, 0f, 1f);
-                if (UnityEngine.Random.value <= num)
+                float missingChance = Mathf.Clamp((floorLevel - 1000) / 500f, 0f, 1f);
+                if (UnityEngine.Random.value <= missingChance)
                 {
                     return 0;
                 }
             }
-            int num2;
-            int num3;
+            int minWidth;
+            int maxWidth;
             if (floorLevel < 50)
             {
-                num2 = 7;
+                minWidth = 7;
                 // For example, level 25 lerps halfway from 15 to 9, giving a maximum of 12 and a
                 // width between 7 and 12.
-                num3 = Mathf.RoundToInt(Mathf.Lerp(15f, 9f, (float)floorLevel / 50f));
+                maxWidth = Mathf.RoundToInt(Mathf.Lerp(15f, 9f, floorLevel / 50f));
             }
             else if (floorLevel < 200)
             {
-                num2 = 6;
-                num3 = Mathf.RoundToInt(Mathf.Lerp(13f, 7f, (float)(floorLevel - 50) / 150f));
+                minWidth = 6;
+                maxWidth = Mathf.RoundToInt(Mathf.Lerp(13f, 7f, (floorLevel - 50) / 150f));
             }
             else if (floorLevel < 300)
             {
-                num2 = 5;
-                num3 = Mathf.RoundToInt(Mathf.Lerp(9f, 6f, (float)(floorLevel - 200) / 100f));
+                minWidth = 5;
+                maxWidth = Mathf.RoundToInt(Mathf.Lerp(9f, 6f, (floorLevel - 200) / 100f));
             }
             else if (floorLevel < 500)
             {
-                num2 = 4;
-                num3 = Mathf.RoundToInt(Mathf.Lerp(7f, 4f, (float)(floorLevel - 300) / 200f));
+                minWidth = 4;
+                maxWidth = Mathf.RoundToInt(Mathf.Lerp(7f, 4f, (floorLevel - 300) / 200f));
             }
             else if (floorLevel < 750)
             {
-                num2 = 3;
-                num3 = Mathf.RoundToInt(Mathf.Lerp(7f, 4f, (float)(floorLevel - 500) / 250f));
+                minWidth = 3;
+                maxWidth = Mathf.RoundToInt(Mathf.Lerp(7f, 4f, (floorLevel - 500) / 250f));
             }
             else if (floorLevel < 1000)
             {
-                num2 = 3;
-                num3 = Mathf.RoundToInt(Mathf.Lerp(6f, 3f, (float)(floorLevel - 750) / 250f));
+                minWidth = 3;
+                maxWidth = Mathf.RoundToInt(Mathf.Lerp(6f, 3f, (floorLevel - 750) / 250f));
             }
             else if (floorLevel < 1500)
             {
-                num2 = 2;
-                num3 = Mathf.RoundToInt(Mathf.Lerp(4f, 2f, (float)(floorLevel - 1000) / 500f));
+                minWidth = 2;
+                maxWidth = Mathf.RoundToInt(Mathf.Lerp(4f, 2f, (floorLevel - 1000) / 500f));
             }
             else
             {
-                num2 = (num3 = 2);
+                minWidth = (maxWidth = 2);
             }
-            // The int Range excludes its upper bound, so the + 1 makes num3 inclusive.
-            return UnityEngine.Random.Range(num2, num3 + 1);
+            // The int Range excludes its upper bound, so the + 1 makes maxWidth inclusive.
+            return UnityEngine.Random.Range(minWidth, maxWidth + 1);
         }
 
         /// <summary>
@@ -330,25 +330,25 @@ namespace EVDAFEN
                 // Leaving an obstacle section always returns to normal floors. Only a normal
                 // section rolls for the next obstacle, and that roll can itself return normal.
                 ArcadeModeTowerLayout.GimmickSpawnData gimmickSpawnData = (this._currentFloorSection.SpawnData != this.NormalSpawnDefinition) ? this.NormalSpawnDefinition : this.GetRandomSpawnData(pLevel);
-                int num;
+                int sectionLength;
                 if (gimmickSpawnData != this.NormalSpawnDefinition)
                 {
                     // Progress from BeginAtFloor toward MaxSectionLengthAtFloor is clamped, so past
                     // that floor the maximum stays MaxSectionLength. For example, bumpers at level
                     // 350 give 0.5, so the maximum is 5 + 0.5 * 25 = 17.
-                    float num2 = Mathf.Clamp01((float)(pLevel - gimmickSpawnData.BeginAtFloor) / (float)(gimmickSpawnData.MaxSectionLengthAtFloor - gimmickSpawnData.BeginAtFloor));
-                    int num3 = (int)((float)gimmickSpawnData.MinSectionLength + num2 * (float)(gimmickSpawnData.MaxSectionLength - gimmickSpawnData.MinSectionLength));
-                    // Range excludes num3. If num3 is not above MinSectionLength, Range returns
+                    float progress = Mathf.Clamp01((float)(pLevel - gimmickSpawnData.BeginAtFloor) / (gimmickSpawnData.MaxSectionLengthAtFloor - gimmickSpawnData.BeginAtFloor));
+                    int maxLength = (int)(gimmickSpawnData.MinSectionLength + progress * (gimmickSpawnData.MaxSectionLength - gimmickSpawnData.MinSectionLength));
+                    // Range excludes maxLength. If maxLength is not above MinSectionLength, Range returns
                     // MinSectionLength.
-                    num = UnityEngine.Random.Range(gimmickSpawnData.MinSectionLength, num3);
+                    sectionLength = UnityEngine.Random.Range(gimmickSpawnData.MinSectionLength, maxLength);
                 }
                 else
                 {
-                    num = UnityEngine.Random.Range(gimmickSpawnData.MinSectionLength, gimmickSpawnData.MaxSectionLength);
+                    sectionLength = UnityEngine.Random.Range(gimmickSpawnData.MinSectionLength, gimmickSpawnData.MaxSectionLength);
                 }
                 this._currentFloorSection = new ArcadeModeTowerLayout.FloorSection
                 {
-                    Height = num,
+                    Height = sectionLength,
                     SpawnData = gimmickSpawnData,
                     StartFloor = pLevel
                 };
@@ -361,8 +361,8 @@ namespace EVDAFEN
         /// </summary>
         private ArcadeModeTowerLayout.GimmickSpawnData GetRandomSpawnData(int pLevel)
         {
-            List<ArcadeModeTowerLayout.GimmickSpawnData> list = new List<ArcadeModeTowerLayout.GimmickSpawnData>();
-            float num = 0f;
+            List<ArcadeModeTowerLayout.GimmickSpawnData> candidates = new List<ArcadeModeTowerLayout.GimmickSpawnData>();
+            float totalWeight = 0f;
             ArcadeModeTowerLayout.GimmickSpawnData[] gimmickSpawnDefinitions = this.GimmickSpawnDefinitions;
             for (int i = 0; i < gimmickSpawnDefinitions.Length; i++)
             {
@@ -371,18 +371,18 @@ namespace EVDAFEN
                 {
                     if (gimmickSpawnData.EndAtFloor >= pLevel)
                     {
-                        list.Add(gimmickSpawnData);
-                        num += gimmickSpawnData.Weight;
+                        candidates.Add(gimmickSpawnData);
+                        totalWeight += gimmickSpawnData.Weight;
                     }
                 }
             }
             // With a weight sum greater than zero, the loop always returns. The fallback covers an
             // empty list.
-            float num2 = UnityEngine.Random.value * num;
-            foreach (ArcadeModeTowerLayout.GimmickSpawnData current in list)
+            float dice = UnityEngine.Random.value * totalWeight;
+            foreach (ArcadeModeTowerLayout.GimmickSpawnData current in candidates)
             {
-                num2 -= current.Weight;
-                if (num2 <= 0f)
+                dice -= current.Weight;
+                if (dice <= 0f)
                 {
                     return current;
                 }
@@ -425,7 +425,7 @@ namespace EVDAFEN
         {
             // The 0.1 margin keeps a floor exactly at its own height from rounding down to the
             // level below. For example, 4.70999 gives 4.80999 / 4.71, which floors to 1.
-            return Mathf.FloorToInt((pHeight + 0.1f) / 4.71f) + StartFloor;
+            return Mathf.FloorToInt((pHeight + 0.1f) / FloorSpacing) + StartFloor;
         }
 
         /// <summary>
@@ -436,14 +436,14 @@ namespace EVDAFEN
         {
             if (pIgnoreStartFloor)
             {
-                return (float)pFloorLevel * 4.71f;
+                return pFloorLevel * FloorSpacing;
             }
-            return (float)(pFloorLevel - StartFloor) * 4.71f;
+            return (pFloorLevel - StartFloor) * FloorSpacing;
         }
 
         public float GetNextFloorHeight(float pPreviousFloorHeight)
         {
-            return pPreviousFloorHeight + 4.71f;
+            return pPreviousFloorHeight + FloorSpacing;
         }
 
         public float SegmentBaseWidth
