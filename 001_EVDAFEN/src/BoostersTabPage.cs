@@ -35,7 +35,7 @@ public class BoostersTabPage : TabPage
 
     protected void Rebuild()
     {
-        LanguageManager l = LanguageManager.Instance;
+        LanguageManager language = LanguageManager.Instance;
         InventoryList.Clear();
 
         foreach (BoosterMetadata booster in ScriptableDatabase<BoosterDatabase>.Instance.Boosters)
@@ -45,10 +45,10 @@ public class BoostersTabPage : TabPage
                 continue;
             }
 
-            AddPanel(new Offer { Booster = booster }, l.GetText(booster.ReadableNameStringId), l.GetText(booster.DescriptionStringId));
+            AddPanel(new Offer { Booster = booster }, language.GetText(booster.ReadableNameStringId), language.GetText(booster.DescriptionStringId));
             if (booster.PackageDealCount > 0)
             {
-                AddPanel(new Offer { Booster = booster, IsPackageDeal = true }, l.GetText(booster.PackageDealReadableNameStringId), l.GetText(booster.PackageDealDescriptionStringId));
+                AddPanel(new Offer { Booster = booster, IsPackageDeal = true }, language.GetText(booster.PackageDealReadableNameStringId), language.GetText(booster.PackageDealDescriptionStringId));
             }
         }
     }

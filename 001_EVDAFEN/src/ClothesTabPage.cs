@@ -16,14 +16,14 @@ public class ClothesTabPage : TabPage
 
     protected void Rebuild()
     {
-        LanguageManager l = LanguageManager.Instance;
+        LanguageManager language = LanguageManager.Instance;
         InventoryList.Clear();
 
         foreach (HatDatabase.HatData hat in ScriptableDatabase<HatDatabase>.Instance.AvailableHats)
         {
             if (hat.AvailableInShop && !hat.Locked)
             {
-                ShopItemPanel panel = InventoryList.AddItem(hat.IconId, l.GetText(hat.NameStringId), string.Empty, l.GetText(hat.DescriptionStringId));
+                ShopItemPanel panel = InventoryList.AddItem(hat.IconId, language.GetText(hat.NameStringId), string.Empty, language.GetText(hat.DescriptionStringId));
                 panel.Extra = hat;
                 panel.ActionButtonClicked += OnActionButtonClicked;
             }
@@ -33,7 +33,7 @@ public class ClothesTabPage : TabPage
         {
             if (clothes.AvailableInShop && !clothes.Locked)
             {
-                ShopItemPanel panel = InventoryList.AddItem(clothes.IconId, l.GetText(clothes.NameStringId), string.Empty, l.GetText(clothes.DescriptionStringId));
+                ShopItemPanel panel = InventoryList.AddItem(clothes.IconId, language.GetText(clothes.NameStringId), string.Empty, language.GetText(clothes.DescriptionStringId));
                 panel.Extra = clothes;
                 panel.ActionButtonClicked += OnActionButtonClicked;
             }
@@ -70,7 +70,7 @@ public class ClothesTabPage : TabPage
     protected void RefreshPanel(ShopItemPanel pPanel)
     {
         PlayerProfile profile = PlayerProfileRegistry.Instance.ActiveProfile;
-        LanguageManager l = LanguageManager.Instance;
+        LanguageManager language = LanguageManager.Instance;
         int levelLock;
         int price;
         bool owned;
@@ -88,15 +88,15 @@ public class ClothesTabPage : TabPage
         else if (owned)
         {
             pPanel.HideCost();
-            pPanel.ActionButtonText = l.GetText("ms_button_wear");
+            pPanel.ActionButtonText = language.GetText("ms_button_wear");
         }
         else
         {
             pPanel.SetCoinCost(price);
-            pPanel.ActionButtonText = l.GetText("ms_button_buy");
+            pPanel.ActionButtonText = language.GetText("ms_button_buy");
             if (levelLock > profile.PlayerLevel)
             {
-                pPanel.LockDescription = l.GetText("ms_unlocked_at_level", levelLock);
+                pPanel.LockDescription = language.GetText("ms_unlocked_at_level", levelLock);
                 pPanel.IsLockVisible = true;
                 pPanel.IsActionButtonEnabled = false;
             }

@@ -23,15 +23,15 @@ public class CoinsTabPage : TabPage
     {
         IAPDatabase database = ScriptableDatabase<IAPDatabase>.Instance;
         PlayerProfile profile = PlayerProfileRegistry.Instance.ActiveProfile;
-        LanguageManager l = LanguageManager.Instance;
+        LanguageManager language = LanguageManager.Instance;
 
         InventoryList.Clear();
 
         foreach (IAPDatabase.CoinPack pack in database.GetSortedCoinPacks())
         {
-            ShopItemPanel panel = InventoryList.AddItem(pack.IconId, l.GetText(pack.NameStringId), TextUtility.FormatInteger(pack.ActualCoinsCount), l.GetText(pack.DescriptionStringId));
+            ShopItemPanel panel = InventoryList.AddItem(pack.IconId, language.GetText(pack.NameStringId), TextUtility.FormatInteger(pack.ActualCoinsCount), language.GetText(pack.DescriptionStringId));
             panel.Extra = pack;
-            panel.ActionButtonText = l.GetText("ms_button_buy");
+            panel.ActionButtonText = language.GetText("ms_button_buy");
             panel.ActionButtonClicked += OnBuyCoinPack;
         }
 
