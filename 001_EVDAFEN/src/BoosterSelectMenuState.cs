@@ -108,7 +108,7 @@ public class BoosterSelectMenuState : MenuState
 			}
 		}
 		IcyTowerMetrics.LogEvent("GetMoreCoins", IcyTowerMetrics.StandardParams.CurrentCoins | IcyTowerMetrics.StandardParams.Location);
-		MenuStateCollection.SwitchToState("MyStuff", new MyStuffMenuState.Parameters { StartingTab = 3 });
+		MenuStateCollection.SwitchToState("MyStuff", new MyStuffMenuState.Parameters { StartingTab = MyStuffMenuState.CoinTabPageIndex });
 	}
 	
 	private void OnStartGameButton()
@@ -159,7 +159,7 @@ public class BoosterSelectMenuState : MenuState
 			return;
 		}
 		
-		MenuStateCollection.SwitchToState("MyStuff", new MyStuffMenuState.Parameters { StartingTab = 1 });
+		MenuStateCollection.SwitchToState("MyStuff", new MyStuffMenuState.Parameters { StartingTab = MyStuffMenuState.BoosterTabPageIndex });
 	}
 	
 	protected void OnBackButton()

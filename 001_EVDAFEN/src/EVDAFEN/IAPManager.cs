@@ -28,7 +28,7 @@ namespace EVDAFEN
 	        PurchaseManager.Instance.PurchaseFailed += OnPurchaseFailed;
 	    }
 
-	    public bool ShowBuyCoinsHint(int pCoinCost, MenuStateCollection Menu = null, TabbedContainer TabbedContainer = null)
+	    public bool ShowBuyCoinsHint(int pCoinCost, MenuStateCollection pMenu = null, TabbedContainer pTabbedContainer = null)
 	    {
 	        PurchaseProductData data = null;
 	        int diff = pCoinCost - PlayerProfileRegistry.Instance.ActiveProfile.CoinBalance;
@@ -66,15 +66,15 @@ namespace EVDAFEN
 	        }
 	        else
 	        {
-	            if (Menu != null && TabbedContainer != null)
+	            if (pMenu != null && pTabbedContainer != null)
 	            {
-	                Menu.ShowPopup("Message",
+	                pMenu.ShowPopup("Message",
 	                    MessagePopup.Parameters.MakeYesNo(LanguageManager.Instance.GetText("ms_outofmoney"),
 	                        delegate(int pButton)
 	                        {
 	                            if (pButton == 1)
 	                            {
-	                                TabbedContainer.SwitchToPage(3);
+	                                pTabbedContainer.SwitchToPage(MyStuffMenuState.CoinTabPageIndex);
 	                            }
 	                            return false;
 	                        }));
