@@ -39,12 +39,12 @@ public class ClothesDatabase : ScriptableDatabase<ClothesDatabase>
 
     protected override void PostLoad()
     {
-        List<ClothesDatabase.ClothesData> list = new List<ClothesDatabase.ClothesData>();
+        List<ClothesDatabase.ClothesData> allClothes = new List<ClothesDatabase.ClothesData>();
         foreach (ClothesDataSet clothesSet in BrandingManifest<IcyTowerBranding>.Instance.ClothingSets)
         {
-            list.AddRange(clothesSet.Clothes);
+            allClothes.AddRange(clothesSet.Clothes);
         }
-        this.AvailableClothes = list.ToArray();
+        this.AvailableClothes = allClothes.ToArray();
     }
 
     /// <summary>
@@ -53,15 +53,15 @@ public class ClothesDatabase : ScriptableDatabase<ClothesDatabase>
     /// </summary>
     public int GetAffordableItemsCount(PlayerProfile pProfile)
     {
-        int num = 0;
+        int affordableCount = 0;
         foreach (ClothesDatabase.ClothesData clothesData in this.AvailableClothes)
         {
             if (!clothesData.Locked && clothesData.LevelLock <= pProfile.PlayerLevel && clothesData.AvailableInShop
                 && !pProfile.ClothingInventory.HasClothes(clothesData.Id) && pProfile.CoinBalance >= clothesData.GetCoinCost())
             {
-                num++;
+                affordableCount++;
             }
         }
-        return num;
+        return affordableCount;
     }
 }

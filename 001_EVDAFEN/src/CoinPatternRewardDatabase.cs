@@ -41,10 +41,10 @@ public class CoinPatternRewardDatabase : ScriptableDatabase<CoinPatternRewardDat
         // an empty Levels array would index -1 here.
         pLevel = Mathf.Min(pLevel, Levels.Length - 1);
 
-        var list = Levels[pLevel].Rewards;
+        var rewards = Levels[pLevel].Rewards;
 
         var totalWeight = 0.0f;
-        foreach (var current in list)
+        foreach (var current in rewards)
         {
             totalWeight += current.ProbabilityWeight;
         }
@@ -59,7 +59,7 @@ public class CoinPatternRewardDatabase : ScriptableDatabase<CoinPatternRewardDat
         // left) and lands on the second.
         var dice = Random.value * totalWeight;
 
-        foreach (var current in list)
+        foreach (var current in rewards)
         {
             dice -= current.ProbabilityWeight;
 

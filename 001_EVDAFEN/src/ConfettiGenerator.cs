@@ -25,8 +25,8 @@ public class ConfettiGenerator : MonoBehaviour
 	protected void OnMilestoneReached(int pMilestone, float pHeight)
 	{
 		// The effect is placed 4 world units above the edge computed below.
-		var bottomOfTheScreen = GetYPosAtBottomOfTheScreen() + 4.0f;
-		_fullFloorParticle.transform.position = Vector3.up * bottomOfTheScreen;
+		var effectHeight = GetYPosAtBottomOfTheScreen() + 4.0f;
+		_fullFloorParticle.transform.position = Vector3.up * effectHeight;
 
 		var particles = _fullFloorParticle.GetComponentsInChildren<ParticleSystem>();
 		foreach (var particle in particles)

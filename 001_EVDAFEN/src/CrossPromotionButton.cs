@@ -56,7 +56,7 @@ public class CrossPromotionButton : MonoBehaviour
 
             if (_activePromo.Image != null)
             {
-                (Icon.material as Material).mainTexture = _activePromo.Image;
+                Icon.material.mainTexture = _activePromo.Image;
                 Icon.gameObject.SetActive(true);
             }
             else
@@ -67,7 +67,7 @@ public class CrossPromotionButton : MonoBehaviour
             // The tk2d text mesh is rebuilt only on Commit.
             this.ButtonText.Commit();
 
-            string col = "pink";
+            string color = "pink";
             // Only the listed colours are accepted. Any other Param falls back to pink, giving the
             // sprite name "btn_small_pink".
             switch (_activePromo.Param)
@@ -79,11 +79,11 @@ public class CrossPromotionButton : MonoBehaviour
                 case "yellow":
                 case "pink":
                 case "facebook":
-                    col = _activePromo.Param;
+                    color = _activePromo.Param;
                     break;
             }
 
-            Sprite.spriteId = Sprite.GetSpriteIdByName("btn_small_" + col);
+            Sprite.spriteId = Sprite.GetSpriteIdByName("btn_small_" + color);
         }
     }
 }

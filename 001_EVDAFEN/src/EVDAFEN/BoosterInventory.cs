@@ -160,10 +160,10 @@ namespace EVDAFEN {
 				foreach (var pair in pJson.KeyValuePairs) {
 					if (pair.Key == "_force_use") {
 						foreach (var forceUseBooster in pair.Value.KeyValuePairs) {
-							_forceUseBoosters[forceUseBooster.Key] = (int)forceUseBooster.Value;
+							_forceUseBoosters[forceUseBooster.Key] = forceUseBooster.Value;
 						}
 					} else {
-						_ownedBoosters[pair.Key] = (int)pair.Value;
+						_ownedBoosters[pair.Key] = pair.Value;
 					}
 				}
 			}

@@ -64,12 +64,12 @@ namespace EVDAFEN
         public GameParameters Clone()
         {
             // The clone shares the same TowerLayout instance. Only the booster lists are copied.
-            var outval = new GameParameters(TowerLayout);
+            var clone = new GameParameters(TowerLayout);
             foreach (string booster in EnabledBoosters)
             {
-                outval.EnableBooster(booster, GetWasBoosterFree(booster));
+                clone.EnableBooster(booster, GetWasBoosterFree(booster));
             }
-            return outval;
+            return clone;
         }
 
         #region For practice mode: Toggling boosters during gameplay
