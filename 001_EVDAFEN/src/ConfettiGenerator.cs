@@ -25,7 +25,7 @@ public class ConfettiGenerator : MonoBehaviour
 	protected void OnMilestoneReached(int pMilestone, float pHeight)
 	{
 		// The effect is placed 4 world units above the edge computed below.
-		var effectHeight = GetYPosAtBottomOfTheScreen() + 4.0f;
+		var effectHeight = GetYPosAtTopOfTheScreen() + 4.0f;
 		_fullFloorParticle.transform.position = Vector3.up * effectHeight;
 
 		var particles = _fullFloorParticle.GetComponentsInChildren<ParticleSystem>();
@@ -37,10 +37,9 @@ public class ConfettiGenerator : MonoBehaviour
 		Audio.Play(SoundEffect);
 	}
 
-	protected float GetYPosAtBottomOfTheScreen()
+	protected float GetYPosAtTopOfTheScreen()
 	{
-		// Passing Screen.height as the screen y gives the top edge in screen coordinates, despite
-		// the method name.
+		// Passing Screen.height as the screen y gives the top edge in screen coordinates.
 		return GameCamera.ScreenToWorldPoint(new Vector3(0, Screen.height, GameCamera.transform.position.z)).y;	
 	}
 }
