@@ -190,10 +190,9 @@ public abstract class MenuState : MonoBehaviour
     /// </summary>
     public static Vector2 GetMainGameViewSize()
     {
-        System.Type T = System.Type.GetType("UnityEditor.GameView,UnityEditor");
-        System.Reflection.MethodInfo GetSizeOfMainGameView = T.GetMethod("GetSizeOfMainGameView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        System.Object Res = GetSizeOfMainGameView.Invoke(null,null);
-        return (Vector2)Res;
+        System.Type gameViewType = System.Type.GetType("UnityEditor.GameView,UnityEditor");
+        System.Reflection.MethodInfo getSizeOfMainGameView = gameViewType.GetMethod("GetSizeOfMainGameView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        return (Vector2)getSizeOfMainGameView.Invoke(null,null);
     }
 
     /// <summary>
@@ -209,12 +208,12 @@ public abstract class MenuState : MonoBehaviour
         Vector3 leftBottom = InterfaceCamera.ScreenToWorldPoint(new Vector3(0, 0, 0)) - InterfaceCamera.transform.position;
         Vector3 rightBottom = InterfaceCamera.ScreenToWorldPoint(new Vector3(sw, 0, 0)) - InterfaceCamera.transform.position;
 
-        Vector2 vv = new Vector2(640, 960);
-        float res = 0.0209f;
-        leftTop = new Vector3(-vv.x / 2f, -vv.y / 2f, 0) * res;
-        rightTop = new Vector3(vv.x / 2f, -vv.y / 2f, 0) * res;
-        leftBottom = new Vector3(-vv.x / 2f, vv.y / 2f, 0) * res;
-        rightBottom = new Vector3(vv.x / 2f, vv.y / 2f, 0) * res;
+        Vector2 layoutSize = new Vector2(640, 960);
+        float unitsPerPixel = 0.0209f;
+        leftTop = new Vector3(-layoutSize.x / 2f, -layoutSize.y / 2f, 0) * unitsPerPixel;
+        rightTop = new Vector3(layoutSize.x / 2f, -layoutSize.y / 2f, 0) * unitsPerPixel;
+        leftBottom = new Vector3(-layoutSize.x / 2f, layoutSize.y / 2f, 0) * unitsPerPixel;
+        rightBottom = new Vector3(layoutSize.x / 2f, layoutSize.y / 2f, 0) * unitsPerPixel;
 
         leftTop = transform.position + leftTop;
         rightTop = transform.position + rightTop;
@@ -255,13 +254,13 @@ public abstract class MenuState : MonoBehaviour
     }
 
     /// <summary>
-    /// Draws the line from a to c moved num/maxLines of the way along a-&gt;b, e.g. num 15 of 30
+    /// Draws the line from a to c moved line/maxLines of the way along a-&gt;b, e.g. line 15 of 30
     /// gives the midline.
     /// </summary>
-    private void DrawLine(float num, Vector3 a, Vector3 b, Vector3 c, float maxLines)
+    private void DrawLine(float line, Vector3 a, Vector3 b, Vector3 c, float maxLines)
     {
         float dis = Vector3.Distance(a, b) / maxLines;
-        dis *= num;
+        dis *= line;
 
         Vector3 offset = (b - a).normalized * dis;
 
