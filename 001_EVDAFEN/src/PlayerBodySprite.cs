@@ -52,7 +52,7 @@ public class PlayerBodySprite : MonoBehaviour
 	/// display body character.
 	/// </summary>
 	[HideInInspector]
-	public float HalfHeight = 1.53f;
+	public float HalfHeight = _normalHalfHeight;
 	private const float _normalHalfHeight = 1.53f;
 	
 	///Offset after some skins, make it draw properly for rotations
@@ -175,26 +175,26 @@ public class PlayerBodySprite : MonoBehaviour
 				// Before the first build, or with no base layer, the scale CreateSpriteLayer gives.
 				var scale = _bodySprite != null ? _bodySprite.scale : (Scale > 0 ? new Vector3(Scale, Scale, 1f) : Vector3.one);
 
-				var neo = new Vector3(Mathf.Abs(scale.x) * (_isMirrored ? -1.0f : 1.0f), scale.y, scale.z);
+				var newScale = new Vector3(Mathf.Abs(scale.x) * (_isMirrored ? -1.0f : 1.0f), scale.y, scale.z);
 
 	            if (_bodySprite != null)
 	            {
-	                _bodySprite.scale = neo;
+	                _bodySprite.scale = newScale;
 	            }
 
 	            if (_bodyStaticSprite != null)
 	            {
-	                _bodyStaticSprite.scale = neo;
+	                _bodyStaticSprite.scale = newScale;
 	            }
 
 	            if (_hatStaticSprite != null)
 	            {
-	                _hatStaticSprite.scale = neo;
+	                _hatStaticSprite.scale = newScale;
 	            }
 
 	            if (_overlaySprite != null)
 	            {
-	                _overlaySprite.scale = neo;
+	                _overlaySprite.scale = newScale;
 	            }
 			}
 		}

@@ -276,13 +276,13 @@ public class PlayerMovement : MonoBehaviour {
 
 		if(_sprite != null) {
 			// On a floor, speeds up to 0.8 show idle; in the air, up to 9 use the straight clips.
-			bool isInterested = Mathf.Abs(_velocity.x) <= 0.8f;
-			bool isNotMoving = Mathf.Abs(_velocity.x) <= 9.0f;
+			bool isNearlyStill = Mathf.Abs(_velocity.x) <= 0.8f;
+			bool isMovingSlowly = Mathf.Abs(_velocity.x) <= 9.0f;
 
 			var spriteClipId = _sprite.CurrentClip;
 
 			if(IsOnFloor) {
-				if(isInterested) {
+				if(isNearlyStill) {
 					_sprite.Play(PlayerBodySprite.BodySpriteClipId.Idle);
 				} else {
 					_sprite.Play(PlayerBodySprite.BodySpriteClipId.Walk);
@@ -290,7 +290,7 @@ public class PlayerMovement : MonoBehaviour {
 			} else if(_isCartwheelJumping) {
 				_sprite.Play(_cartwheelAnimation);
 			} else if(_velocity.y < 0.0f) {
-				if(isNotMoving) {
+				if(isMovingSlowly) {
 					// When already falling, the static variant is used, so switching between
 					// straight and sideways mid-fall skips the entry animation.
 					_sprite.Play(
@@ -306,7 +306,7 @@ public class PlayerMovement : MonoBehaviour {
 					);
 				}
 			} else {
-				if(isNotMoving) {
+				if(isMovingSlowly) {
 					_sprite.Play(
 						spriteClipId == PlayerBodySprite.BodySpriteClipId.Jump ||
 						spriteClipId == PlayerBodySprite.BodySpriteClipId.JumpStatic ||
@@ -321,7 +321,7 @@ public class PlayerMovement : MonoBehaviour {
 				}
 			}
 
-			if(isNotMoving && (isInterested || !IsOnFloor)) {
+			if(isMovingSlowly && (isNearlyStill || !IsOnFloor)) {
 				_sprite.IsMirrored = false; // Look backwards
 			} else {
 				_sprite.IsMirrored = _velocity.x > 0.0f;
