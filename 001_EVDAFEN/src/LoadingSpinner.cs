@@ -13,7 +13,7 @@ public class LoadingSpinner : MonoBehaviour
 
         // Snaps the angle to multiples of 45°, so the dots step between frames instead of rotating
         // smoothly, at 1.5 turns per second using real time.
-        float frame = (int)(turns * DotsInFullCircle) * 360 / DotsInFullCircle;
-        transform.localEulerAngles = new Vector3(0, 0, frame);
+        float angle = (int)(turns * DotsInFullCircle) * 360 / DotsInFullCircle;
+        transform.localEulerAngles = new Vector3(0, 0, angle);
     }
 }

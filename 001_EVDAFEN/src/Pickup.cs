@@ -268,20 +268,20 @@ public abstract class Pickup : MonoBehaviour
     }
 
     /// <summary>Picks the upgrade data that matches the player's upgraded status.</summary>
-    protected T GetUpgradeData<T>(T[] pArray) where T : class
+    protected T GetUpgradeData<T>(T[] pUpgradeData) where T : class
     {
         EVDAFEN.PlayerProfile profile = EVDAFEN.PlayerProfileRegistry.Instance.ActiveProfile;
         int level = profile.UpgradeInventory.GetLevel<T>();
         if (level == 0)
             return null;
 
-        int max = pArray.Length - 1;
+        int max = pUpgradeData.Length - 1;
         if (max < 0)
             throw new System.Exception("UpgradeData not defined for " + this);
 
         level = Mathf.Clamp(level - 1, 0, max);
 
-        return pArray[level];
+        return pUpgradeData[level];
     }
 
     /// <summary>Retrieves only the upgrade level.</summary>

@@ -146,15 +146,15 @@ public class PostgameCoinsAnimation : MonoBehaviour
     /// </summary>
     protected GoSpline CreateMovementSpline()
     {
-        List<Vector3> lst = new List<Vector3>();
-        lst.Add(MovementPath[0].position);
+        List<Vector3> points = new List<Vector3>();
+        points.Add(MovementPath[0].position);
         for (int i = 0; i < MovementPath.Length; ++i)
         {
-            lst.Add(MovementPath[i].position);
+            points.Add(MovementPath[i].position);
         }
-        lst.Add(MovementPath[MovementPath.Length - 1].position);
+        points.Add(MovementPath[MovementPath.Length - 1].position);
 
-        return new GoSpline(lst);
+        return new GoSpline(points);
     }
 
     protected void SpawnAnimatedCoin(TweenConfig pConfig)

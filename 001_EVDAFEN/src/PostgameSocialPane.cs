@@ -29,8 +29,8 @@ public class PostgameSocialPane : MonoBehaviour
         bool facebookAvailable = PlayerProfileRegistry.Instance.ActiveProfile.IsConnectedToFacebook || Application.isEditor;
         if (!facebookAvailable)
         {
-            int val = LiveSettingsManager.Instance.FacebookConnectReward.Coins;
-            if (val > 0)
+            int rewardCoins = LiveSettingsManager.Instance.FacebookConnectReward.Coins;
+            if (rewardCoins > 0)
             {
                 PlzConnectCoinRewardText.text = LiveSettingsManager.Instance.FacebookConnectReward.Coins.ToString("#,0");
                 PlzConnectCoinRewardText.Commit();
@@ -62,9 +62,9 @@ public class PostgameSocialPane : MonoBehaviour
     /// </summary>
     private void OnFacebookButton()
     {
-        FacebookAuthorizationFlow.Authorize(obj =>
+        FacebookAuthorizationFlow.Authorize(response =>
         {
-            if (obj == FacebookAuthorizationFlow.AuthorizationResponse.FullyAuthorized)
+            if (response == FacebookAuthorizationFlow.AuthorizationResponse.FullyAuthorized)
             {
                 Refresh();
             }
