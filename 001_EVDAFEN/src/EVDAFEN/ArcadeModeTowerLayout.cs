@@ -338,8 +338,8 @@ namespace EVDAFEN
                     // 350 give 0.5, so the maximum is 5 + 0.5 * 25 = 17.
                     float progress = Mathf.Clamp01((float)(pLevel - gimmickSpawnData.BeginAtFloor) / (gimmickSpawnData.MaxSectionLengthAtFloor - gimmickSpawnData.BeginAtFloor));
                     int maxLength = (int)(gimmickSpawnData.MinSectionLength + progress * (gimmickSpawnData.MaxSectionLength - gimmickSpawnData.MinSectionLength));
-                    // Range excludes maxLength. If maxLength is not above MinSectionLength, Range returns
-                    // MinSectionLength.
+                    // Range excludes maxLength. If maxLength is not above MinSectionLength, Range
+                    // returns MinSectionLength.
                     sectionLength = UnityEngine.Random.Range(gimmickSpawnData.MinSectionLength, maxLength);
                 }
                 else
